@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class ArrowPanelAnimation : MonoBehaviour {
+	
+	public float AnimationSpeed = 1;
+	public bool ToLeft;
+	public bool backward;
+	public bool front;
+	public bool StartAnimation = true;
+	public float offset;
+    public int indexValue;
+	void Update () {
+		// Offset grows with Time.time, so it passes 10 after 10/AnimationSpeed seconds; the reset
+		// below is recomputed next frame.
+		offset = Time.time * AnimationSpeed;
+		
+		if(front)
+		{
+			if(backward)
+			{
+				offset*=-1;
+			}
+			
+			
+			// Writes the chosen material slot but keeps the other axis read from the first
+			// material.
+			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(GetComponent<Renderer>().material.mainTextureOffset.x, offset);
+			
+			if(offset>=10 || offset<=-10)
+			{
+				offset=0;
+			}
+		}
+		else
+		{
+			if(ToLeft)
+			{
+				offset*=-1;
+			}
+			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(offset, GetComponent<Renderer>().material.mainTextureOffset.y);
+			if(offset>=10 || offset<=-10)
+			{
+				offset=0;
+			}
+		}
+		
+	}
+}
