@@ -12,11 +12,14 @@ namespace UnityEngine
 	public class TextAsset : Object { public string text { get; set; } = ""; }
 	public class AnimationClip : Object { public float length { get; set; } = 1f; }
 	public class Shader : Object { }
+	[System.Flags] public enum HideFlags { None = 0, HideAndDontSave = 61 }
 	public class Font : Object { }
 
 	public class Material : Object
 	{
-		public Material () { }
+		public Material () { shader = new Shader (); }
+		public Material (string shaderSource) { shader = new Shader (); }
+		public Shader shader { get; set; }
 		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
@@ -111,6 +114,7 @@ namespace UnityEngine
 		internal string state;
 		public bool IsName (string name) { return state == name; }
 		public float normalizedTime { get; internal set; }
+		public float length { get { return 1f; } }
 	}
 
 	/// <summary>Keeps its parameters and the state last played or crossfaded to.</summary>
@@ -134,6 +138,7 @@ namespace UnityEngine
 		public float GetFloat (string name) { return parameters.TryGetValue (name, out object v) && v is float f ? f : 0f; }
 	}
 
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationState
@@ -161,6 +166,7 @@ namespace UnityEngine
 			}
 		}
 		public bool Play () { return Play (clip != null ? clip.name : CurrentClip); }
+		public bool Play (string name, PlayMode mode) { return Play (name); }
 		public bool Play (string name)
 		{
 			CurrentClip = name;
@@ -175,6 +181,7 @@ namespace UnityEngine
 		public bool IsPlaying (string name) { return isPlaying && CurrentClip == name; }
 		public void Stop () { isPlaying = false; }
 		public void Rewind () { foreach (AnimationState s in states.Values) s.time = 0; }
+		public void Rewind (string name) { this[name].time = 0; }
 		void IFrameUpdate.FrameUpdate ()
 		{
 			if (isPlaying && this[CurrentClip].wrapMode != WrapMode.Loop && wrapMode != WrapMode.Loop && Time.time >= playingUntil) isPlaying = false;
@@ -183,7 +190,8 @@ namespace UnityEngine
 
 	public class GUIText : Behaviour { public string text { get; set; } = ""; }
 	public class GUIStyle { }
-	public class GUISkin : Object { }
+	/// <summary>A blank skin with one blank custom style.</summary>
+	public class GUISkin : Object { public GUIStyle[] customStyles { get; set; } = { new GUIStyle () }; }
 	public static class GUI
 	{
 		public static GUISkin skin { get; set; }

@@ -15,6 +15,7 @@ namespace UnityEngine
 		readonly int instanceId = nextId++;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID () { return instanceId; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 		public override bool Equals (object o) { return ReferenceEquals (this, o); }

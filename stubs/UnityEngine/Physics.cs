@@ -166,6 +166,7 @@ namespace UnityEngine
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
+		public bool freezeRotation { get; set; }
 		public void AddForce (Vector3 force) { Forces.Add (force); }
 		public void AddForce (Vector3 force, ForceMode mode) { Forces.Add (force); }
 		public void AddRelativeForce (Vector3 force) { Forces.Add (transform.TransformDirection (force)); }

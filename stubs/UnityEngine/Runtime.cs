@@ -248,4 +248,8 @@ namespace UnityEngine.SceneManagement
 	}
 }
 
-namespace UnityEngine.SocialPlatforms { }
+namespace UnityEngine.SocialPlatforms
+{
+	/// <summary>The namespace is only imported; a type keeps it visible to other assemblies.</summary>
+	public interface ILocalUser { }
+}
