@@ -156,7 +156,8 @@ public class Premenu : MonoBehaviour {
 	IEnumerator CheckLoadedOrNot(){
 
 		yield return new WaitForSeconds (10);
-		if (www.error==null) {
+		// A download still running has no error yet either, so only a finished one counts.
+		if (www.isDone && www.error==null) {
 			Debug.Log ("Levelsync loaded from S3 leave it..");
 		}else
 		
