@@ -1193,10 +1193,11 @@ public class Upgradepage : MonoBehaviour
     void Checkunlockallbtn()
     {
         Unlockallguns.SetActive(false);
-        // Shows the unlock-all button when the stored purchase flag is "false" or the twelve-gun
-        // check passes. The button is cleared first, so one of these conditions must hold for it
-        // to appear.
-        if (PlayerPrefs.GetString(Puchaseallguns) == "false" || CheckSniperandAssaultgunstats())
+        // Shows the unlock-all button only while the purchase flag is stored as "false" and not all
+        // twelve guns are owned, the rule Sniperupgradeup and Checklevelstatus.CheckUnlockallbuttons
+        // hide it by. Mended: this check read `== "false" || CheckSniperandAssaultgunstats()`, so
+        // the offer came back once all twelve guns were owned.
+        if (PlayerPrefs.GetString(Puchaseallguns) == "false" && !CheckSniperandAssaultgunstats())
         {
             Unlockallguns.SetActive(true);
         }
