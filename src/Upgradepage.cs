@@ -1195,8 +1195,7 @@ public class Upgradepage : MonoBehaviour
         Unlockallguns.SetActive(false);
         // Shows the unlock-all button only while the purchase flag is stored as "false" and not all
         // twelve guns are owned, the rule Sniperupgradeup and Checklevelstatus.CheckUnlockallbuttons
-        // hide it by. Mended: this check read `== "false" || CheckSniperandAssaultgunstats()`, so
-        // the offer came back once all twelve guns were owned.
+        // hide it by.
         if (PlayerPrefs.GetString(Puchaseallguns) == "false" && !CheckSniperandAssaultgunstats())
         {
             Unlockallguns.SetActive(true);
