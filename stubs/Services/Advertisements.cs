@@ -33,6 +33,12 @@ namespace UnityEngine.Advertisements
 			readyAds.Enqueue(result);
 		}
 
+		// Test hook: no ad ready, as at a fresh start. Only tests call this.
+		public static void TestReset()
+		{
+			readyAds.Clear();
+		}
+
 		// Any placement (null for the default one) is ready while a test-provided ad is waiting.
 		public static bool IsReady(string placementId)
 		{

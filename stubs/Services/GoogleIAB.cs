@@ -19,6 +19,14 @@ public static class GoogleIAB
 		approveNext = true;
 	}
 
+	// Test hook: no approval waiting and no listeners, as at a fresh start. Only tests call this.
+	public static void TestReset()
+	{
+		approveNext = false;
+		purchaseSucceededEvent = null;
+		purchaseFailedEvent = null;
+	}
+
 	// The outcome is reported at once, through one of the two events.
 	public static void purchaseProduct(string sku)
 	{
