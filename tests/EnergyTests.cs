@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,9 +6,6 @@ public class EnergyTests : MenuScene
 {
 	public EnergyTests ()
 	{
-		// CountTimer's events are static: listeners of an earlier test's scene go.
-		foreach (string name in new[] { "UpdateTimerTextsEvent", "UpdateLivesTextEvent" })
-			typeof (CountTimer).GetField (name, BindingFlags.Static | BindingFlags.NonPublic).SetValue (null, null);
 		Levelselection.Isratepopupshowned = true;
 		Upgradepage.Isnativepopupshown = Upgradepage.Isdiscountpopupshown = Upgradepage.Isvisited = true;
 		Levelselection.Selectedthemenumber = 3;

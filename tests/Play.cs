@@ -16,7 +16,6 @@ public abstract class Play : IDisposable
 	{
 		Debug.ToConsole = false;
 		Simulation.Reset ();
-		Parse.ParseObject.ResetStore ();
 		Simulation.SceneLoader = name => Loaded.Add (name);
 	}
 

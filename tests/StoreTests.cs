@@ -22,17 +22,7 @@ public abstract class MenuScene : Play
 
 	protected MenuScene ()
 	{
-		// The billing and ad stand-ins keep listeners and test approvals between tests.
-		GoogleIAB.TestReset ();
-		Advertisement.TestReset ();
 		Upgradepage.Isfromlevel = false;
-	}
-
-	/// <summary>Ends the scene as a scene change does, so no script stays subscribed to a static event.</summary>
-	public override void Dispose ()
-	{
-		foreach (GameObject go in Object.FindObjectsOfType<GameObject> ())
-			if (go && go.transform.parent == null) Object.DestroyImmediate (go);
 	}
 
 	/// <summary>The saves Premenu writes on a first launch, with the given cash.</summary>

@@ -26,11 +26,18 @@ namespace UnityEngine
 		internal static void Register (GameObject go) { objects.Add (go); }
 		internal static List<GameObject> Objects () { return objects.Where (o => !o.destroyed).ToList (); }
 
-		/// <summary>An empty world: no objects, time 0, empty PlayerPrefs and input, cleared logs.</summary>
+		/// <summary>
+		/// An empty world: every object destroyed (OnDisable/OnDestroy run), time 0, empty PlayerPrefs,
+		/// input and logs, and the service stand-ins back to their first state.
+		/// </summary>
 		public static void Reset ()
 		{
-			foreach (GameObject go in objects.ToArray ()) go.destroyed = true;
+			foreach (GameObject go in Objects ())
+				if (go.transform.parent == null) DestroyNow (go);
 			objects.Clear ();
+			Parse.ParseObject.ResetStore ();
+			GoogleIAB.TestReset ();
+			Advertisements.Advertisement.TestReset ();
 			pendingDestroy.Clear ();
 			pendingScene = null;
 			SceneLoader = null;
