@@ -12,9 +12,11 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float scale = 1f;
-		public static float time { get; private set; }
+		// Summed in double so that long runs keep exact multiples of the frame time.
+		static double scaledSum, unscaledSum;
+		public static float time { get { return (float)scaledSum; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return (float)unscaledSum; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
@@ -27,12 +29,12 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = step;
-			unscaledTime += step;
+			unscaledSum += (double)(decimal)step;
 			deltaTime = step * scale;
-			time += deltaTime;
+			scaledSum += (double)(decimal)step * scale;
 		}
 		internal static void LevelLoaded () { levelStart = time; }
-		internal static void Clear () { time = deltaTime = unscaledTime = unscaledDeltaTime = levelStart = 0; frameCount = 0; scale = 1f; }
+		internal static void Clear () { scaledSum = unscaledSum = 0; deltaTime = unscaledDeltaTime = levelStart = 0; frameCount = 0; scale = 1f; }
 	}
 
 	public static class Debug
