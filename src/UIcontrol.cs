@@ -1200,7 +1200,9 @@ public class UIcontrol : MonoBehaviour {
 	{
 		if(Helipadobj && Helipadobj.activeSelf && !Pausescreen.Ismute)
 		{
-			Helipadobj.GetComponent<AudioSource>().clip=Heliinside;
+			// Mended: the outside sound played the Heliinside clip, so the declared Helioutside
+			// clip was never heard; it plays the outside clip now.
+			Helipadobj.GetComponent<AudioSource>().clip=Helioutside;
 			Helipadobj.GetComponent<AudioSource>().Play();
 		}
 	}

@@ -189,6 +189,15 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+		/// <summary>A unit box in the x-y plane, scaled and turned by the transform: centre and half axes.</summary>
+		internal void Box (out Vector3 c, out Vector3 ax, out Vector3 ay)
+		{
+			Vector3 s = transform.lossyScale;
+			c = transform.position;
+			ax = transform.rotation * Vector3.right * (0.5f * Math.Abs (s.x));
+			ay = transform.rotation * Vector3.up * (0.5f * Math.Abs (s.y));
+		}
 	}
 	public class BoxCollider2D : Collider2D { }
 
@@ -198,8 +207,9 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 		static readonly HashSet<int> ignoredLayerPairs = new HashSet<int> ();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>> ();
+		static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> touching2D = new HashSet<KeyValuePair<Collider2D, Collider2D>> ();
 
-		internal static void Clear () { ignoredLayerPairs.Clear (); touching.Clear (); }
+		internal static void Clear () { ignoredLayerPairs.Clear (); touching.Clear (); touching2D.Clear (); }
 
 		static IEnumerable<Collider> Colliders (int mask)
 		{
@@ -284,6 +294,49 @@ namespace UnityEngine
 				if (!now.Contains (pair) && pair.Key.Live && pair.Value.Live) Tell (pair, "OnTriggerExit");
 			touching.Clear ();
 			touching.UnionWith (now);
+			Simulate2D ();
+		}
+
+		/// <summary>The 2D forms: boxes overlapping in the x-y plane where one of them is a trigger.</summary>
+		static void Simulate2D ()
+		{
+			var all = new List<Collider2D> ();
+			foreach (GameObject go in Simulation.Objects ())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray ())
+						if (c is Collider2D col && col.Live) all.Add (col);
+			var now = new HashSet<KeyValuePair<Collider2D, Collider2D>> ();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++) {
+					Collider2D a = all[i], b = all[j];
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap2D (a, b)) now.Add (new KeyValuePair<Collider2D, Collider2D> (a, b));
+				}
+			foreach (var pair in now) Tell2D (pair, touching2D.Contains (pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+			foreach (var pair in touching2D)
+				if (!now.Contains (pair) && pair.Key.Live && pair.Value.Live) Tell2D (pair, "OnTriggerExit2D");
+			touching2D.Clear ();
+			touching2D.UnionWith (now);
+		}
+
+		static bool Overlap2D (Collider2D a, Collider2D b)
+		{
+			a.Box (out Vector3 ca, out Vector3 ax, out Vector3 ay);
+			b.Box (out Vector3 cb, out Vector3 bx, out Vector3 by);
+			foreach (Vector3 axis in new[] { ax, ay, bx, by }) {
+				float len = (float)Math.Sqrt (axis.x * axis.x + axis.y * axis.y);
+				if (len < 1e-6f) continue;
+				float nx = axis.x / len, ny = axis.y / len;
+				float reach = 0;
+				foreach (Vector3 h in new[] { ax, ay, bx, by }) reach += Math.Abs (h.x * nx + h.y * ny);
+				if (Math.Abs ((cb.x - ca.x) * nx + (cb.y - ca.y) * ny) > reach) return false;
+			}
+			return true;
+		}
+
+		static void Tell2D (KeyValuePair<Collider2D, Collider2D> pair, string callback)
+		{
+			if (pair.Key.Live) Messages.Deliver (pair.Key.gameObject, callback, pair.Value, true);
+			if (pair.Value.Live) Messages.Deliver (pair.Value.gameObject, callback, pair.Key, true);
 		}
 
 		static void Tell (KeyValuePair<Collider, Collider> pair, string callback)
