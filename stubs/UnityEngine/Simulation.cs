@@ -164,8 +164,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && mb.awoken) Messages.CallIfPresent (mb, "OnDestroy");
 				c.destroyed = true;
 				c.gameObject.components.Remove (c);
-				if (c is MonoBehaviour owner) Timers.Cancel (owner, null);
-				if (c is MonoBehaviour m) Coroutines.Stop (m, r => true);
+				if (c is MonoBehaviour m) { Timers.Cancel (m, null); Coroutines.Stop (m, r => true); }
 			} else obj.destroyed = true;
 		}
 
