@@ -62,9 +62,10 @@ namespace UnityEngine
 				if (near > tMin) { tMin = near; axis = i; sign = t1 < t2 ? -1 : 1; }
 				tMax = Math.Min (tMax, far);
 			}
-			distance = Math.Max (tMin, 0);
+			distance = tMin;
 			normal = Vector3.zero;
-			if (tMax < tMin || tMax < 0) return false;
+			// As in Unity, a ray that starts inside the shape does not hit it.
+			if (tMax < tMin || tMin < 0) return false;
 			Vector3 local = axis == 0 ? new Vector3 (sign, 0, 0) : axis == 1 ? new Vector3 (0, sign, 0) : new Vector3 (0, 0, sign);
 			normal = (transform.rotation * local).normalized;
 			return true;
@@ -353,10 +354,10 @@ namespace UnityEngine
 			Vector3 m = o - c;
 			float b = Vector3.Dot (m, d), cc = Vector3.Dot (m, m) - r * r;
 			distance = 0; normal = Vector3.zero;
-			if (cc > 0 && b > 0) return false;
+			if (cc <= 0 || b > 0) return false;
 			float disc = b * b - cc;
 			if (disc < 0) return false;
-			distance = Math.Max (0, -b - (float)Math.Sqrt (disc));
+			distance = -b - (float)Math.Sqrt (disc);
 			normal = (o + d * distance - c).normalized;
 			return true;
 		}
@@ -388,6 +389,7 @@ namespace UnityEngine
 		{
 			bool found = false;
 			distance = float.MaxValue; normal = Vector3.zero;
+			if ((OnSegment (o, a, b) - o).magnitude <= r) return false;
 			foreach (Vector3 end in new[] { a, b })
 				if (RaySphere (o, d, end, r, out float t, out Vector3 n) && t < distance) { distance = t; normal = n; found = true; }
 			Vector3 axis = b - a;
@@ -400,7 +402,6 @@ namespace UnityEngine
 				float disc = qb * qb - 4 * qa * qc;
 				if (qa > 1e-9f && disc >= 0) {
 					float t = (-qb - (float)Math.Sqrt (disc)) / (2 * qa);
-					if (qc <= 0) t = 0;
 					if (t >= 0) {
 						Vector3 p = o + d * t;
 						float s = Vector3.Dot (p - a, u);
