@@ -513,9 +513,10 @@ public class Checklevelstatus : MonoBehaviour
 	{
 		Debug.Log("Devtm Levefail");
 		
-		// The fail panel reuses the victory reward text objects. Rewardalloted is a float, so
-		// adding Extrabonus here is string concatenation rather than arithmetic.
-		Assignrewardtext.text=string.Empty+Rewardalloted[Indexvalue]+UIcontrol.Extrabonus;
+		// The fail panel reuses the victory reward text objects. The reward and the headshot bonus
+		// are added as numbers before they become text; joined as strings, a reward of 100 and a
+		// bonus of 0 showed "1000".
+		Assignrewardtext.text=string.Empty+(Rewardalloted[Indexvalue]+UIcontrol.Extrabonus);
 		Assignbonustext.text=string.Empty+Bonusalloted[Indexvalue];
 		FAssignheadshottext.text=string.Empty+Noofheadshots;
 		FAssignkilledtext.text=string.Empty+Noofkilled;
