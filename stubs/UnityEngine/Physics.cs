@@ -189,6 +189,16 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+		/// <summary>The x/y bounds of a unit square on the object's transform (a default box).</summary>
+		internal void WorldBox (out Vector3 min, out Vector3 max)
+		{
+			min = Vector3.one * float.MaxValue; max = Vector3.one * float.MinValue;
+			for (int i = 0; i < 4; i++) {
+				Vector3 c = transform.TransformPoint (new Vector3 ((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, 0));
+				min = Vector3.Min (min, c); max = Vector3.Max (max, c);
+			}
+		}
 	}
 	public class BoxCollider2D : Collider2D { }
 
@@ -198,8 +208,9 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 		static readonly HashSet<int> ignoredLayerPairs = new HashSet<int> ();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>> ();
+		static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> touching2D = new HashSet<KeyValuePair<Collider2D, Collider2D>> ();
 
-		internal static void Clear () { ignoredLayerPairs.Clear (); touching.Clear (); }
+		internal static void Clear () { ignoredLayerPairs.Clear (); touching.Clear (); touching2D.Clear (); }
 
 		static IEnumerable<Collider> Colliders (int mask)
 		{
@@ -224,6 +235,7 @@ namespace UnityEngine
 			Vector3 dir = direction.normalized;
 			bool found = false;
 			foreach (Collider c in Colliders (layerMask)) {
+				if (Inside (c, origin)) continue;
 				if (c.Intersect (origin, dir, out float d, out Vector3 n) && d <= maxDistance && (!found || d < hit.distance)) {
 					hit = new RaycastHit { collider = c, distance = d, normal = n, point = origin + dir * d };
 					found = true;
@@ -236,10 +248,12 @@ namespace UnityEngine
 			var hits = new List<RaycastHit> ();
 			Vector3 dir = ray.direction.normalized;
 			foreach (Collider c in Colliders (layerMask))
-				if (c.Intersect (ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
+				if (!Inside (c, ray.origin) && c.Intersect (ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
 					hits.Add (new RaycastHit { collider = c, distance = d, normal = n, point = ray.origin + dir * d });
 			return hits.OrderBy (h => h.distance).ToArray ();
 		}
+		/// <summary>As in Unity, a ray does not hit a collider its origin lies inside.</summary>
+		static bool Inside (Collider c, Vector3 origin) { return (c.ClosestPoint (origin) - origin).sqrMagnitude < 1e-12f; }
 		public static bool Linecast (Vector3 start, Vector3 end) { return Linecast (start, end, out RaycastHit hit, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit) { return Linecast (start, end, out hit, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit, int layerMask) { return Raycast (start, end - start, out hit, (end - start).magnitude, layerMask); }
@@ -284,6 +298,37 @@ namespace UnityEngine
 				if (!now.Contains (pair) && pair.Key.Live && pair.Value.Live) Tell (pair, "OnTriggerExit");
 			touching.Clear ();
 			touching.UnionWith (now);
+			Simulate2D ();
+		}
+
+		/// <summary>The 2D forms: overlapping x/y boxes where one is a trigger (there is no Rigidbody2D here).</summary>
+		static void Simulate2D ()
+		{
+			var all = new List<Collider2D> ();
+			foreach (GameObject go in Simulation.Objects ())
+				foreach (Component c in go.components.ToArray ())
+					if (c is Collider2D c2 && c2.Live) all.Add (c2);
+			var now = new HashSet<KeyValuePair<Collider2D, Collider2D>> ();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++) {
+					Collider2D a = all[i], b = all[j];
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
+					a.WorldBox (out Vector3 amin, out Vector3 amax);
+					b.WorldBox (out Vector3 bmin, out Vector3 bmax);
+					if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y) continue;
+					now.Add (new KeyValuePair<Collider2D, Collider2D> (a, b));
+				}
+			foreach (var pair in now) Tell2D (pair, touching2D.Contains (pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+			foreach (var pair in touching2D)
+				if (!now.Contains (pair) && pair.Key.Live && pair.Value.Live) Tell2D (pair, "OnTriggerExit2D");
+			touching2D.Clear ();
+			touching2D.UnionWith (now);
+		}
+
+		static void Tell2D (KeyValuePair<Collider2D, Collider2D> pair, string callback)
+		{
+			if (pair.Key.Live) Messages.Deliver (pair.Key.gameObject, callback, pair.Value, true);
+			if (pair.Value.Live) Messages.Deliver (pair.Value.gameObject, callback, pair.Key, true);
 		}
 
 		static void Tell (KeyValuePair<Collider, Collider> pair, string callback)

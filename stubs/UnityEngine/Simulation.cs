@@ -157,8 +157,10 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && mb.awoken) Messages.CallIfPresent (mb, "OnDestroy");
 				c.destroyed = true;
 				c.gameObject.components.Remove (c);
-				Timers.Cancel (c.gameObject);
-				if (c is MonoBehaviour m) Coroutines.Stop (m, r => true);
+				if (c is MonoBehaviour m) {
+					Timers.Cancel (m, null);
+					Coroutines.Stop (m, r => true);
+				}
 			} else obj.destroyed = true;
 		}
 
