@@ -1,23 +1,24 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Upgradepage;
 
 /// <summary>The Levelcomplete scene: rewards, unlocking, failing and skipping a mission.</summary>
 public class LevelcompleteTests : Play
 {
 	public LevelcompleteTests ()
 	{
-		// Statics an earlier scene (or test) leaves behind.
 		InappAlert.levelFailVisits = 0;
-		InappAlert.upgradeVisits = 0;
-		UIcontrol.Extrabonus = 0;
-		Upgradepage.Isfromlevel = false;
+		Isfromlevel = false;
 		Pausescreen.Ismute = false;
 		Levelselection.Selectedthemenumber = 0;
 	}
 
+	static int Get (string key) { return PlayerPrefs.GetInt (key); }
+	static void Set (string key, int value) { PlayerPrefs.SetInt (key, value); }
+
 	/// <summary>What the level hands on, as UIcontrol.Showlevelcompleted/Showlevelfail set it.</summary>
-	static void Levelresult (string group, int level, int killed, int seconds, int headshots = 0)
+	static void Result (string group, int level, int killed, int seconds, int headshots = 0)
 	{
 		Checklevelstatus.Showgroup = group;
 		Levelselection.Selectedlevel = level;
@@ -27,59 +28,52 @@ public class LevelcompleteTests : Play
 		UIcontrol.Extrabonus = 100 * headshots;
 	}
 
+	static GameObject Button (string name, float x, float y) { return Button (name, new Vector3 (x, y, 10)); }
+
 	/// <summary>
-	/// The Levelcomplete scene: Checklevelstatus on its camera with the buttons it finds by name,
-	/// the hint under its panel, Storepage, InappAlert with one pack, LCHint, CountTimer and the
-	/// AdManager. Level n rewards 100n + 50 bonus; skipping level n costs 500n.
+	/// The scene: Checklevelstatus on its camera with the buttons it finds by name and the hint
+	/// under its panel, Storepage, InappAlert (one pack), LCHint, CountTimer, AdManager. Level n
+	/// rewards 100n + 50 bonus; skipping level n costs 500n.
 	/// </summary>
 	static Checklevelstatus Levelcomplete ()
 	{
 		Camera cam = MainCamera ();
-		var status = cam.gameObject.AddComponent<Checklevelstatus> ();
-		const int levels = 30;
-		status.Rewardalloted = Enumerable.Range (1, levels).Select (n => 100f * n).ToArray ();
-		status.Bonusalloted = Enumerable.Repeat (50f, levels).ToArray ();
-		status.Timebonusalloted = Enumerable.Repeat (20f, levels).ToArray ();
-		status.Skipcostalloted = Enumerable.Range (0, levels + 1).Select (n => 500f * n).ToArray ();
-		status.Levelobjectiveimg = Enumerable.Range (0, 25).Select (n => new Sprite ()).ToArray ();
-		status.Eliminateimgsgrp = Enumerable.Range (0, 4).Select (n => new Sprite ()).ToArray ();
-		status.Levelthemes = Enumerable.Range (0, 6).Select (n => new Sprite ()).ToArray ();
-		status.Levelcontinue = Button ("Levelcontinue", new Vector3 (0, -3, 10));
-		status.Continue = Button ("Continue", new Vector3 (-4, -3, 10));
-		status.FContinue = Button ("FContinue", new Vector3 (-4, -3, 10));
-		status.Fquit = Button ("Quit", new Vector3 (-4, 3, 10));
-		status.Beatclose = Button ("Beatclose", new Vector3 (-6, 0, 10));
-		status.Fskip = Button ("Skip", new Vector3 (4, -3, 10));
-		status.Fskip.AddComponent<SpriteRenderer> ();
-		status.Unlockalllevels = Button ("Unlockalllevls", new Vector3 (6, 3, 10));
-		status.Unlockallguns = Button ("Unlockallguns", new Vector3 (6, 0, 10));
-		var hint = new GameObject ("Hintimage").AddComponent<SpriteRenderer> ();
-		hint.transform.parent = new GameObject ("Hint").transform;
-		status.hintImage = hint;
-
+		var c = cam.gameObject.AddComponent<Checklevelstatus> ();
+		c.Rewardalloted = Enumerable.Range (1, 30).Select (n => 100f * n).ToArray ();
+		c.Bonusalloted = c.Timebonusalloted = Enumerable.Repeat (50f, 30).ToArray ();
+		c.Skipcostalloted = Enumerable.Range (0, 31).Select (n => 500f * n).ToArray ();
+		c.Levelobjectiveimg = Enumerable.Range (0, 25).Select (n => new Sprite ()).ToArray ();
+		c.Eliminateimgsgrp = c.Levelthemes = Enumerable.Range (0, 6).Select (n => new Sprite ()).ToArray ();
+		c.Levelcontinue = Button ("Levelcontinue", 0, -3);
+		c.Continue = Button ("Continue", -4, -3);
+		c.FContinue = Button ("FContinue", -4, -3);
+		c.Fquit = Button ("Quit", -4, 3);
+		c.Beatclose = Button ("Beatclose", -6, 0);
+		c.Fskip = Button ("Skip", 4, -3);
+		c.Fskip.AddComponent<SpriteRenderer> ();
+		c.Unlockalllevels = Button ("Unlockalllevls", 6, 3);
+		c.Unlockallguns = Button ("Unlockallguns", 6, 0);
+		c.hintImage = new GameObject ("Hintimage").AddComponent<SpriteRenderer> ();
+		c.hintImage.transform.parent = new GameObject ("Hint").transform;
 		Make ("Store", typeof (Storepage)).GetComponent<Storepage> ().Cam = cam.gameObject;
-		var alert = Make ("InappAlert", typeof (InappAlert)).GetComponent<InappAlert> ();
-		alert.packs = new[] { new GameObject ("Pack1") };
+		Make ("InappAlert", typeof (InappAlert)).GetComponent<InappAlert> ().packs = new[] { new GameObject ("Pack1") };
 		Make ("LCHint", typeof (LCHint));
 		Make ("CountTimer", typeof (CountTimer));
 		Make ("AdManager", typeof (AdManager));
 		Simulation.Step ();
-		return status;
+		return c;
 	}
 
-	static string Cashtext (Checklevelstatus status)
-	{
-		return status.Cashbtn.transform.Find ("Cashtext").GetComponent<TextMesh> ().text;
-	}
+	static string Cashtext (Checklevelstatus c) { return c.Cashbtn.transform.Find ("Cashtext").GetComponent<TextMesh> ().text; }
 
 	/// <summary>The victory page, then the results once its continue button is there.</summary>
 	static Checklevelstatus Results ()
 	{
-		Checklevelstatus status = Levelcomplete ();
+		Checklevelstatus c = Levelcomplete ();
 		Seconds (3);
-		Tap (status.Levelcontinue);
+		Tap (c.Levelcontinue);
 		Seconds (1);
-		return status;
+		return c;
 	}
 
 	// ---- 1. Mission complete --------------------------------------------------------------------
@@ -87,44 +81,42 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void MissionCompleteShowsVictoryThenPaysTheRewardAddsEnergyAndUnlocksTheNextLevel ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Earnedcash, 1000);
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 3);
-		PlayerPrefs.SetInt ("GameLifes", 4);
-		PlayerPrefs.SetInt (Upgradepage.Failcount, 2);
-		Levelresult ("Levelcomplete", 3, 5, 125, 2);
-
-		Checklevelstatus status = Levelcomplete ();
-		Assert.True (status.Isvictoryshow);
-		Assert.True (status.Victoryset.activeSelf);
-		Assert.False (status.Failgroup.activeSelf);
-		Assert.Equal (0, PlayerPrefs.GetInt (Upgradepage.Failcount));
-		Assert.Equal ("1000", Cashtext (status));
+		Set (Earnedcash, 1000);
+		Set (Levelsunlocked, 3);
+		Set ("GameLifes", 4);
+		Set (Failcount, 2);
+		Result ("Levelcomplete", 3, 5, 125, 2);
+		Checklevelstatus c = Levelcomplete ();
+		Assert.True (c.Isvictoryshow);
+		Assert.True (c.Victoryset.activeSelf);
+		Assert.False (c.Failgroup.activeSelf);
+		Assert.Equal (0, Get (Failcount));
+		Assert.Equal ("1000", Cashtext (c));
 
 		Seconds (3);
-		Tap (status.Levelcontinue);
+		Tap (c.Levelcontinue);
 		Seconds (1);
-		Assert.False (status.Isvictoryshow);
-		Assert.Equal (1350, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
-		Assert.Equal ("1350", Cashtext (status));
-		Assert.Equal ("300", status.Assignrewardtext.text);
-		Assert.Equal ("50", status.Assignbonustext.text);
-		Assert.Equal ("5", status.Assignkilledtext.text);
-		Assert.Equal ("2", status.Assignheadshottext.text);
-		Assert.Equal ("2 : 5", status.Assigndurationtext.text);
-		Assert.Equal (5, PlayerPrefs.GetInt ("GameLifes"));
-		Assert.Equal (4, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
+		Assert.False (c.Isvictoryshow);
+		Assert.Equal (1350, Get (Earnedcash));
+		Assert.Equal ("1350", Cashtext (c));
+		Assert.Equal ("300", c.Assignrewardtext.text);
+		Assert.Equal ("50", c.Assignbonustext.text);
+		Assert.Equal ("5", c.Assignkilledtext.text);
+		Assert.Equal ("2", c.Assignheadshottext.text);
+		Assert.Equal ("2 : 5", c.Assigndurationtext.text);
+		Assert.Equal (5, Get ("GameLifes"));
+		Assert.Equal (4, Get (Levelsunlocked));
 		NoScriptErrors ();
 	}
 
 	[Fact]
 	public void ReplayingAnOlderLevelPaysButUnlocksNothing ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Earnedcash, 0);
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 5);
-		Levelresult ("Levelcomplete", 2, 4, 30);
+		Set (Levelsunlocked, 5);
+		Result ("Levelcomplete", 2, 4, 30);
 		Results ();
-		Assert.Equal (250, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
-		Assert.Equal (5, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
+		Assert.Equal (250, Get (Earnedcash));
+		Assert.Equal (5, Get (Levelsunlocked));
 		NoScriptErrors ();
 	}
 
@@ -133,24 +125,22 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void ContinueGoesToTheMenuThroughLoadingAfterASecondAsComingFromALevel ()
 	{
-		Levelresult ("Levelcomplete", 1, 3, 60);
-		Checklevelstatus status = Results ();
-		Tap (status.Continue);
+		Result ("Levelcomplete", 1, 3, 60);
+		Tap (Results ().Continue);
 		Seconds (0.9f);
 		Assert.Empty (Loaded);
 		Seconds (0.2f);
 		Assert.Equal (new[] { "Loading" }, Loaded);
 		Assert.Equal ("Menu", Loading.Levelname);
-		Assert.True (Upgradepage.Isfromlevel);
+		Assert.True (Isfromlevel);
 		NoScriptErrors ();
 	}
 
 	[Fact]
 	public void BeatcloseAlsoGoesToTheMenu ()
 	{
-		Levelresult ("Levelcomplete", 1, 3, 60);
-		Checklevelstatus status = Results ();
-		Tap (status.Beatclose);
+		Result ("Levelcomplete", 1, 3, 60);
+		Tap (Results ().Beatclose);
 		Seconds (1.1f);
 		Assert.Equal (new[] { "Loading" }, Loaded);
 		Assert.Equal ("Menu", Loading.Levelname);
@@ -160,14 +150,14 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void QuitOnTheFailPageGoesToTheMenuAsNotComingFromALevel ()
 	{
-		Levelresult ("Levelfail", 1, 0, 10);
-		Checklevelstatus status = Levelcomplete ();
+		Result ("Levelfail", 1, 0, 10);
+		Checklevelstatus c = Levelcomplete ();
 		Seconds (3);
-		Tap (status.Fquit);
+		Tap (c.Fquit);
 		Seconds (1.1f);
 		Assert.Equal (new[] { "Loading" }, Loaded);
 		Assert.Equal ("Menu", Loading.Levelname);
-		Assert.False (Upgradepage.Isfromlevel);
+		Assert.False (Isfromlevel);
 		NoScriptErrors ();
 	}
 
@@ -176,22 +166,20 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void MissionFailedShowsKillsTimeAndHintCountsTheFailAndOffersTheInappAlertOnTheThirdFail ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Failcount, 2);
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 4);
+		Set (Failcount, 2);
+		Set (Levelsunlocked, 4);
 		InappAlert.levelFailVisits = 2;   // two fail screens earlier in this session
-		Levelresult ("Levelfail", 4, 2, 65, 2);
-
-		Checklevelstatus status = Levelcomplete ();
+		Result ("Levelfail", 4, 2, 65, 2);
+		Checklevelstatus c = Levelcomplete ();
 		Seconds (3);
-		Assert.True (status.Failgroup.activeSelf);
-		Assert.False (status.Completegroup.activeSelf);
-		Assert.Equal ("2", status.FAssignkilledtext.text);
-		Assert.Equal ("1 : 5", status.FAssigndurationtext.text);
-		Assert.Equal (3, PlayerPrefs.GetInt (Upgradepage.Failcount));
-		// Reward 400 and the 200 headshot bonus, added as numbers.
-		Assert.Equal ("600", status.Assignrewardtext.text);
-		Assert.Same (LCHint.Instance.silencer, status.hintImage.sprite);
-		Assert.Equal (LCHint.discriptions[0], status.hintTxt.text);
+		Assert.True (c.Failgroup.activeSelf);
+		Assert.False (c.Completegroup.activeSelf);
+		Assert.Equal ("2", c.FAssignkilledtext.text);
+		Assert.Equal ("1 : 5", c.FAssigndurationtext.text);
+		Assert.Equal (3, Get (Failcount));
+		Assert.Equal ("600", c.Assignrewardtext.text);   // reward 400 and the 200 headshot bonus
+		Assert.Same (LCHint.Instance.silencer, c.hintImage.sprite);
+		Assert.Equal (LCHint.discriptions[0], c.hintTxt.text);
 		Assert.True (InappAlert.Instance.gameObject.activeSelf);
 		Assert.Equal (0, InappAlert.levelFailVisits);
 		NoScriptErrors ();
@@ -200,7 +188,7 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void TheFirstFailOfASessionShowsNoInappAlert ()
 	{
-		Levelresult ("Levelfail", 1, 0, 10);
+		Result ("Levelfail", 1, 0, 10);
 		Levelcomplete ();
 		Seconds (3);
 		Assert.False (InappAlert.Instance.gameObject.activeSelf);
@@ -214,11 +202,11 @@ public class LevelcompleteTests : Play
 	[InlineData (9, 1)]    // any other level: armour
 	public void TheFailHintFitsTheLevel (int level, int hint)
 	{
-		Levelresult ("Levelfail", level, 0, 10);
-		Checklevelstatus status = Levelcomplete ();
+		Result ("Levelfail", level, 0, 10);
+		Checklevelstatus c = Levelcomplete ();
 		Sprite[] sprites = { LCHint.Instance.silencer, LCHint.Instance.armour, LCHint.Instance.bombBarel };
-		Assert.Same (sprites[hint], status.hintImage.sprite);
-		Assert.Equal (LCHint.discriptions[hint], status.hintTxt.text);
+		Assert.Same (sprites[hint], c.hintImage.sprite);
+		Assert.Equal (LCHint.discriptions[hint], c.hintTxt.text);
 		NoScriptErrors ();
 	}
 
@@ -227,19 +215,19 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void SkipWithEnoughCashTakesTheCostUnlocksTheNextLevelAndDimsTheButton ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Earnedcash, 5000);
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 6);
-		Levelresult ("Levelfail", 6, 1, 20);
-		Checklevelstatus status = Levelcomplete ();
-		Assert.Equal ("3000 to skip this mission.", status.Assignamounttoskip.text);
+		Set (Earnedcash, 5000);
+		Set (Levelsunlocked, 6);
+		Result ("Levelfail", 6, 1, 20);
+		Checklevelstatus c = Levelcomplete ();
+		Assert.Equal ("3000 to skip this mission.", c.Assignamounttoskip.text);
 		Seconds (3);
-		Tap (status.Fskip);
+		Tap (c.Fskip);
 		Seconds (0.5f);
-		Assert.Equal (2000, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
-		Assert.Equal (7, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
-		Assert.Equal ("2000", Cashtext (status));
-		Assert.False (status.Fskip.GetComponent<BoxCollider> ().enabled);
-		Assert.Equal (0.3f, status.Fskip.GetComponent<SpriteRenderer> ().color.a, 3);
+		Assert.Equal (2000, Get (Earnedcash));
+		Assert.Equal (7, Get (Levelsunlocked));
+		Assert.Equal ("2000", Cashtext (c));
+		Assert.False (c.Fskip.GetComponent<BoxCollider> ().enabled);
+		Assert.Equal (0.3f, c.Fskip.GetComponent<SpriteRenderer> ().color.a, 3);
 		Assert.Empty (Loaded);
 		NoScriptErrors ();
 	}
@@ -247,26 +235,25 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void SkipWithTooLittleCashOffersTheCoinPackAndChangesNothing ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Earnedcash, 1000);
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 6);
-		Levelresult ("Levelfail", 6, 1, 20);
-		Checklevelstatus status = Levelcomplete ();
+		Set (Earnedcash, 1000);
+		Set (Levelsunlocked, 6);
+		Result ("Levelfail", 6, 1, 20);
+		Checklevelstatus c = Levelcomplete ();
 		Seconds (3);
-		Tap (status.Fskip);
+		Tap (c.Fskip);
 		Assert.Contains ("GoogleIAB.purchaseProduct coins_pack_6: unpaid", Debug.Messages);
-		Assert.Equal (1000, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
-		Assert.Equal (6, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
-		Assert.True (status.Fskip.GetComponent<BoxCollider> ().enabled);
+		Assert.Equal (1000, Get (Earnedcash));
+		Assert.Equal (6, Get (Levelsunlocked));
+		Assert.True (c.Fskip.GetComponent<BoxCollider> ().enabled);
 		NoScriptErrors ();
 	}
 
 	[Fact]
 	public void SkipIsOfferedOnlyOnTheNewestLevel ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 6);
-		Levelresult ("Levelfail", 5, 1, 20);
-		Checklevelstatus status = Levelcomplete ();
-		Assert.False (status.Fskip.activeSelf);
+		Set (Levelsunlocked, 6);
+		Result ("Levelfail", 5, 1, 20);
+		Assert.False (Levelcomplete ().Fskip.activeSelf);
 		NoScriptErrors ();
 	}
 
@@ -275,36 +262,34 @@ public class LevelcompleteTests : Play
 	[Fact]
 	public void UnlockAllButtonsHandThePurchaseToTheStoreAndUnpaidNothingUnlocks ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 3);
-		PlayerPrefs.SetString (Upgradepage.Snippergunsunlocked, "100000");
-		PlayerPrefs.SetString (Upgradepage.Puchasealllevels, "false");
-		PlayerPrefs.SetString (Upgradepage.Puchaseallguns, "false");
-		Levelresult ("Levelcomplete", 1, 3, 60);
-		Checklevelstatus status = Results ();
-		Tap (status.Unlockalllevels);
-		Tap (status.Unlockallguns);
+		Set (Levelsunlocked, 3);
+		PlayerPrefs.SetString (Snippergunsunlocked, "100000");
+		Result ("Levelcomplete", 1, 3, 60);
+		Checklevelstatus c = Results ();
+		Tap (c.Unlockalllevels);
+		Tap (c.Unlockallguns);
 		Assert.Contains ("GoogleIAB.purchaseProduct unlock_all_levels: unpaid", Debug.Messages);
 		Assert.Contains ("GoogleIAB.purchaseProduct unlock_all_guns: unpaid", Debug.Messages);
-		Assert.Equal (3, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
-		Assert.Equal ("100000", PlayerPrefs.GetString (Upgradepage.Snippergunsunlocked));
-		Assert.Equal ("false", PlayerPrefs.GetString (Upgradepage.Puchasealllevels));
-		Assert.True (status.Unlockalllevels.activeSelf);
-		Assert.True (status.Unlockallguns.activeSelf);
+		Assert.Equal (3, Get (Levelsunlocked));
+		Assert.Equal ("100000", PlayerPrefs.GetString (Snippergunsunlocked));
+		Assert.NotEqual ("true", PlayerPrefs.GetString (Puchasealllevels));
+		Assert.True (c.Unlockalllevels.activeSelf);
+		Assert.True (c.Unlockallguns.activeSelf);
 		NoScriptErrors ();
 	}
 
 	[Fact]
 	public void AnApprovedUnlockAllLevelsUnlocksThemAndHidesItsButton ()
 	{
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, 3);
-		Levelresult ("Levelfail", 1, 0, 10);
-		Checklevelstatus status = Levelcomplete ();
+		Set (Levelsunlocked, 3);
+		Result ("Levelfail", 1, 0, 10);
+		Checklevelstatus c = Levelcomplete ();
 		Seconds (3);
 		GoogleIAB.TestApproveNext ();
-		Tap (status.Unlockalllevels);
-		Assert.Equal (100, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
-		Assert.False (status.Unlockalllevels.activeSelf);
-		Assert.True (status.Unlockallguns.activeSelf);
+		Tap (c.Unlockalllevels);
+		Assert.Equal (100, Get (Levelsunlocked));
+		Assert.False (c.Unlockalllevels.activeSelf);
+		Assert.True (c.Unlockallguns.activeSelf);
 		NoScriptErrors ();
 	}
 
@@ -314,15 +299,15 @@ public class LevelcompleteTests : Play
 	[InlineData (4, "false", "100000", "100000", "true", true, false)]      // guns bought
 	public void UnlockAllButtonsHideOnceEverythingIsUnlockedOrBought (int levels, string levelsbought, string snipers, string assaults, string gunsbought, bool levelsshown, bool gunsshown)
 	{
-		PlayerPrefs.SetInt (Upgradepage.Levelsunlocked, levels);
-		PlayerPrefs.SetString (Upgradepage.Puchasealllevels, levelsbought);
-		PlayerPrefs.SetString (Upgradepage.Snippergunsunlocked, snipers);
-		PlayerPrefs.SetString (Upgradepage.Assaultgunsunlocked, assaults);
-		PlayerPrefs.SetString (Upgradepage.Puchaseallguns, gunsbought);
-		Levelresult ("Levelcomplete", 1, 3, 60);
-		Checklevelstatus status = Levelcomplete ();
-		Assert.Equal (levelsshown, status.Unlockalllevels.activeSelf);
-		Assert.Equal (gunsshown, status.Unlockallguns.activeSelf);
+		Set (Levelsunlocked, levels);
+		PlayerPrefs.SetString (Puchasealllevels, levelsbought);
+		PlayerPrefs.SetString (Snippergunsunlocked, snipers);
+		PlayerPrefs.SetString (Assaultgunsunlocked, assaults);
+		PlayerPrefs.SetString (Puchaseallguns, gunsbought);
+		Result ("Levelcomplete", 1, 3, 60);
+		Checklevelstatus c = Levelcomplete ();
+		Assert.Equal (levelsshown, c.Unlockalllevels.activeSelf);
+		Assert.Equal (gunsshown, c.Unlockallguns.activeSelf);
 		NoScriptErrors ();
 	}
 }
