@@ -514,8 +514,7 @@ public class Checklevelstatus : MonoBehaviour
 		Debug.Log("Devtm Levefail");
 		
 		// The fail panel reuses the victory reward text objects. The reward and the headshot bonus
-		// are added as numbers before they become text; joined as strings, a reward of 100 and a
-		// bonus of 0 showed "1000".
+		// are added as numbers before they become text.
 		Assignrewardtext.text=string.Empty+(Rewardalloted[Indexvalue]+UIcontrol.Extrabonus);
 		Assignbonustext.text=string.Empty+Bonusalloted[Indexvalue];
 		FAssignheadshottext.text=string.Empty+Noofheadshots;

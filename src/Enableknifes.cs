@@ -78,8 +78,6 @@ public class Enableknifes : MonoBehaviour {
 			Enablebombset.Mee.Towardsposition=Positiontospot;
 			if(UIcontrol.Targetobjecttotrace.GetComponent<Checktargetposition>().Targetobj.GetComponent<MoveAI>())
 			{
-				// Mended: this tested Playerstate, which never holds "Sit" (MoveAI keeps it in
-				// Shootingstatus), so sitting targets were aimed at as if standing.
 				if(UIcontrol.Targetobjecttotrace.GetComponent<Checktargetposition>().Targetobj.GetComponent<MoveAI>().Shootingstatus=="Sit")
 				{
 					// Sitting targets keep the raw height. Other targets are aimed 0.25 units

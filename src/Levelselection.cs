@@ -147,8 +147,7 @@ public class Levelselection : MonoBehaviour {
 					showcount = 2;
 					Invoke("Showloadingnow", 0.0f);
 					Invoke("Shownow", 1.5f);
-					// Mended: the popup that StandOnLevel schedules 3 s after the map opens stayed
-					// pending, so Back within those 3 s opened it over the main menu.
+					// The popup StandOnLevel schedules must not open over the main menu.
 					CancelInvoke("Shownowpopup");
 					Buttonanim(hit.transform.gameObject);
 					Menusounds.Mee.Stopall(2f);

@@ -1200,8 +1200,6 @@ public class UIcontrol : MonoBehaviour {
 	{
 		if(Helipadobj && Helipadobj.activeSelf && !Pausescreen.Ismute)
 		{
-			// Mended: the outside sound played the Heliinside clip, so the declared Helioutside
-			// clip was never heard; it plays the outside clip now.
 			Helipadobj.GetComponent<AudioSource>().clip=Helioutside;
 			Helipadobj.GetComponent<AudioSource>().Play();
 		}
