@@ -67,9 +67,9 @@ public class Disablenewbullet : MonoBehaviour {
 			
 			}
 		}
-		// Random.Range with ints excludes 4, so only Tex[1] to Tex[3] are used and Tex[0] never
-		// shows.
-		Ingamebullet.transform.GetComponent<Renderer> ().material.mainTexture = Tex [Random.Range (1, 4)];
+		// Mended: Random.Range (1, 4) never picked Tex[0], the first of the four tracer textures
+		// loaded above; the range now covers all four.
+		Ingamebullet.transform.GetComponent<Renderer> ().material.mainTexture = Tex [Random.Range (0, 4)];
 		// The visible tracer lasts a quarter second.
 		Invoke ("Makedisable", .25f);
 		BoxCollider boxCollider = GetComponent<BoxCollider> ();

@@ -1302,10 +1302,9 @@ public class MoveAI : MonoBehaviour
 		}
 		if (Changewaypoint.Count > 0)
 		{
-			// The int overload of Random.Range excludes its upper bound, so with Count - 1 the
-			// last candidate is never picked. With one candidate the range is (0, 0) and index 0
-			// is returned.
-			Newmovepoint = Changewaypoint[UnityEngine.Random.Range(0, Changewaypoint.Count - 1)];
+			// Mended: the int Random.Range excludes its top, so Count - 1 never picked the last
+			// candidate; the whole list is used, as the other waypoint choices in this file do.
+			Newmovepoint = Changewaypoint[UnityEngine.Random.Range(0, Changewaypoint.Count)];
 		}
 		// If no waypoint passed the filters, Newmovepoint keeps its previous value. If no waypoint
 		// was ever chosen it is still null and this line throws.

@@ -254,7 +254,9 @@ public class Sniper : MonoBehaviour
         // Reload's own flag keeps a second reload from starting.
         if (bulletsLeft <= 0 && bulletsLeft == 0)
         {
-            OutOfAmmo();
+            // Mended: OutOfAmmo is a coroutine, and a plain call only made its iterator, so the
+            // empty-magazine click never played; it is started as a coroutine.
+            StartCoroutine(OutOfAmmo());
             StartCoroutine(Reload());
         }
     }
@@ -408,7 +410,8 @@ public class Sniper : MonoBehaviour
         {
             if (bulletsLeft == 0)
             {
-                OutOfAmmo();
+                // Mended: started as a coroutine, as in LateUpdate, so the click plays.
+                StartCoroutine(OutOfAmmo());
                 StartCoroutine(Reload());
 
 
@@ -435,7 +438,8 @@ public class Sniper : MonoBehaviour
         {
             if (bulletsLeft <= 0)
             {
-                OutOfAmmo();
+                // Mended: started as a coroutine, as in LateUpdate, so the click plays.
+                StartCoroutine(OutOfAmmo());
             }
             return;
         }
