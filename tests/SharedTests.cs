@@ -77,6 +77,7 @@ public class SharedTests : Play
 		page.Levelobjectiveimg = new Sprite[25];
 		page.Eliminateimgsgrp = new Sprite[4];
 		page.Levelthemes = new Sprite[1];
+		Levelselection.Selectedthemenumber = 0;
 		Simulation.Step ();
 		Assert.False (page.shareOnNextBtn);
 
