@@ -224,6 +224,7 @@ namespace UnityEngine
 			Vector3 dir = direction.normalized;
 			bool found = false;
 			foreach (Collider c in Colliders (layerMask)) {
+				if (StartsInside (c, origin)) continue;
 				if (c.Intersect (origin, dir, out float d, out Vector3 n) && d <= maxDistance && (!found || d < hit.distance)) {
 					hit = new RaycastHit { collider = c, distance = d, normal = n, point = origin + dir * d };
 					found = true;
@@ -236,10 +237,12 @@ namespace UnityEngine
 			var hits = new List<RaycastHit> ();
 			Vector3 dir = ray.direction.normalized;
 			foreach (Collider c in Colliders (layerMask))
-				if (c.Intersect (ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
+				if (!StartsInside (c, ray.origin) && c.Intersect (ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
 					hits.Add (new RaycastHit { collider = c, distance = d, normal = n, point = ray.origin + dir * d });
 			return hits.OrderBy (h => h.distance).ToArray ();
 		}
+		/// <summary>As in Unity, a ray does not hit a collider it starts inside.</summary>
+		static bool StartsInside (Collider c, Vector3 origin) { return (c.ClosestPoint (origin) - origin).sqrMagnitude < 1e-8f; }
 		public static bool Linecast (Vector3 start, Vector3 end) { return Linecast (start, end, out RaycastHit hit, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit) { return Linecast (start, end, out hit, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit, int layerMask) { return Raycast (start, end - start, out hit, (end - start).magnitude, layerMask); }
@@ -269,6 +272,8 @@ namespace UnityEngine
 					Collider a = all[i], b = all[j];
 					if (!(a.isTrigger || b.isTrigger) || !(Moves (a) || Moves (b))) continue;
 					if (a.gameObject == b.gameObject) continue;
+					// Colliders of one rigidbody are one body: they never touch each other.
+					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
 					int key = Math.Min (a.gameObject.layer, b.gameObject.layer) * 32 + Math.Max (a.gameObject.layer, b.gameObject.layer);
 					if (ignoredLayerPairs.Contains (key)) continue;
 					a.WorldBox (out Vector3 amin, out Vector3 amax);

@@ -1,0 +1,397 @@
+using System;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+/// <summary>The level's world objects: moving, mission points, hostages, helicopter, road bombs, barrels, kill camera.</summary>
+public class WorldTests : Play
+{
+	public WorldTests ()
+	{
+		// What the menus and the previous level leave behind: level 3 (not sniper mode), the
+		// default sniper with its upgrade values, full health, and statics back at their start.
+		Leveltarget.xmlDoc = null;
+		Levelselection.Selectedlevel = 3;
+		Upgradepage.Selectedsnipergun = 7;
+		Sniper.Powervalue = 50; Sniper.Magazinesvalue = 10; Sniper.Scopevalue = 10;
+		Player.Availableinitialhealth = 100; Player.Availablearmorhealth = 0;
+		Vehicle.Isstop = false; Camrotate.Diff = 0; Disablebullet.Collisionobj = null; Pausescreen.Ismute = false;
+		UnityEngine.Random.InitState (7);
+	}
+
+	// ---- Scene builders ----------------------------------------------------------------------
+
+	/// <summary>An object with the scripts added while it is inactive, so fields set in 'set' are there for Awake.</summary>
+	static T Add<T> (string name, Vector3 pos, Action<T> set = null, Transform parent = null) where T : Component
+	{
+		var go = new GameObject (name);
+		go.SetActive (false);
+		if (parent != null) go.transform.parent = parent;
+		go.transform.position = pos;
+		T c = go.AddComponent<T> ();
+		set?.Invoke (c);
+		go.SetActive (true);
+		return c;
+	}
+
+	static GameObject Obj (string name, Vector3 pos, Transform parent = null, string tag = "Untagged")
+	{
+		var go = new GameObject (name) { tag = tag };
+		if (parent != null) go.transform.parent = parent;
+		go.transform.position = pos;
+		return go;
+	}
+
+	static T Box<T> (GameObject go, bool trigger, float size = 1f) where T : Collider
+	{
+		T c = go.AddComponent<T> ();
+		c.isTrigger = trigger;
+		if (c is BoxCollider b) b.size = Vector3.one * size;
+		return c;
+	}
+
+	/// <summary>
+	/// The level every job plays in: mission data, the UI (its camera far off at x 1000 with the
+	/// intro's Ok button and a Fire button), the waypoints, and the player at the origin facing +z
+	/// with the follow camera behind. With a gun, the scope rig aims straight ahead along +z.
+	/// </summary>
+	static void Level (bool gun = false)
+	{
+		Make ("Leveltarget", typeof (Leveltarget)).GetComponent<Leveltarget> ().Helicopterenemy = null;
+		GameObject level = Obj ("Level", Vector3.zero);
+		Add<Checkwaypoints> ("Waypoints", Vector3.zero, null, level.transform);
+		Obj ("Cube1", new Vector3 (10, 0, 15), Checkwaypoints.Mee.transform);
+		Make ("Changeweapon", typeof (Changeweapon));
+		UIcontrol ui = Make ("UIsetup", typeof (UIcontrol)).GetComponent<UIcontrol> ();
+		ui.Cam.transform.position = new Vector3 (1000, 0, 0);
+		ui.Initialtext.transform.position = new Vector3 (1000, 0, 0);
+		Button ("Okbtn", new Vector3 (1000, 0, 10), ui.Initialtext.transform);
+		Button ("Fire", new Vector3 (1000, -3, 10));
+
+		var pl = new GameObject ("Player") { tag = "Player", layer = 11 };
+		pl.AddComponent<NavMeshAgent> ();
+		pl.AddComponent<CapsuleCollider> ();
+		pl.AddComponent<AIMOVE> ();
+		Player p = pl.AddComponent<Player> ();
+		p.Campos = new[] { Obj ("Campos", new Vector3 (0.75f, 1, -4), pl.transform) };
+		Make ("Playersounds", typeof (Playersounds));
+		GameObject cam = Obj ("Main Camera", new Vector3 (0.75f, 0.3f, -5), null, "MainCamera");
+		cam.AddComponent<Camera> ();
+		cam.AddComponent<Camfollow> ();
+		cam.AddComponent<Movetothis> ().Cam = cam.GetComponent<Camera> ();
+		p.Maincam = cam;
+		if (!gun) return;
+
+		GameObject fps = Obj ("Fpssetup", Vector3.zero);
+		GameObject wcam = Obj ("Weapon Camera", Vector3.zero, fps.transform, "WeaponCamera");
+		wcam.AddComponent<Camera> ();
+		GameObject aim = Obj ("Cameraweapon", Vector3.zero, wcam.transform, "Cameraweapon");
+		aim.AddComponent<Camera> ();
+		Sniper s = Add<Sniper> ("Sniper", Vector3.zero, null, aim.transform);
+		s.kickUpside = s.kickSideways = 0;
+		p.Fpssetup = fps;
+
+		// The kill camera: a round flying along its right axis, which points where the scope aims,
+		// and the camera that trails it.
+		GameObject rig = Hidden ("Followbulletsetup", Vector3.zero);
+		rig.transform.parent = aim.transform;
+		Rigidbody round = Add<Rigidbody> ("Round", new Vector3 (0, 0, 2), r => {
+			r.transform.rotation = Quaternion.Euler (0, -90, 0);
+			Box<BoxCollider> (r.gameObject, true).size = new Vector3 (2, 2, 1);
+			r.gameObject.AddComponent<Disablebullet> ();
+		}, rig.transform);
+		// The round's tip looks ahead: its down axis along the flight, its long box across it.
+		GameObject bullet = Obj ("Bullet", round.transform.position, round.transform);
+		bullet.transform.rotation = Quaternion.LookRotation (round.transform.forward, -round.transform.right);
+		bullet.AddComponent<MeshRenderer> ();
+		Box<BoxCollider> (bullet, true);
+		bullet.AddComponent<Disablebulletnow> ();
+		GameObject tip = Obj ("Bulletobj", round.transform.position, bullet.transform);
+		tip.AddComponent<MeshRenderer> ();
+		Add<Camera> ("Bulletcam", new Vector3 (0.5f, 0.3f, -1), c => {
+			Followbullet f = c.gameObject.AddComponent<Followbullet> ();
+			f.Target = round.gameObject; f.Bulletobj = tip;
+			f.Guns = Slots (new GameObject ("Gun7")); f.Finalbullets = Slots (new GameObject ("Bullet7"));
+		}, rig.transform);
+		p.Followbulletsetup = rig;
+		Make ("Weaponmanager", typeof (Weaponmanager)).GetComponent<Weaponmanager> ().Weapons = Slots (s.gameObject);
+	}
+
+	/// <summary>
+	/// An enemy as the level has it: body (tag Enemy, layer 9) with its AI, shooting and kill
+	/// handling, a head (Enemyhead) with its checker, the animated model, the gun and the muzzle.
+	/// </summary>
+	static MoveAI Enemy (string name, Vector3 pos, Action<MoveAI> set = null)
+	{
+		return Add<MoveAI> (name, pos, m => {
+			GameObject e = m.gameObject;
+			e.tag = "Enemy"; e.layer = 9;
+			e.AddComponent<NavMeshAgent> ();
+			e.AddComponent<CapsuleCollider> ();
+			AIshoot shoot = e.AddComponent<AIshoot> ();
+			shoot.Bulletefftct.AddComponent<AIbulletdisable> ();
+			shoot.Shootpostion = Obj ("Muzzle", pos + new Vector3 (0, 0.5f, 0.6f), e.transform);
+			m.Playeranim = Obj ("Model", pos, e.transform).AddComponent<Animator> ();
+			m.Playeranim.gameObject.AddComponent<BoxCollider> ();
+			m.Playeranim.gameObject.AddComponent<Rigidbody> ().isKinematic = true;
+			Transform bone = m.Playeranim.transform;
+			foreach (string b in new[] { "Hips", "Spine", "Neck", "Head" }) bone = Obj (b, pos + Vector3.up * 0.8f, bone).transform;
+			bone.tag = "Enemyhead";
+			bone.gameObject.AddComponent<SphereCollider> ().radius = 0.25f;
+			m.Headobj = Obj ("Headbone", bone.position, bone);
+			GameObject checker = Add<Enemychecker> ("Enemychecker", bone.position, null, bone).gameObject;
+			Box<SphereCollider> (checker, true).radius = 0.5f;
+			e.AddComponent<DisableplayerAI> ().Enemycheckerobj = checker;
+			m.Gunobject = Obj ("Gun", pos, e.transform);
+			m.Gunobject.AddComponent<BoxCollider> ().enabled = false;
+			Obj ("GunShootingStand", pos, m.Gunobject.transform);
+			m.Stayhere = true;
+			set?.Invoke (m);
+		});
+	}
+
+	/// <summary>The eight gun slots, the level's sniper in slot 7.</summary>
+	static GameObject[] Slots (GameObject seventh)
+	{
+		var slots = new GameObject[8];
+		for (int i = 0; i < 8; i++) slots[i] = i == 7 ? seventh : new GameObject ("Slot" + i);
+		return slots;
+	}
+
+	/// <summary>The mission text pauses the level at 5.75 s until the player taps its Ok button.</summary>
+	static void Intro ()
+	{
+		Seconds (6);
+		Touch (UIcontrol.Mee.Initialtext.transform.Find ("Okbtn").gameObject);
+	}
+
+	/// <summary>A touch on a UI button, seen through UIcontrol's camera.</summary>
+	static void Touch (GameObject button)
+	{
+		Input.SetTouches (new Touch { phase = TouchPhase.Began, position = UIcontrol.Mee.Cam.WorldToScreenPoint (button.transform.position) });
+		Simulation.Step ();
+	}
+
+	/// <summary>Fire: the first tap brings up the scope, the next one shoots.</summary>
+	static void Shoot ()
+	{
+		GameObject fire = GameObject.Find ("Fire");
+		if (!Player.Mee.Fpssetup.activeSelf) {
+			Touch (fire);
+			Seconds (2);
+		}
+		Touch (fire);
+	}
+
+	/// <summary>A move point: tagged, with its arrow, as a trigger the player walks into.</summary>
+	static Disablecollider Point (string name, Vector3 pos, Transform parent = null, string tag = "CanmoveLeft")
+	{
+		return Add<Disablecollider> (name, pos, d => {
+			d.tag = tag; d.Times = 1; Box<BoxCollider> (d.gameObject, true, 3);
+			d.Bombobj = d.Nextpointtogo = d.Explosionobj = d.Cameraobj = null;
+		}, parent);
+	}
+
+	void Levelended (string group)
+	{
+		Assert.Equal (new[] { "Levelcomplete" }, Loaded);
+		Assert.Equal (group, Checklevelstatus.Showgroup);
+	}
+
+	// ---- 1. Moving through the level ---------------------------------------------------------
+
+	[Fact]
+	public void TappingAMovePointRunsThePlayerThereOpensThePointsAheadAndTheCameraFollows ()
+	{
+		Level ();
+		GameObject ahead = Obj ("Cube2", new Vector3 (5, 0, 28), Checkwaypoints.Mee.transform), behind = GameObject.Find ("Cube1");
+		Disablecollider near = Point ("Point1", new Vector3 (-4, 0, 10));
+		Disablecollider next = Point ("Point2", new Vector3 (4, 0, 20), null, "CanmoveRight");
+		Disablecollider taken = Point ("Point3", new Vector3 (-4, 0, 28));
+		Add<Checkcanmoveobject> ("Check", taken.transform.position, c => Box<BoxCollider> (c.gameObject, true), taken.transform);
+		GameObject enemy = Obj ("Canmovechecker", taken.transform.position);
+		Box<BoxCollider> (enemy, false).gameObject.AddComponent<Rigidbody> ().isKinematic = true;
+		GameObject fps = Obj ("Fpssetup", Vector3.zero);
+		Transform scope = Add<Camera> ("Weapon Camera", Vector3.zero, c => c.gameObject.AddComponent<Camrotate> (), fps.transform).transform;
+		Obj ("Cameraweapon", Vector3.zero, scope);
+		scope.rotation = Quaternion.Euler (0, 90, 0);
+		Player.Mee.Fpssetup = fps;
+		Intro ();
+		Assert.True (behind.activeSelf);
+		Assert.False (ahead.activeSelf);
+
+		Tap (near.gameObject);
+		Seconds (0.3f);
+		Assert.True (Player.Mee.Isrunning);
+		Assert.Equal (2, Player.Mee.Playeranim.GetInteger ("Animcount"));
+		Seconds (1.5f);
+		Assert.False (Player.Mee.Isrunning);
+		Assert.Equal (0, Player.Mee.Playeranim.GetInteger ("Animcount"));
+		Assert.InRange (Player.Mee.transform.position.z, 8f, 9.5f);
+		Assert.False (behind.activeSelf);
+		Assert.True (ahead.activeSelf);
+		Transform cam = Player.Mee.Maincam.transform;
+		Assert.InRange (Vector3.Distance (cam.position, Player.Mee.transform.position), 3f, 7f);
+		Assert.True (cam.position.z < Player.Mee.transform.position.z);
+
+		// The enemy standing on Point3 keeps it closed: tapping it moves nobody.
+		Assert.Equal ("Canmoveidle", taken.tag);
+		Tap (taken.gameObject);
+		Seconds (1);
+		Assert.False (Player.Mee.Isrunning);
+		Tap (next.gameObject);
+		Seconds (2);
+		Assert.InRange (Player.Mee.transform.position.z, 18f, 19.5f);
+		Assert.Equal ("CanmoveRight", Player.Mee.Movestring);
+
+		// Docking brings up the scope looking the way the follow camera looks.
+		Touch (Button ("Dock", new Vector3 (1000, 3, 10)));
+		Seconds (1);
+		Assert.True (fps.activeSelf);
+		Assert.False (cam.gameObject.activeSelf);
+		Assert.True (Vector3.Dot (scope.forward, cam.forward) > 0.9998f);
+		NoScriptErrors ();
+	}
+
+	// ---- 2. Mission points -------------------------------------------------------------------
+
+	/// <summary>The level's finishing animation: a hidden set with the animated player and its camera.</summary>
+	static Finishcam Finish ()
+	{
+		GameObject show = Obj ("Finishset", new Vector3 (0, 0, 50));
+		GameObject set = Obj ("Set1", show.transform.position, show.transform);
+		Obj ("Player", set.transform.position, set.transform).AddComponent<Animator> ();
+		Add<Finishinganim> ("Finishinganim", Vector3.zero, f => { f.Objecttoshow = show; f.Sets = new[] { Obj ("Set0", Vector3.zero, show.transform), set }; });
+		return Add<Finishcam> ("Finishcam", new Vector3 (0, 2, 40), c => { c.Objecttolook = Obj ("Cd", new Vector3 (0, 0, 60)); c.Camtoreach = Obj ("Camgoal", new Vector3 (0, 5, 60)); }, show.transform);
+	}
+
+	static GameObject Hidden (string name, Vector3 pos)
+	{
+		GameObject go = Obj (name, pos);
+		go.SetActive (false);
+		return go;
+	}
+
+	[Theory]
+	[InlineData ("Bombplace", true, false)]
+	[InlineData ("Bombdiffuse", false, true)]
+	[InlineData ("Extractionpoint", true, false)]
+	[InlineData ("Extractionpoint", false, true)]
+	public void WalkingIntoAMissionPointPlaysItsMissionAndCompletesTheLevel (string name, bool next, bool finish)
+	{
+		Level ();
+		Disablecollider point = Point (name, new Vector3 (0, 0, 10));
+		if (name != "Extractionpoint") point.Bombobj = name == "Bombplace" ? Hidden ("Bomb", point.transform.position) : Obj ("Bomb", point.transform.position);
+		point.Explosionobj = Hidden ("Explosion", point.transform.position);
+		if (next) point.Nextpointtogo = Obj ("Nextpoint", new Vector3 (0, 0, -6));
+		Finishcam cam = finish ? Finish () : null;
+		Intro ();
+
+		Tap (point.gameObject);
+		Seconds (4.5f);
+		Assert.Empty (Loaded);
+		if (name == "Bombplace") {
+			Assert.True (point.Bombobj.activeSelf);
+			Assert.Equal (20, Player.Mee.Playeranim.GetInteger ("Animcount"));
+		} else if (next) {
+			Assert.InRange (Player.Mee.transform.position.z, -6f, -4.5f);
+		} else {
+			// The finishing animation replaces the player's camera; its camera glides to its goal.
+			Assert.False (Player.Mee.Maincam.activeSelf);
+			Assert.True (cam.gameObject.activeInHierarchy);
+			Assert.Equal (1, GameObject.Find ("Set1").transform.Find ("Player").GetComponent<Animator> ().GetInteger ("Animcount"));
+			Assert.True (cam.transform.position.z > 40.5f);
+			Assert.True (Vector3.Dot (cam.transform.forward, (cam.Objecttolook.transform.position - cam.transform.position).normalized) > 0.999f);
+		}
+		Seconds (18);
+		Levelended ("Levelcomplete");
+		NoScriptErrors ();
+	}
+
+	[Fact]
+	public void ABombLeftUndefusedBlastsWhenTheTimerRunsOutAndFailsTheLevel ()
+	{
+		Level ();
+		Disablecollider point = Point ("Bombdiffuse", new Vector3 (0, 0, 10));
+		point.Bombobj = Obj ("Bomb", point.transform.position);
+		point.Explosionobj = Hidden ("Explosion", point.transform.position);
+		point.Cameraobj = Obj ("Blastcamera", new Vector3 (0, 3, 0));
+		Intro ();
+		Seconds (172);
+		Assert.True (point.Bombobj.activeSelf);
+		Seconds (4);
+		Assert.False (point.Bombobj.activeSelf);
+		Assert.True (point.Explosionobj.activeSelf && point.Cameraobj.activeSelf);
+		Assert.Empty (Loaded);
+		Seconds (5);
+		Levelended ("Levelfail");
+		NoScriptErrors ();
+	}
+
+	// ---- 6. Barrels ----------------------------------------------------------------------------
+
+	[Fact]
+	public void ShootingAnExplosiveBarrelKillsTheEnemiesInReachHurtsThePlayerNearItAndAlertsTheRest ()
+	{
+		Level (true);
+		GameObject barrel = Obj ("Barrel", new Vector3 (0, 0, 8), null, "Explosionbarell");
+		barrel.AddComponent<BoxCollider> ();
+		barrel.AddComponent<MeshRenderer> ();
+		GameObject blast = Hidden ("Explosionpar", barrel.transform.position);
+		blast.AddComponent<Bombeffect> ();
+		barrel.AddComponent<Barellblast> ().Explosionpar = blast;
+		MoveAI near = Enemy ("Guard1", new Vector3 (3, 0, 12)), inreach = Enemy ("Guard2", new Vector3 (-20, 0, 30)), far = Enemy ("Guard3", new Vector3 (60, 0, 10));
+		Intro ();
+
+		Shoot ();
+		Simulation.Step ();
+		Assert.False (barrel.GetComponent<Renderer> ().enabled);
+		Assert.True (barrel.GetComponent<Barellblast> ().Brokenobj.activeSelf);
+		Assert.Equal ("Normalbarell", barrel.tag);
+		Assert.True (near.Stopnow && inreach.Stopnow);
+		Assert.Equal ("/ 2", UIcontrol.Mee.Noofenemieskilled.text);
+		Assert.True (Player.Mee.Health < 100);
+		Assert.True (UIcontrol.Mee.Playerhealth.transform.localScale.x < 1);
+		Seconds (0.5f);
+		Assert.True (MoveAI.Isattacking);
+		Assert.False (far.Stopnow);
+		Assert.NotEqual ("Stay", far.Playerstate);
+		NoScriptErrors ();
+	}
+
+	// ---- 7. Kill camera ------------------------------------------------------------------------
+
+	[Fact]
+	public void TheLastKillFollowsTheBulletInSlowMotionToTheTargetThenCompletesTheLevel ()
+	{
+		Level (true);
+		MoveAI target = Enemy ("Target1", new Vector3 (0, 0, 10));
+		Intro ();
+
+		Shoot ();
+		GameObject rig = Player.Mee.Followbulletsetup;
+		Transform cam = rig.transform.Find ("Bulletcam"), round = rig.transform.Find ("Round"), tip = round.Find ("Bullet/Bulletobj");
+		Assert.True (rig.activeSelf);
+		Assert.Equal (0.25f, Time.timeScale);
+		Seconds (4);
+		// The camera trails the round, looking at it, in slow motion.
+		Assert.True (round.position.z > 4 && cam.position.z > 1);
+		Assert.True (Vector3.Dot (cam.forward, (tip.position - cam.position).normalized) > 0.999f);
+		Assert.Equal (0.25f, Time.timeScale);
+		Assert.False (target.GetComponent<DisableplayerAI> ().Isdestroyed);
+		Seconds (1.5f);
+		Assert.True (target.GetComponent<DisableplayerAI> ().Isdestroyed);
+		Assert.False (target.Playeranim.enabled);
+		Assert.False (round.gameObject.activeSelf);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal ("/ 1", UIcontrol.Mee.Noofenemieskilled.text);
+		Seconds (2.5f);
+		Assert.False (rig.activeSelf);
+		Assert.True (Player.Mee.Maincam.activeSelf);
+		Assert.Empty (Loaded);
+		Seconds (1.5f);
+		Levelended ("Levelcomplete");
+		NoScriptErrors ();
+	}
+
+}
