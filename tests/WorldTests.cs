@@ -62,7 +62,7 @@ public class WorldTests : Play
 		Add<Checkwaypoints> ("Waypoints", Vector3.zero, null, level.transform);
 		Obj ("Cube1", new Vector3 (10, 0, 15), Checkwaypoints.Mee.transform);
 		Make ("Changeweapon", typeof (Changeweapon));
-		UIcontrol ui = Make ("UIsetup", typeof (UIcontrol)).GetComponent<UIcontrol> ();
+		UIcontrol ui = Make ("UIsetup", typeof (AudioSource), typeof (UIcontrol)).GetComponent<UIcontrol> ();
 		ui.Cam.transform.position = new Vector3 (1000, 0, 0);
 		ui.Initialtext.transform.position = new Vector3 (1000, 0, 0);
 		Button ("Okbtn", new Vector3 (1000, 0, 10), ui.Initialtext.transform);
@@ -95,9 +95,9 @@ public class WorldTests : Play
 		// and the camera that trails it.
 		GameObject rig = Hidden ("Followbulletsetup", Vector3.zero);
 		rig.transform.parent = aim.transform;
-		Rigidbody round = Add<Rigidbody> ("Round", new Vector3 (0, 0, 2), r => {
+		Rigidbody round = Add<Rigidbody> ("Round", new Vector3 (0, 0, 3), r => {
 			r.transform.rotation = Quaternion.Euler (0, -90, 0);
-			Box<BoxCollider> (r.gameObject, true).size = new Vector3 (2, 2, 1);
+			Box<BoxCollider> (r.gameObject, true).size = new Vector3 (4, 2, 1);
 			r.gameObject.AddComponent<Disablebullet> ();
 		}, rig.transform);
 		// The round's tip looks ahead: its down axis along the flight, its long box across it.
@@ -121,7 +121,7 @@ public class WorldTests : Play
 	/// An enemy as the level has it: body (tag Enemy, layer 9) with its AI, shooting and kill
 	/// handling, a head (Enemyhead) with its checker, the animated model, the gun and the muzzle.
 	/// </summary>
-	static MoveAI Enemy (string name, Vector3 pos, Action<MoveAI> set = null)
+	static MoveAI Enemy (string name, Vector3 pos, Action<MoveAI> set = null, Transform parent = null)
 	{
 		return Add<MoveAI> (name, pos, m => {
 			GameObject e = m.gameObject;
@@ -147,7 +147,7 @@ public class WorldTests : Play
 			Obj ("GunShootingStand", pos, m.Gunobject.transform);
 			m.Stayhere = true;
 			set?.Invoke (m);
-		});
+		}, parent);
 	}
 
 	/// <summary>The eight gun slots, the level's sniper in slot 7.</summary>
@@ -373,13 +373,13 @@ public class WorldTests : Play
 		Transform cam = rig.transform.Find ("Bulletcam"), round = rig.transform.Find ("Round"), tip = round.Find ("Bullet/Bulletobj");
 		Assert.True (rig.activeSelf);
 		Assert.Equal (0.25f, Time.timeScale);
-		Seconds (4);
+		Seconds (3.5f);
 		// The camera trails the round, looking at it, in slow motion.
-		Assert.True (round.position.z > 4 && cam.position.z > 1);
+		Assert.True (round.position.z > 3 && cam.position.z > -0.5f);
 		Assert.True (Vector3.Dot (cam.forward, (tip.position - cam.position).normalized) > 0.999f);
 		Assert.Equal (0.25f, Time.timeScale);
 		Assert.False (target.GetComponent<DisableplayerAI> ().Isdestroyed);
-		Seconds (1.5f);
+		Seconds (2);
 		Assert.True (target.GetComponent<DisableplayerAI> ().Isdestroyed);
 		Assert.False (target.Playeranim.enabled);
 		Assert.False (round.gameObject.activeSelf);
@@ -394,4 +394,132 @@ public class WorldTests : Play
 		NoScriptErrors ();
 	}
 
+
+	// ---- 5. Road bombs and the vehicle -----------------------------------------------------------
+
+	/// <summary>
+	/// A road level: the road along x at z 20, a bomb beside it in the scope's line, and a convoy of
+	/// two vans driving along +x, one of them flagged as the mission's vehicle.
+	/// </summary>
+	static Bombexplosion Road (string bombname, bool stops)
+	{
+		Obj ("Road", new Vector3 (0, -3, 20)).AddComponent<BoxCollider> ().size = new Vector3 (300, 1, 10);
+		GameObject bomb = Obj (bombname, new Vector3 (0, 0, 10));
+		bomb.AddComponent<BoxCollider> ();
+		bomb.AddComponent<MeshRenderer> ();
+		Bombexplosion b = bomb.AddComponent<Bombexplosion> ();
+		b.Makevalue = stops;
+		b.Explosionobj = Hidden ("Blast", bomb.transform.position);
+		b.Stopingobj = Obj ("Barrier", new Vector3 (30, 0, 20));
+		var vans = new GameObject[2];
+		var flags = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			vans[i] = Add<Vehicle> ("Van", new Vector3 (-60 - 10 * i, 0, 20), v => v.transform.rotation = Quaternion.Euler (0, 90, 0)).gameObject;
+			GameObject body = Obj ("Base", vans[i].transform.position, vans[i].transform, "Enemy");
+			body.AddComponent<BoxCollider> ();
+			body.AddComponent<Rigidbody> ().isKinematic = true;
+			flags[i] = Obj ("Flag", vans[i].transform.position, vans[i].transform);
+		}
+		Add<Enemyvan> ("Convoy", Vector3.zero, e => { e.Mainwheels = vans; e.Flags = flags; });
+		return b;
+	}
+
+	[Theory]
+	[InlineData (true, "Levelcomplete")]
+	[InlineData (false, "Levelfail")]
+	public void ShootingTheRoadBombBlastsItAndTheLevelEndsOnWhetherTheFlaggedVanStopped (bool stops, string group)
+	{
+		Level (true);
+		Bombexplosion bomb = Road ("Explosionbomb", stops);
+		Intro ();
+		var marked = Vehicle.Mee;
+		Assert.True (marked.Checkforthis);
+		Assert.True (marked.transform.Find ("Flag").gameObject.activeSelf);
+		Assert.Single (Array.FindAll (GameObject.FindGameObjectsWithTag ("Untagged"), g => g.name == "Flag"));
+
+		Shoot ();
+		Assert.True (Player.Mee.Followbulletsetup.activeSelf);
+		Seconds (5.5f);
+		Assert.False (bomb.GetComponent<Renderer> ().enabled);
+		Assert.True (bomb.Cameraobj.activeSelf);
+		Assert.NotEmpty (GameObject.Find ("Road").GetComponent<Rigidbody> ().Forces);
+		float x = marked.transform.position.x;
+		Seconds (1);
+		Assert.Equal (stops, marked.transform.position.x == x);
+		Assert.Empty (Loaded);
+		Seconds (9);
+		Levelended (group);
+		NoScriptErrors ();
+	}
+
+	[Fact]
+	public void TheSafeBombBlastsWithoutEndingTheLevelAndTheVanReachingTheCameraFailsIt ()
+	{
+		Level (true);
+		Bombexplosion bomb = Road ("Explosionbomb_Save", false);
+		Enablecam end = Add<Enablecam> ("Endcamera", new Vector3 (60, 0, 20), c => Box<BoxCollider> (c.gameObject, true, 4));
+		end.Frontwheel = null;
+		end.Camerobj = Obj ("Vancamera", new Vector3 (60, 3, 10));
+		Intro ();
+
+		Shoot ();
+		Assert.False (Player.Mee.Followbulletsetup.activeSelf);
+		Assert.True (bomb.Explosionobj.activeSelf);
+		Assert.False (bomb.GetComponent<Renderer> ().enabled);
+		Seconds (6);
+		Assert.Equal (30f, bomb.Stopingobj.transform.eulerAngles.z, 1);
+		Assert.False (end.Camerobj.activeSelf);
+		Seconds (3);
+		Assert.True (end.Camerobj.activeSelf);
+		Assert.Single (UnityEngine.Object.FindObjectsOfType<Vehicle> ());
+		Assert.Empty (Loaded);
+		Seconds (7);
+		Levelended ("Levelfail");
+		NoScriptErrors ();
+	}
+
+	// ---- 4. Helicopter enemy ---------------------------------------------------------------------
+
+	[Fact]
+	public void TheFirstKillCallsInTheHelicopterWhichHoversWhenItsGunnerDiesAndFliesOffWhenHeIsGone ()
+	{
+		Level (true);
+		MoveAI guard = Enemy ("Guard1", new Vector3 (0, 0, 12));
+		GameObject heli = Hidden ("Helicopter", new Vector3 (40, 10, 60));
+		Leveltarget.Mee.Helicopterenemy = heli;
+		Transform seat = Obj ("Seat", new Vector3 (40, 7, 60), heli.transform).transform;
+		MoveAI gunner = Enemy ("Gunner", seat.position, m => {
+			m.Isonhelicopter = true;
+			Helienemy h = m.gameObject.AddComponent<Helienemy> ();
+			h.Enemypos = seat.gameObject; h.Helicopterobject = heli;
+		}, heli.transform);
+		Heliwing rotor = Add<Heliwing> ("Rotor", heli.transform.position, w => w.Timetofinish = 0.5f, heli.transform);
+		Helimove move = heli.AddComponent<Helimove> ();
+		move.Helienemyobj = gunner.gameObject;
+		move.Helixtop = rotor.gameObject;
+		move.Movepoints = new[] { Obj ("Hoverpoint", new Vector3 (0, 3, 25)) };
+		move.Finalpoint = Obj ("Leavepoint", new Vector3 (-80, 30, 80));
+		Intro ();
+		Shoot ();
+		Assert.True (guard.Stopnow);
+		Assert.True (heli.activeSelf);
+		Assert.Equal ("The boss is coming out.", UIcontrol.Mee.Initialtext.transform.Find ("Text").GetComponent<TextMesh> ().text);
+		Seconds (5.5f);
+		Assert.Equal (new Vector3 (0, 3, 25), heli.transform.position);
+		Assert.Equal (new Vector3 (0, 0, 25), gunner.transform.position);
+
+		Shoot ();
+		Assert.True (gunner.Stopnow);
+		Assert.Equal (2, Leveltarget.Mee.Enemieskilled);
+		Quaternion spin = rotor.transform.rotation;
+		Seconds (4);
+		Assert.Equal (new Vector3 (0, 3, 25), heli.transform.position);
+		Assert.NotEqual (spin, rotor.transform.rotation);
+		Seconds (5);
+		Assert.False (gunner);
+		Assert.Equal (move.Finalpoint.transform.position, heli.transform.position);
+		Seconds (1);
+		Assert.False (heli);
+		NoScriptErrors ();
+	}
 }

@@ -157,7 +157,8 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && mb.awoken) Messages.CallIfPresent (mb, "OnDestroy");
 				c.destroyed = true;
 				c.gameObject.components.Remove (c);
-				Timers.Cancel (c.gameObject);
+				// Only the destroyed script's own invokes end; the object's other scripts keep theirs.
+				if (c is MonoBehaviour owner) Timers.Cancel (owner, null);
 				if (c is MonoBehaviour m) Coroutines.Stop (m, r => true);
 			} else obj.destroyed = true;
 		}
