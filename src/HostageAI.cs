@@ -70,9 +70,9 @@ public class HostageAI : MonoBehaviour {
 			Randomidlenumber=Random.Range(1,5);
 			Randomwalknumber=Random.Range(1,3);
 			Playeranim.CrossFade("AI_Walk"+Randomwalknumber, 0);
-			// Integer division: the default Speed 5 gives 5/4 = 1, so any Speed below 4 gives 0
-			// and the agent does not move.
-			Meshobj.speed=Speed/4;
+			// Mended: Speed/4 divided the int Speed as an integer, so any Speed under 4 gave 0 and
+			// the guard could not walk; it is divided as a float now, as MoveAI does for its speed.
+			Meshobj.speed=Speed/4f;
 			// Walkcount alternates 0 and 1, so successive walks go to Movepoint, then back to
 			// Initialpos.
 			if(Walkcount==0)

@@ -522,4 +522,111 @@ public class WorldTests : Play
 		Assert.False (heli);
 		NoScriptErrors ();
 	}
+
+	// ---- 3. Hostages -----------------------------------------------------------------------------
+
+	/// <summary>The hostage: her spot for an attacker in front of her, the point he aims at, her death camera.</summary>
+	static Hostagehit Hostage (Vector3 pos)
+	{
+		return Add<Hostagehit> ("Hostage", pos, h => {
+			h.tag = "Hostage";
+			h.gameObject.AddComponent<Animator> ();
+			h.gameObject.AddComponent<BoxCollider> ();
+			h.Cameraobj = Obj ("Hostagecamera", pos + new Vector3 (2, 2, -3));
+			Obj ("Hostagepos", pos + new Vector3 (0, 0, -1.5f), h.transform);
+			Obj ("Aimpos", pos, h.transform);
+		});
+	}
+
+	static bool Dead (Hostagehit h) { return h.GetComponent<Animator> ().CurrentState == "Hostage_Death"; }
+
+	[Fact]
+	public void WhenAGuardSpotsThePlayerTheAttackerRunsToTheHostageShootsHerAndTheLevelFails ()
+	{
+		Level ();
+		Obj ("Cube2", new Vector3 (5, 0, 30), Checkwaypoints.Mee.transform);
+		MoveAI guard = Enemy ("Guard", new Vector3 (0, 0, 17), m => m.GetComponent<DisableplayerAI> ().Enemycheckerobj.GetComponent<SphereCollider> ().radius = 5.5f);
+		MoveAI attacker = Enemy ("Attacker", new Vector3 (-12, 0, 20), m => {
+			m.gameObject.AddComponent<HostageAI2> ();
+			m.Stayandshoot = true;
+			m.Movepoint = Obj ("Standpoint", new Vector3 (-12, 0, 40));
+		});
+		Add<Aicheckpos> ("Checkpoint", new Vector3 (-12, 0, 30), c => Box<BoxCollider> (c.gameObject, true, 3));
+		Hostagehit hostage = Hostage (new Vector3 (8, 0, 24));
+		Disablecollider point = Point ("Point1", new Vector3 (0, 0, 12.5f));
+		Intro ();
+
+		// Walking into the guard's checker: he identifies the player, and 7 s later all attack.
+		Tap (point.gameObject);
+		Seconds (3);
+		Assert.True (guard.Isseen);
+		Assert.False (MoveAI.Isattacking);
+		Seconds (7);
+		Assert.True (MoveAI.Isattacking);
+		// The attacker, sent to his stand point, gives it up at the checkpoint.
+		Assert.False (attacker.Stayandshoot);
+		Assert.False (Dead (hostage));
+		Seconds (13);
+		Assert.True (Vector3.Distance (attacker.transform.position, hostage.transform.Find ("Hostagepos").position) < 2);
+		Assert.True (Dead (hostage));
+		Assert.True (hostage.Cameraobj.activeSelf);
+		Assert.False (Player.Mee.Maincam.activeSelf);
+		Seconds (5);
+		Levelended ("Levelfail");
+		NoScriptErrors ();
+	}
+
+	[Theory]
+	[InlineData ("Guard", 1, true)]
+	[InlineData ("Guard", 2, false)]
+	[InlineData ("Hostage", 1, true)]
+	public void AHurtGuardShootsTheHostageAfter7SecondsUnlessKilledAndHerDeathFailsTheLevel (string target, int shots, bool dies)
+	{
+		Level (true);
+		MoveAI guard = Enemy ("Guard", new Vector3 (0, 0, 20), m => {
+			m.Health = 100;
+			m.Reachtarget = true;
+			m.Movepoint = Obj ("Guardspot", m.transform.position);
+			HostageAI h = m.gameObject.AddComponent<HostageAI> ();
+			h.Playeranim = m.Playeranim;
+		});
+		// She kneels on a step between them, above the scope's line unless she stands in it.
+		Hostagehit hostage = Hostage (new Vector3 (0, target == "Hostage" ? 0 : 0.9f, 15));
+		HostageAI ai = guard.GetComponent<HostageAI> ();
+		ai.Targetobject = hostage.gameObject;
+		Intro ();
+
+		for (int i = 0; i < shots; i++) {
+			Shoot ();
+			Seconds (2);
+		}
+		Assert.Equal (target == "Hostage", Dead (hostage));
+		Assert.False (ai.Hostagecamera.activeSelf);
+		if (target == "Guard") {
+			Seconds (7);
+			Assert.Equal (dies, Dead (hostage));
+			Assert.Equal (dies, ai.Hostagecamera.activeSelf);
+		}
+		Seconds (5);
+		if (dies) Levelended ("Levelfail");
+		else Assert.Empty (Loaded);
+		NoScriptErrors ();
+	}
+
+	[Fact]
+	public void AGuardWalksToItsPointAtAQuarterOfItsSpeedEvenUnder4 ()
+	{
+		HostageAI guard = Add<HostageAI> ("Guard", Vector3.zero, h => {
+			h.gameObject.AddComponent<NavMeshAgent> ();
+			h.Speed = 2;
+			h.Movepoint = Obj ("Walkpoint", new Vector3 (10, 0, 0));
+		});
+		Simulation.Step ();
+		guard.Walk ();
+		NavMeshAgent agent = guard.GetComponent<NavMeshAgent> ();
+		Assert.Equal (0.5f, agent.speed);
+		Assert.Equal (guard.Movepoint.transform.position, agent.destination);
+		Assert.StartsWith ("AI_Walk", guard.Playeranim.CurrentState);
+		NoScriptErrors ();
+	}
 }
