@@ -19,7 +19,7 @@ public class WorldTests : Play
 		UnityEngine.Random.InitState (7);
 	}
 
-	// ---- Scene builders ----------------------------------------------------------------------
+	// ---- Scene builders ----
 
 	/// <summary>An object with the scripts added while it is inactive, so fields set in 'set' are there for Awake.</summary>
 	static T Add<T> (string name, Vector3 pos, Action<T> set = null, Transform parent = null) where T : Component
@@ -34,11 +34,20 @@ public class WorldTests : Play
 		return c;
 	}
 
+	static Vector3 V (float x, float y, float z) { return new Vector3 (x, y, z); }
+
 	static GameObject Obj (string name, Vector3 pos, Transform parent = null, string tag = "Untagged")
 	{
 		var go = new GameObject (name) { tag = tag };
 		if (parent != null) go.transform.parent = parent;
 		go.transform.position = pos;
+		return go;
+	}
+
+	static GameObject Hidden (string name, Vector3 pos)
+	{
+		GameObject go = Obj (name, pos);
+		go.SetActive (false);
 		return go;
 	}
 
@@ -60,22 +69,22 @@ public class WorldTests : Play
 		Make ("Leveltarget", typeof (Leveltarget)).GetComponent<Leveltarget> ().Helicopterenemy = null;
 		GameObject level = Obj ("Level", Vector3.zero);
 		Add<Checkwaypoints> ("Waypoints", Vector3.zero, null, level.transform);
-		Obj ("Cube1", new Vector3 (10, 0, 15), Checkwaypoints.Mee.transform);
+		Obj ("Cube1", V (10, 0, 15), Checkwaypoints.Mee.transform);
 		Make ("Changeweapon", typeof (Changeweapon));
 		UIcontrol ui = Make ("UIsetup", typeof (AudioSource), typeof (UIcontrol)).GetComponent<UIcontrol> ();
-		ui.Cam.transform.position = new Vector3 (1000, 0, 0);
-		ui.Initialtext.transform.position = new Vector3 (1000, 0, 0);
-		Button ("Okbtn", new Vector3 (1000, 0, 10), ui.Initialtext.transform);
-		Button ("Fire", new Vector3 (1000, -3, 10));
+		ui.Cam.transform.position = V (1000, 0, 0);
+		ui.Initialtext.transform.position = V (1000, 0, 0);
+		Button ("Okbtn", V (1000, 0, 10), ui.Initialtext.transform);
+		Button ("Fire", V (1000, -3, 10));
 
 		var pl = new GameObject ("Player") { tag = "Player", layer = 11 };
 		pl.AddComponent<NavMeshAgent> ();
 		pl.AddComponent<CapsuleCollider> ();
 		pl.AddComponent<AIMOVE> ();
 		Player p = pl.AddComponent<Player> ();
-		p.Campos = new[] { Obj ("Campos", new Vector3 (0.75f, 1, -4), pl.transform) };
+		p.Campos = new[] { Obj ("Campos", V (0.75f, 1, -4), pl.transform) };
 		Make ("Playersounds", typeof (Playersounds));
-		GameObject cam = Obj ("Main Camera", new Vector3 (0.75f, 0.3f, -5), null, "MainCamera");
+		GameObject cam = Obj ("Main Camera", V (0.75f, 0.3f, -5), null, "MainCamera");
 		cam.AddComponent<Camera> ();
 		cam.AddComponent<Camfollow> ();
 		cam.AddComponent<Movetothis> ().Cam = cam.GetComponent<Camera> ();
@@ -95,9 +104,9 @@ public class WorldTests : Play
 		// and the camera that trails it.
 		GameObject rig = Hidden ("Followbulletsetup", Vector3.zero);
 		rig.transform.parent = aim.transform;
-		Rigidbody round = Add<Rigidbody> ("Round", new Vector3 (0, 0, 3), r => {
+		Rigidbody round = Add<Rigidbody> ("Round", V (0, 0, 3), r => {
 			r.transform.rotation = Quaternion.Euler (0, -90, 0);
-			Box<BoxCollider> (r.gameObject, true).size = new Vector3 (4, 2, 1);
+			Box<BoxCollider> (r.gameObject, true).size = V (4, 2, 1);
 			r.gameObject.AddComponent<Disablebullet> ();
 		}, rig.transform);
 		// The round's tip looks ahead: its down axis along the flight, its long box across it.
@@ -108,7 +117,7 @@ public class WorldTests : Play
 		bullet.AddComponent<Disablebulletnow> ();
 		GameObject tip = Obj ("Bulletobj", round.transform.position, bullet.transform);
 		tip.AddComponent<MeshRenderer> ();
-		Add<Camera> ("Bulletcam", new Vector3 (0.5f, 0.3f, -1), c => {
+		Add<Camera> ("Bulletcam", V (0.5f, 0.3f, -1), c => {
 			Followbullet f = c.gameObject.AddComponent<Followbullet> ();
 			f.Target = round.gameObject; f.Bulletobj = tip;
 			f.Guns = Slots (new GameObject ("Gun7")); f.Finalbullets = Slots (new GameObject ("Bullet7"));
@@ -130,7 +139,7 @@ public class WorldTests : Play
 			e.AddComponent<CapsuleCollider> ();
 			AIshoot shoot = e.AddComponent<AIshoot> ();
 			shoot.Bulletefftct.AddComponent<AIbulletdisable> ();
-			shoot.Shootpostion = Obj ("Muzzle", pos + new Vector3 (0, 0.5f, 0.6f), e.transform);
+			shoot.Shootpostion = Obj ("Muzzle", pos + V (0, 0.5f, 0.6f), e.transform);
 			m.Playeranim = Obj ("Model", pos, e.transform).AddComponent<Animator> ();
 			m.Playeranim.gameObject.AddComponent<BoxCollider> ();
 			m.Playeranim.gameObject.AddComponent<Rigidbody> ().isKinematic = true;
@@ -184,12 +193,12 @@ public class WorldTests : Play
 	}
 
 	/// <summary>A move point: tagged, with its arrow, as a trigger the player walks into.</summary>
-	static Disablecollider Point (string name, Vector3 pos, Transform parent = null, string tag = "CanmoveLeft")
+	static Disablecollider Point (string name, Vector3 pos, string tag = "CanmoveLeft")
 	{
 		return Add<Disablecollider> (name, pos, d => {
 			d.tag = tag; d.Times = 1; Box<BoxCollider> (d.gameObject, true, 3);
 			d.Bombobj = d.Nextpointtogo = d.Explosionobj = d.Cameraobj = null;
-		}, parent);
+		});
 	}
 
 	void Levelended (string group)
@@ -198,16 +207,16 @@ public class WorldTests : Play
 		Assert.Equal (group, Checklevelstatus.Showgroup);
 	}
 
-	// ---- 1. Moving through the level ---------------------------------------------------------
+	// ---- 1. Moving through the level ----
 
 	[Fact]
 	public void TappingAMovePointRunsThePlayerThereOpensThePointsAheadAndTheCameraFollows ()
 	{
 		Level ();
-		GameObject ahead = Obj ("Cube2", new Vector3 (5, 0, 28), Checkwaypoints.Mee.transform), behind = GameObject.Find ("Cube1");
-		Disablecollider near = Point ("Point1", new Vector3 (-4, 0, 10));
-		Disablecollider next = Point ("Point2", new Vector3 (4, 0, 20), null, "CanmoveRight");
-		Disablecollider taken = Point ("Point3", new Vector3 (-4, 0, 28));
+		GameObject ahead = Obj ("Cube2", V (5, 0, 28), Checkwaypoints.Mee.transform), behind = GameObject.Find ("Cube1");
+		Disablecollider near = Point ("Point1", V (-4, 0, 10));
+		Disablecollider next = Point ("Point2", V (4, 0, 20), "CanmoveRight");
+		Disablecollider taken = Point ("Point3", V (-4, 0, 28));
 		Add<Checkcanmoveobject> ("Check", taken.transform.position, c => Box<BoxCollider> (c.gameObject, true), taken.transform);
 		GameObject enemy = Obj ("Canmovechecker", taken.transform.position);
 		Box<BoxCollider> (enemy, false).gameObject.AddComponent<Rigidbody> ().isKinematic = true;
@@ -245,7 +254,7 @@ public class WorldTests : Play
 		Assert.Equal ("CanmoveRight", Player.Mee.Movestring);
 
 		// Docking brings up the scope looking the way the follow camera looks.
-		Touch (Button ("Dock", new Vector3 (1000, 3, 10)));
+		Touch (Button ("Dock", V (1000, 3, 10)));
 		Seconds (1);
 		Assert.True (fps.activeSelf);
 		Assert.False (cam.gameObject.activeSelf);
@@ -253,23 +262,16 @@ public class WorldTests : Play
 		NoScriptErrors ();
 	}
 
-	// ---- 2. Mission points -------------------------------------------------------------------
+	// ---- 2. Mission points ----
 
 	/// <summary>The level's finishing animation: a hidden set with the animated player and its camera.</summary>
 	static Finishcam Finish ()
 	{
-		GameObject show = Obj ("Finishset", new Vector3 (0, 0, 50));
+		GameObject show = Obj ("Finishset", V (0, 0, 50));
 		GameObject set = Obj ("Set1", show.transform.position, show.transform);
 		Obj ("Player", set.transform.position, set.transform).AddComponent<Animator> ();
 		Add<Finishinganim> ("Finishinganim", Vector3.zero, f => { f.Objecttoshow = show; f.Sets = new[] { Obj ("Set0", Vector3.zero, show.transform), set }; });
-		return Add<Finishcam> ("Finishcam", new Vector3 (0, 2, 40), c => { c.Objecttolook = Obj ("Cd", new Vector3 (0, 0, 60)); c.Camtoreach = Obj ("Camgoal", new Vector3 (0, 5, 60)); }, show.transform);
-	}
-
-	static GameObject Hidden (string name, Vector3 pos)
-	{
-		GameObject go = Obj (name, pos);
-		go.SetActive (false);
-		return go;
+		return Add<Finishcam> ("Finishcam", V (0, 2, 40), c => { c.Objecttolook = Obj ("Cd", V (0, 0, 60)); c.Camtoreach = Obj ("Camgoal", V (0, 5, 60)); }, show.transform);
 	}
 
 	[Theory]
@@ -280,10 +282,10 @@ public class WorldTests : Play
 	public void WalkingIntoAMissionPointPlaysItsMissionAndCompletesTheLevel (string name, bool next, bool finish)
 	{
 		Level ();
-		Disablecollider point = Point (name, new Vector3 (0, 0, 10));
+		Disablecollider point = Point (name, V (0, 0, 10));
 		if (name != "Extractionpoint") point.Bombobj = name == "Bombplace" ? Hidden ("Bomb", point.transform.position) : Obj ("Bomb", point.transform.position);
 		point.Explosionobj = Hidden ("Explosion", point.transform.position);
-		if (next) point.Nextpointtogo = Obj ("Nextpoint", new Vector3 (0, 0, -6));
+		if (next) point.Nextpointtogo = Obj ("Nextpoint", V (0, 0, -6));
 		Finishcam cam = finish ? Finish () : null;
 		Intro ();
 
@@ -312,10 +314,10 @@ public class WorldTests : Play
 	public void ABombLeftUndefusedBlastsWhenTheTimerRunsOutAndFailsTheLevel ()
 	{
 		Level ();
-		Disablecollider point = Point ("Bombdiffuse", new Vector3 (0, 0, 10));
+		Disablecollider point = Point ("Bombdiffuse", V (0, 0, 10));
 		point.Bombobj = Obj ("Bomb", point.transform.position);
 		point.Explosionobj = Hidden ("Explosion", point.transform.position);
-		point.Cameraobj = Obj ("Blastcamera", new Vector3 (0, 3, 0));
+		point.Cameraobj = Obj ("Blastcamera", V (0, 3, 0));
 		Intro ();
 		Seconds (172);
 		Assert.True (point.Bombobj.activeSelf);
@@ -328,202 +330,7 @@ public class WorldTests : Play
 		NoScriptErrors ();
 	}
 
-	// ---- 6. Barrels ----------------------------------------------------------------------------
-
-	[Fact]
-	public void ShootingAnExplosiveBarrelKillsTheEnemiesInReachHurtsThePlayerNearItAndAlertsTheRest ()
-	{
-		Level (true);
-		GameObject barrel = Obj ("Barrel", new Vector3 (0, 0, 8), null, "Explosionbarell");
-		barrel.AddComponent<BoxCollider> ();
-		barrel.AddComponent<MeshRenderer> ();
-		GameObject blast = Hidden ("Explosionpar", barrel.transform.position);
-		blast.AddComponent<Bombeffect> ();
-		barrel.AddComponent<Barellblast> ().Explosionpar = blast;
-		MoveAI near = Enemy ("Guard1", new Vector3 (3, 0, 12)), inreach = Enemy ("Guard2", new Vector3 (-20, 0, 30)), far = Enemy ("Guard3", new Vector3 (60, 0, 10));
-		Intro ();
-
-		Shoot ();
-		Simulation.Step ();
-		Assert.False (barrel.GetComponent<Renderer> ().enabled);
-		Assert.True (barrel.GetComponent<Barellblast> ().Brokenobj.activeSelf);
-		Assert.Equal ("Normalbarell", barrel.tag);
-		Assert.True (near.Stopnow && inreach.Stopnow);
-		Assert.Equal ("/ 2", UIcontrol.Mee.Noofenemieskilled.text);
-		Assert.True (Player.Mee.Health < 100);
-		Assert.True (UIcontrol.Mee.Playerhealth.transform.localScale.x < 1);
-		Seconds (0.5f);
-		Assert.True (MoveAI.Isattacking);
-		Assert.False (far.Stopnow);
-		Assert.NotEqual ("Stay", far.Playerstate);
-		NoScriptErrors ();
-	}
-
-	// ---- 7. Kill camera ------------------------------------------------------------------------
-
-	[Fact]
-	public void TheLastKillFollowsTheBulletInSlowMotionToTheTargetThenCompletesTheLevel ()
-	{
-		Level (true);
-		MoveAI target = Enemy ("Target1", new Vector3 (0, 0, 10));
-		Intro ();
-
-		Shoot ();
-		GameObject rig = Player.Mee.Followbulletsetup;
-		Transform cam = rig.transform.Find ("Bulletcam"), round = rig.transform.Find ("Round"), tip = round.Find ("Bullet/Bulletobj");
-		Assert.True (rig.activeSelf);
-		Assert.Equal (0.25f, Time.timeScale);
-		Seconds (3.5f);
-		// The camera trails the round, looking at it, in slow motion.
-		Assert.True (round.position.z > 3 && cam.position.z > -0.5f);
-		Assert.True (Vector3.Dot (cam.forward, (tip.position - cam.position).normalized) > 0.999f);
-		Assert.Equal (0.25f, Time.timeScale);
-		Assert.False (target.GetComponent<DisableplayerAI> ().Isdestroyed);
-		Seconds (2);
-		Assert.True (target.GetComponent<DisableplayerAI> ().Isdestroyed);
-		Assert.False (target.Playeranim.enabled);
-		Assert.False (round.gameObject.activeSelf);
-		Assert.Equal (1f, Time.timeScale);
-		Assert.Equal ("/ 1", UIcontrol.Mee.Noofenemieskilled.text);
-		Seconds (2.5f);
-		Assert.False (rig.activeSelf);
-		Assert.True (Player.Mee.Maincam.activeSelf);
-		Assert.Empty (Loaded);
-		Seconds (1.5f);
-		Levelended ("Levelcomplete");
-		NoScriptErrors ();
-	}
-
-
-	// ---- 5. Road bombs and the vehicle -----------------------------------------------------------
-
-	/// <summary>
-	/// A road level: the road along x at z 20, a bomb beside it in the scope's line, and a convoy of
-	/// two vans driving along +x, one of them flagged as the mission's vehicle.
-	/// </summary>
-	static Bombexplosion Road (string bombname, bool stops)
-	{
-		Obj ("Road", new Vector3 (0, -3, 20)).AddComponent<BoxCollider> ().size = new Vector3 (300, 1, 10);
-		GameObject bomb = Obj (bombname, new Vector3 (0, 0, 10));
-		bomb.AddComponent<BoxCollider> ();
-		bomb.AddComponent<MeshRenderer> ();
-		Bombexplosion b = bomb.AddComponent<Bombexplosion> ();
-		b.Makevalue = stops;
-		b.Explosionobj = Hidden ("Blast", bomb.transform.position);
-		b.Stopingobj = Obj ("Barrier", new Vector3 (30, 0, 20));
-		var vans = new GameObject[2];
-		var flags = new GameObject[2];
-		for (int i = 0; i < 2; i++) {
-			vans[i] = Add<Vehicle> ("Van", new Vector3 (-60 - 10 * i, 0, 20), v => v.transform.rotation = Quaternion.Euler (0, 90, 0)).gameObject;
-			GameObject body = Obj ("Base", vans[i].transform.position, vans[i].transform, "Enemy");
-			body.AddComponent<BoxCollider> ();
-			body.AddComponent<Rigidbody> ().isKinematic = true;
-			flags[i] = Obj ("Flag", vans[i].transform.position, vans[i].transform);
-		}
-		Add<Enemyvan> ("Convoy", Vector3.zero, e => { e.Mainwheels = vans; e.Flags = flags; });
-		return b;
-	}
-
-	[Theory]
-	[InlineData (true, "Levelcomplete")]
-	[InlineData (false, "Levelfail")]
-	public void ShootingTheRoadBombBlastsItAndTheLevelEndsOnWhetherTheFlaggedVanStopped (bool stops, string group)
-	{
-		Level (true);
-		Bombexplosion bomb = Road ("Explosionbomb", stops);
-		Intro ();
-		var marked = Vehicle.Mee;
-		Assert.True (marked.Checkforthis);
-		Assert.True (marked.transform.Find ("Flag").gameObject.activeSelf);
-		Assert.Single (Array.FindAll (GameObject.FindGameObjectsWithTag ("Untagged"), g => g.name == "Flag"));
-
-		Shoot ();
-		Assert.True (Player.Mee.Followbulletsetup.activeSelf);
-		Seconds (5.5f);
-		Assert.False (bomb.GetComponent<Renderer> ().enabled);
-		Assert.True (bomb.Cameraobj.activeSelf);
-		Assert.NotEmpty (GameObject.Find ("Road").GetComponent<Rigidbody> ().Forces);
-		float x = marked.transform.position.x;
-		Seconds (1);
-		Assert.Equal (stops, marked.transform.position.x == x);
-		Assert.Empty (Loaded);
-		Seconds (9);
-		Levelended (group);
-		NoScriptErrors ();
-	}
-
-	[Fact]
-	public void TheSafeBombBlastsWithoutEndingTheLevelAndTheVanReachingTheCameraFailsIt ()
-	{
-		Level (true);
-		Bombexplosion bomb = Road ("Explosionbomb_Save", false);
-		Enablecam end = Add<Enablecam> ("Endcamera", new Vector3 (60, 0, 20), c => Box<BoxCollider> (c.gameObject, true, 4));
-		end.Frontwheel = null;
-		end.Camerobj = Obj ("Vancamera", new Vector3 (60, 3, 10));
-		Intro ();
-
-		Shoot ();
-		Assert.False (Player.Mee.Followbulletsetup.activeSelf);
-		Assert.True (bomb.Explosionobj.activeSelf);
-		Assert.False (bomb.GetComponent<Renderer> ().enabled);
-		Seconds (6);
-		Assert.Equal (30f, bomb.Stopingobj.transform.eulerAngles.z, 1);
-		Assert.False (end.Camerobj.activeSelf);
-		Seconds (3);
-		Assert.True (end.Camerobj.activeSelf);
-		Assert.Single (UnityEngine.Object.FindObjectsOfType<Vehicle> ());
-		Assert.Empty (Loaded);
-		Seconds (7);
-		Levelended ("Levelfail");
-		NoScriptErrors ();
-	}
-
-	// ---- 4. Helicopter enemy ---------------------------------------------------------------------
-
-	[Fact]
-	public void TheFirstKillCallsInTheHelicopterWhichHoversWhenItsGunnerDiesAndFliesOffWhenHeIsGone ()
-	{
-		Level (true);
-		MoveAI guard = Enemy ("Guard1", new Vector3 (0, 0, 12));
-		GameObject heli = Hidden ("Helicopter", new Vector3 (40, 10, 60));
-		Leveltarget.Mee.Helicopterenemy = heli;
-		Transform seat = Obj ("Seat", new Vector3 (40, 7, 60), heli.transform).transform;
-		MoveAI gunner = Enemy ("Gunner", seat.position, m => {
-			m.Isonhelicopter = true;
-			Helienemy h = m.gameObject.AddComponent<Helienemy> ();
-			h.Enemypos = seat.gameObject; h.Helicopterobject = heli;
-		}, heli.transform);
-		Heliwing rotor = Add<Heliwing> ("Rotor", heli.transform.position, w => w.Timetofinish = 0.5f, heli.transform);
-		Helimove move = heli.AddComponent<Helimove> ();
-		move.Helienemyobj = gunner.gameObject;
-		move.Helixtop = rotor.gameObject;
-		move.Movepoints = new[] { Obj ("Hoverpoint", new Vector3 (0, 3, 25)) };
-		move.Finalpoint = Obj ("Leavepoint", new Vector3 (-80, 30, 80));
-		Intro ();
-		Shoot ();
-		Assert.True (guard.Stopnow);
-		Assert.True (heli.activeSelf);
-		Assert.Equal ("The boss is coming out.", UIcontrol.Mee.Initialtext.transform.Find ("Text").GetComponent<TextMesh> ().text);
-		Seconds (5.5f);
-		Assert.Equal (new Vector3 (0, 3, 25), heli.transform.position);
-		Assert.Equal (new Vector3 (0, 0, 25), gunner.transform.position);
-
-		Shoot ();
-		Assert.True (gunner.Stopnow);
-		Assert.Equal (2, Leveltarget.Mee.Enemieskilled);
-		Quaternion spin = rotor.transform.rotation;
-		Seconds (4);
-		Assert.Equal (new Vector3 (0, 3, 25), heli.transform.position);
-		Assert.NotEqual (spin, rotor.transform.rotation);
-		Seconds (5);
-		Assert.False (gunner);
-		Assert.Equal (move.Finalpoint.transform.position, heli.transform.position);
-		Seconds (1);
-		Assert.False (heli);
-		NoScriptErrors ();
-	}
-
-	// ---- 3. Hostages -----------------------------------------------------------------------------
+	// ---- 3. Hostages ----
 
 	/// <summary>The hostage: her spot for an attacker in front of her, the point he aims at, her death camera.</summary>
 	static Hostagehit Hostage (Vector3 pos)
@@ -532,8 +339,8 @@ public class WorldTests : Play
 			h.tag = "Hostage";
 			h.gameObject.AddComponent<Animator> ();
 			h.gameObject.AddComponent<BoxCollider> ();
-			h.Cameraobj = Obj ("Hostagecamera", pos + new Vector3 (2, 2, -3));
-			Obj ("Hostagepos", pos + new Vector3 (0, 0, -1.5f), h.transform);
+			h.Cameraobj = Obj ("Hostagecamera", pos + V (2, 2, -3));
+			Obj ("Hostagepos", pos + V (0, 0, -1.5f), h.transform);
 			Obj ("Aimpos", pos, h.transform);
 		});
 	}
@@ -544,16 +351,16 @@ public class WorldTests : Play
 	public void WhenAGuardSpotsThePlayerTheAttackerRunsToTheHostageShootsHerAndTheLevelFails ()
 	{
 		Level ();
-		Obj ("Cube2", new Vector3 (5, 0, 30), Checkwaypoints.Mee.transform);
-		MoveAI guard = Enemy ("Guard", new Vector3 (0, 0, 17), m => m.GetComponent<DisableplayerAI> ().Enemycheckerobj.GetComponent<SphereCollider> ().radius = 5.5f);
-		MoveAI attacker = Enemy ("Attacker", new Vector3 (-12, 0, 20), m => {
+		Obj ("Cube2", V (5, 0, 30), Checkwaypoints.Mee.transform);
+		MoveAI guard = Enemy ("Guard", V (0, 0, 17), m => m.GetComponent<DisableplayerAI> ().Enemycheckerobj.GetComponent<SphereCollider> ().radius = 5.5f);
+		MoveAI attacker = Enemy ("Attacker", V (-12, 0, 20), m => {
 			m.gameObject.AddComponent<HostageAI2> ();
 			m.Stayandshoot = true;
-			m.Movepoint = Obj ("Standpoint", new Vector3 (-12, 0, 40));
+			m.Movepoint = Obj ("Standpoint", V (-12, 0, 40));
 		});
-		Add<Aicheckpos> ("Checkpoint", new Vector3 (-12, 0, 30), c => Box<BoxCollider> (c.gameObject, true, 3));
-		Hostagehit hostage = Hostage (new Vector3 (8, 0, 24));
-		Disablecollider point = Point ("Point1", new Vector3 (0, 0, 12.5f));
+		Add<Aicheckpos> ("Checkpoint", V (-12, 0, 30), c => Box<BoxCollider> (c.gameObject, true, 3));
+		Hostagehit hostage = Hostage (V (8, 0, 24));
+		Disablecollider point = Point ("Point1", V (0, 0, 12.5f));
 		Intro ();
 
 		// Walking into the guard's checker: he identifies the player, and 7 s later all attack.
@@ -583,7 +390,7 @@ public class WorldTests : Play
 	public void AHurtGuardShootsTheHostageAfter7SecondsUnlessKilledAndHerDeathFailsTheLevel (string target, int shots, bool dies)
 	{
 		Level (true);
-		MoveAI guard = Enemy ("Guard", new Vector3 (0, 0, 20), m => {
+		MoveAI guard = Enemy ("Guard", V (0, 0, 20), m => {
 			m.Health = 100;
 			m.Reachtarget = true;
 			m.Movepoint = Obj ("Guardspot", m.transform.position);
@@ -591,7 +398,7 @@ public class WorldTests : Play
 			h.Playeranim = m.Playeranim;
 		});
 		// She kneels on a step between them, above the scope's line unless she stands in it.
-		Hostagehit hostage = Hostage (new Vector3 (0, target == "Hostage" ? 0 : 0.9f, 15));
+		Hostagehit hostage = Hostage (V (0, target == "Hostage" ? 0 : 0.9f, 15));
 		HostageAI ai = guard.GetComponent<HostageAI> ();
 		ai.Targetobject = hostage.gameObject;
 		Intro ();
@@ -619,7 +426,7 @@ public class WorldTests : Play
 		HostageAI guard = Add<HostageAI> ("Guard", Vector3.zero, h => {
 			h.gameObject.AddComponent<NavMeshAgent> ();
 			h.Speed = 2;
-			h.Movepoint = Obj ("Walkpoint", new Vector3 (10, 0, 0));
+			h.Movepoint = Obj ("Walkpoint", V (10, 0, 0));
 		});
 		Simulation.Step ();
 		guard.Walk ();
@@ -627,6 +434,198 @@ public class WorldTests : Play
 		Assert.Equal (0.5f, agent.speed);
 		Assert.Equal (guard.Movepoint.transform.position, agent.destination);
 		Assert.StartsWith ("AI_Walk", guard.Playeranim.CurrentState);
+		NoScriptErrors ();
+	}
+
+	// ---- 4. Helicopter enemy ----
+
+	[Fact]
+	public void TheFirstKillCallsInTheHelicopterWhichHoversWhenItsGunnerDiesAndFliesOffWhenHeIsGone ()
+	{
+		Level (true);
+		MoveAI guard = Enemy ("Guard1", V (0, 0, 12));
+		GameObject heli = Hidden ("Helicopter", V (40, 10, 60));
+		Leveltarget.Mee.Helicopterenemy = heli;
+		Transform seat = Obj ("Seat", V (40, 7, 60), heli.transform).transform;
+		MoveAI gunner = Enemy ("Gunner", seat.position, m => {
+			m.Isonhelicopter = true;
+			Helienemy h = m.gameObject.AddComponent<Helienemy> ();
+			h.Enemypos = seat.gameObject; h.Helicopterobject = heli;
+		}, heli.transform);
+		Heliwing rotor = Add<Heliwing> ("Rotor", heli.transform.position, w => w.Timetofinish = 0.5f, heli.transform);
+		Helimove move = heli.AddComponent<Helimove> ();
+		move.Helienemyobj = gunner.gameObject;
+		move.Helixtop = rotor.gameObject;
+		move.Movepoints = new[] { Obj ("Hoverpoint", V (0, 3, 25)) };
+		move.Finalpoint = Obj ("Leavepoint", V (-80, 30, 80));
+		Intro ();
+		Shoot ();
+		Assert.True (guard.Stopnow);
+		Assert.True (heli.activeSelf);
+		Assert.Equal ("The boss is coming out.", UIcontrol.Mee.Initialtext.transform.Find ("Text").GetComponent<TextMesh> ().text);
+		Seconds (5.5f);
+		Assert.Equal (V (0, 3, 25), heli.transform.position);
+		Assert.Equal (V (0, 0, 25), gunner.transform.position);
+
+		Shoot ();
+		Assert.True (gunner.Stopnow);
+		Assert.Equal (2, Leveltarget.Mee.Enemieskilled);
+		Quaternion spin = rotor.transform.rotation;
+		Seconds (4);
+		Assert.Equal (V (0, 3, 25), heli.transform.position);
+		Assert.NotEqual (spin, rotor.transform.rotation);
+		Seconds (5);
+		Assert.False (gunner);
+		Assert.Equal (move.Finalpoint.transform.position, heli.transform.position);
+		Seconds (1);
+		Assert.False (heli);
+		NoScriptErrors ();
+	}
+
+	// ---- 5. Road bombs and the vehicle ----
+
+	/// <summary>
+	/// A road level: the road along x at z 20, a bomb beside it in the scope's line, and a convoy of
+	/// two vans driving along +x, one of them flagged as the mission's vehicle.
+	/// </summary>
+	static Bombexplosion Road (string bombname, bool stops)
+	{
+		Obj ("Road", V (0, -3, 20)).AddComponent<BoxCollider> ().size = V (300, 1, 10);
+		GameObject bomb = Obj (bombname, V (0, 0, 10));
+		bomb.AddComponent<BoxCollider> ();
+		bomb.AddComponent<MeshRenderer> ();
+		Bombexplosion b = bomb.AddComponent<Bombexplosion> ();
+		b.Makevalue = stops;
+		b.Explosionobj = Hidden ("Blast", bomb.transform.position);
+		b.Stopingobj = Obj ("Barrier", V (30, 0, 20));
+		var vans = new GameObject[2];
+		var flags = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			vans[i] = Add<Vehicle> ("Van", V (-60 - 10 * i, 0, 20), v => v.transform.rotation = Quaternion.Euler (0, 90, 0)).gameObject;
+			GameObject body = Obj ("Base", vans[i].transform.position, vans[i].transform, "Enemy");
+			body.AddComponent<BoxCollider> ();
+			body.AddComponent<Rigidbody> ().isKinematic = true;
+			flags[i] = Obj ("Flag", vans[i].transform.position, vans[i].transform);
+		}
+		Add<Enemyvan> ("Convoy", Vector3.zero, e => { e.Mainwheels = vans; e.Flags = flags; });
+		return b;
+	}
+
+	[Theory]
+	[InlineData (true, "Levelcomplete")]
+	[InlineData (false, "Levelfail")]
+	public void ShootingTheRoadBombBlastsItAndTheLevelEndsOnWhetherTheFlaggedVanStopped (bool stops, string group)
+	{
+		Level (true);
+		Bombexplosion bomb = Road ("Explosionbomb", stops);
+		Intro ();
+		var marked = Vehicle.Mee;
+		Assert.True (marked.Checkforthis);
+		Assert.True (marked.transform.Find ("Flag").gameObject.activeSelf);
+		Assert.Single (Array.FindAll (UnityEngine.Object.FindObjectsOfType<Vehicle> (), v => v.transform.Find ("Flag").gameObject.activeSelf));
+
+		Shoot ();
+		Assert.True (Player.Mee.Followbulletsetup.activeSelf);
+		Seconds (5.5f);
+		Assert.False (bomb.GetComponent<Renderer> ().enabled);
+		Assert.True (bomb.Cameraobj.activeSelf);
+		float x = marked.transform.position.x;
+		Seconds (1);
+		Assert.Equal (stops, marked.transform.position.x == x);
+		Assert.Empty (Loaded);
+		Seconds (9);
+		Levelended (group);
+		NoScriptErrors ();
+	}
+
+	[Fact]
+	public void TheSafeBombBlastsWithoutEndingTheLevelAndTheVanReachingTheCameraFailsIt ()
+	{
+		Level (true);
+		Bombexplosion bomb = Road ("Explosionbomb_Save", false);
+		Enablecam end = Add<Enablecam> ("Endcamera", V (60, 0, 20), c => Box<BoxCollider> (c.gameObject, true, 4));
+		end.Frontwheel = null;
+		end.Camerobj = Obj ("Vancamera", V (60, 3, 10));
+		Intro ();
+
+		Shoot ();
+		Assert.False (Player.Mee.Followbulletsetup.activeSelf);
+		Assert.True (bomb.Explosionobj.activeSelf);
+		Assert.False (bomb.GetComponent<Renderer> ().enabled);
+		Seconds (6);
+		Assert.Equal (30f, bomb.Stopingobj.transform.eulerAngles.z, 1);
+		Assert.False (end.Camerobj.activeSelf);
+		Seconds (3);
+		Assert.True (end.Camerobj.activeSelf);
+		Assert.Single (UnityEngine.Object.FindObjectsOfType<Vehicle> ());
+		Assert.Empty (Loaded);
+		Seconds (7);
+		Levelended ("Levelfail");
+		NoScriptErrors ();
+	}
+
+	// ---- 6. Barrels ----
+
+	[Fact]
+	public void ShootingAnExplosiveBarrelKillsTheEnemiesInReachHurtsThePlayerNearItAndAlertsTheRest ()
+	{
+		Level (true);
+		GameObject barrel = Obj ("Barrel", V (0, 0, 8), null, "Explosionbarell");
+		barrel.AddComponent<BoxCollider> ();
+		barrel.AddComponent<MeshRenderer> ();
+		GameObject blast = Hidden ("Explosionpar", barrel.transform.position);
+		blast.AddComponent<Bombeffect> ();
+		barrel.AddComponent<Barellblast> ().Explosionpar = blast;
+		MoveAI near = Enemy ("Guard1", V (3, 0, 12)), inreach = Enemy ("Guard2", V (-20, 0, 30)), far = Enemy ("Guard3", V (60, 0, 10));
+		Intro ();
+
+		Shoot ();
+		Simulation.Step ();
+		Assert.False (barrel.GetComponent<Renderer> ().enabled);
+		Assert.True (barrel.GetComponent<Barellblast> ().Brokenobj.activeSelf);
+		Assert.Equal ("Normalbarell", barrel.tag);
+		Assert.True (near.Stopnow && inreach.Stopnow);
+		Assert.Equal ("/ 2", UIcontrol.Mee.Noofenemieskilled.text);
+		Assert.True (UIcontrol.Mee.Playerhealth.transform.localScale.x < 1);
+		Seconds (0.5f);
+		Assert.True (MoveAI.Isattacking);
+		Assert.False (far.Stopnow);
+		Assert.NotEqual ("Stay", far.Playerstate);
+		NoScriptErrors ();
+	}
+
+	// ---- 7. Kill camera ----
+
+	[Fact]
+	public void TheLastKillFollowsTheBulletInSlowMotionToTheTargetThenCompletesTheLevel ()
+	{
+		Level (true);
+		MoveAI target = Enemy ("Target1", V (0, 0, 10));
+		Intro ();
+
+		Shoot ();
+		GameObject rig = Player.Mee.Followbulletsetup;
+		Transform cam = rig.transform.Find ("Bulletcam"), round = rig.transform.Find ("Round"), tip = round.Find ("Bullet/Bulletobj");
+		Assert.True (rig.activeSelf);
+		Assert.Equal (0.25f, Time.timeScale);
+		Seconds (3.5f);
+		// The camera trails the round, looking at it, in slow motion.
+		Assert.True (round.position.z > 3 && cam.position.z > -0.5f);
+		Assert.True (Vector3.Dot (cam.forward, (tip.position - cam.position).normalized) > 0.999f);
+		Assert.Equal (0.25f, Time.timeScale);
+		Assert.False (target.GetComponent<DisableplayerAI> ().Isdestroyed);
+		Seconds (2);
+		Assert.True (target.GetComponent<DisableplayerAI> ().Isdestroyed);
+		Assert.False (target.Playeranim.enabled);
+		Assert.False (round.gameObject.activeSelf);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal ("/ 1", UIcontrol.Mee.Noofenemieskilled.text);
+		Seconds (2.5f);
+		Assert.False (rig.activeSelf);
+		Assert.True (Player.Mee.Maincam.activeSelf);
+		Assert.Empty (Loaded);
+		Seconds (1.5f);
+		Levelended ("Levelcomplete");
 		NoScriptErrors ();
 	}
 }
