@@ -280,6 +280,8 @@ namespace UnityEngine
 					Collider a = all[i], b = all[j];
 					if (!(a.isTrigger || b.isTrigger) || !(Moves (a) || Moves (b))) continue;
 					if (a.gameObject == b.gameObject) continue;
+					// Colliders of one rigidbody are one body: they never touch each other.
+					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
 					int key = Math.Min (a.gameObject.layer, b.gameObject.layer) * 32 + Math.Max (a.gameObject.layer, b.gameObject.layer);
 					if (ignoredLayerPairs.Contains (key)) continue;
 					a.WorldBox (out Vector3 amin, out Vector3 amax);
