@@ -67,8 +67,7 @@ public class Disablenewbullet : MonoBehaviour {
 			
 			}
 		}
-		// Mended: Random.Range (1, 4) never picked Tex[0], the first of the four tracer textures
-		// loaded above; the range now covers all four.
+		// Any of the four tracer textures loaded above.
 		Ingamebullet.transform.GetComponent<Renderer> ().material.mainTexture = Tex [Random.Range (0, 4)];
 		// The visible tracer lasts a quarter second.
 		Invoke ("Makedisable", .25f);

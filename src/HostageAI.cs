@@ -70,8 +70,7 @@ public class HostageAI : MonoBehaviour {
 			Randomidlenumber=Random.Range(1,5);
 			Randomwalknumber=Random.Range(1,3);
 			Playeranim.CrossFade("AI_Walk"+Randomwalknumber, 0);
-			// Mended: Speed/4 divided the int Speed as an integer, so any Speed under 4 gave 0 and
-			// the guard could not walk; it is divided as a float now, as MoveAI does for its speed.
+			// Divided as a float, as MoveAI does for its speed, so a Speed under 4 still walks.
 			Meshobj.speed=Speed/4f;
 			// Walkcount alternates 0 and 1, so successive walks go to Movepoint, then back to
 			// Initialpos.

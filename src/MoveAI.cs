@@ -1302,8 +1302,8 @@ public class MoveAI : MonoBehaviour
 		}
 		if (Changewaypoint.Count > 0)
 		{
-			// Mended: the int Random.Range excludes its top, so Count - 1 never picked the last
-			// candidate; the whole list is used, as the other waypoint choices in this file do.
+			// The int Random.Range excludes its top, so Count covers every candidate, as the other
+			// waypoint choices in this file do.
 			Newmovepoint = Changewaypoint[UnityEngine.Random.Range(0, Changewaypoint.Count)];
 		}
 		// If no waypoint passed the filters, Newmovepoint keeps its previous value. If no waypoint

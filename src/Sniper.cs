@@ -254,8 +254,6 @@ public class Sniper : MonoBehaviour
         // Reload's own flag keeps a second reload from starting.
         if (bulletsLeft <= 0 && bulletsLeft == 0)
         {
-            // Mended: OutOfAmmo is a coroutine, and a plain call only made its iterator, so the
-            // empty-magazine click never played; it is started as a coroutine.
             StartCoroutine(OutOfAmmo());
             StartCoroutine(Reload());
         }
@@ -410,7 +408,6 @@ public class Sniper : MonoBehaviour
         {
             if (bulletsLeft == 0)
             {
-                // Mended: started as a coroutine, as in LateUpdate, so the click plays.
                 StartCoroutine(OutOfAmmo());
                 StartCoroutine(Reload());
 
@@ -438,7 +435,6 @@ public class Sniper : MonoBehaviour
         {
             if (bulletsLeft <= 0)
             {
-                // Mended: started as a coroutine, as in LateUpdate, so the click plays.
                 StartCoroutine(OutOfAmmo());
             }
             return;
