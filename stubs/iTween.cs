@@ -35,7 +35,7 @@ public class iTween : MonoBehaviour
 
 	Hashtable args;
 	Kind kind;
-	string family, tweenName;
+	string family;
 	float time = 1f, delay, clock, elapsed;
 	bool ignoreTimeScale, isLocal, running, stopped;
 	LoopType loopType;
@@ -115,11 +115,6 @@ public class iTween : MonoBehaviour
 		if (!target) return;
 		foreach (iTween t in target.GetComponents<iTween> ()) if (t.OfType (type)) t.Kill ();
 	}
-	/// <summary>Stops the tweens started with this "name".</summary>
-	public static void StopByName (string name)
-	{
-		foreach (iTween t in live.ToArray ()) if (t.tweenName != null && string.Equals (t.tweenName, name, StringComparison.OrdinalIgnoreCase)) t.Kill ();
-	}
 
 	// ---- Setting up -----------------------------------------------------------------------------
 
@@ -148,7 +143,6 @@ public class iTween : MonoBehaviour
 			case Kind.ShakeRotation: family = "shakerotation"; break;
 			default: family = "punchscale"; break;
 		}
-		tweenName = args["name"] as string;
 		time = Math.Max (0f, Num (args["time"], 1f));
 		delay = Math.Max (0f, Num (args["delay"], 0f));
 		ignoreTimeScale = Flag (args["ignoretimescale"], false);

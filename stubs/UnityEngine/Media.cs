@@ -26,7 +26,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset { get; set; }
 		public void SetColor (string property, Color value) { if (property == "_Color") color = value; }
 		public Color GetColor (string property) { return color; }
-		public void SetTextureOffset (string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; }
 	}
 
 	public class AudioSource : Behaviour, IFrameUpdate
@@ -37,7 +36,6 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1f;
 		public bool mute { get; set; }
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public float minDistance { get; set; } = 1f;
 		public float maxDistance { get; set; } = 500f;
 		/// <summary>Clips started with PlayOneShot, newest last.</summary>
@@ -68,7 +66,6 @@ namespace UnityEngine
 		Material own;
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
-		public Material sharedMaterial { get { return shared; } set { shared = value; own = null; } }
 		/// <summary>This renderer's own copy, made on first use as Unity does.</summary>
 		public Material material {
 			get { if (own == null) own = new Material (shared) { name = shared.name + " (Instance)" }; return own; }
@@ -99,13 +96,10 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 
 	public class Light : Behaviour
 	{
-		public float intensity { get; set; } = 1f;
 		public Color color { get; set; } = Color.white;
 	}
 
@@ -113,7 +107,6 @@ namespace UnityEngine
 	{
 		internal string state;
 		public bool IsName (string name) { return state == name; }
-		public float normalizedTime { get; internal set; }
 		public float length { get { return 1f; } }
 	}
 
@@ -129,11 +122,8 @@ namespace UnityEngine
 		public void CrossFade (string state, float duration) { CurrentState = state; }
 		public void CrossFade (string state, float duration, int layer) { CurrentState = state; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layer) { return new AnimatorStateInfo { state = CurrentState }; }
-		public void SetBool (string name, bool value) { parameters[name] = value; }
 		public void SetInteger (string name, int value) { parameters[name] = value; }
 		public void SetFloat (string name, float value) { parameters[name] = value; }
-		public void SetTrigger (string name) { parameters[name] = true; }
-		public bool GetBool (string name) { return parameters.TryGetValue (name, out object v) && v is bool b && b; }
 		public int GetInteger (string name) { return parameters.TryGetValue (name, out object v) && v is int i ? i : 0; }
 		public float GetFloat (string name) { return parameters.TryGetValue (name, out object v) && v is float f ? f : 0f; }
 	}
@@ -178,7 +168,6 @@ namespace UnityEngine
 		}
 		public void CrossFade (string name) { Play (name); }
 		public void CrossFade (string name, float fade) { Play (name); }
-		public bool IsPlaying (string name) { return isPlaying && CurrentClip == name; }
 		public void Stop () { isPlaying = false; }
 		public void Rewind () { foreach (AnimationState s in states.Values) s.time = 0; }
 		public void Rewind (string name) { this[name].time = 0; }

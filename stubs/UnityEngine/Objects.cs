@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID () { return instanceId; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 		public override bool Equals (object o) { return ReferenceEquals (this, o); }
 		public override int GetHashCode () { return instanceId; }
@@ -35,7 +34,6 @@ namespace UnityEngine
 		{
 			if (obj) Simulation.ScheduleDestroy (obj, Time.time + t);
 		}
-		public static void DestroyImmediate (Object obj) { if (obj) Simulation.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -73,7 +71,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -256,7 +253,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public bool useGUILayout = true;
 
 		public static void print (object message) { Debug.Log (message); }
 
@@ -279,7 +275,6 @@ namespace UnityEngine
 			var routine = (IEnumerator)Messages.Call (this, m, value, value != null);
 			return routine == null ? null : Coroutines.Start (this, routine, method);
 		}
-		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return StartCoroutine (routine); }
 		public void StopCoroutine (string method) { Coroutines.Stop (this, c => c.method == method); }
 		public void StopCoroutine (IEnumerator routine) { Coroutines.Stop (this, c => c.root == routine); }
 		public void StopCoroutine (Coroutine routine) { Coroutines.Stop (this, c => c == routine); }
@@ -354,13 +349,7 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf (Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true;
-			return false;
-		}
 		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.SetParent (null, true); }
-		public int GetSiblingIndex () { return parentTransform == null ? 0 : parentTransform.children.IndexOf (this); }
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
@@ -371,7 +360,6 @@ namespace UnityEngine
 			return new Vector3 (Div (local.x, s.x), Div (local.y, s.y), Div (local.z, s.z));
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
 		public void LookAt (Vector3 point) { LookAt (point, Vector3.up); }

@@ -136,48 +136,34 @@ namespace UnityEngine
 	public class CharacterController : CapsuleCollider
 	{
 		public CharacterController () { radius = 0.5f; height = 2f; direction = 1; }
-		public bool isGrounded { get { return true; } }
 		public Vector3 velocity { get; private set; }
-		public float stepOffset { get; set; } = 0.3f;
-		public float slopeLimit { get; set; } = 45f;
 		public CollisionFlags Move (Vector3 motion)
 		{
 			transform.position += motion;
 			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
 			return CollisionFlags.Below;
 		}
-		public bool SimpleMove (Vector3 speed)
-		{
-			Move (speed * Time.deltaTime);
-			return true;
-		}
 	}
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
 
 	/// <summary>Keeps its settings, records the forces it is given, and moves by its velocity.</summary>
 	public class Rigidbody : Component, IFrameUpdate
 	{
 		public readonly List<Vector3> Forces = new List<Vector3> ();
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
-		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public RigidbodyConstraints constraints { get; set; }
 		public bool freezeRotation { get; set; }
 		public void AddForce (Vector3 force) { Forces.Add (force); }
 		public void AddForce (Vector3 force, ForceMode mode) { Forces.Add (force); }
-		public void AddRelativeForce (Vector3 force) { Forces.Add (transform.TransformDirection (force)); }
 		public void AddForceAtPosition (Vector3 force, Vector3 position) { Forces.Add (force); }
 		public void AddExplosionForce (float force, Vector3 position, float radius, float upwards = 0f)
 		{
 			Vector3 away = transform.position - position;
 			if (away.magnitude <= radius) Forces.Add (away.normalized * force);
 		}
-		public void AddTorque (Vector3 torque) { }
 		void IFrameUpdate.FrameUpdate ()
 		{
 			if (!isKinematic && velocity != Vector3.zero) transform.position += velocity * Time.deltaTime;
@@ -241,15 +227,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-		public static RaycastHit[] RaycastAll (Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			var hits = new List<RaycastHit> ();
-			Vector3 dir = ray.direction.normalized;
-			foreach (Collider c in Colliders (layerMask))
-				if (c.Intersect (ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
-					hits.Add (new RaycastHit { collider = c, distance = d, normal = n, point = ray.origin + dir * d });
-			return hits.OrderBy (h => h.distance).ToArray ();
 		}
 		public static bool Linecast (Vector3 start, Vector3 end) { return Linecast (start, end, out RaycastHit hit, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit) { return Linecast (start, end, out hit, DefaultRaycastLayers); }
@@ -415,7 +392,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -426,11 +402,7 @@ namespace UnityEngine
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main {
@@ -485,19 +457,14 @@ namespace UnityEngine.AI
 		Vector3 target;
 		bool hasPath;
 		public float speed { get; set; } = 3.5f;
-		public float angularSpeed { get; set; } = 120f;
-		public float acceleration { get; set; } = 8f;
 		public float stoppingDistance { get; set; }
 		public bool isStopped { get; set; }
 		public bool updateRotation { get; set; } = true;
 		public Vector3 velocity { get; private set; }
-		public bool hasPathValue { get { return hasPath; } }
 		public Vector3 destination { get { return target; } set { SetDestination (value); } }
 		public bool SetDestination (Vector3 point) { target = point; hasPath = true; return true; }
 		public void Stop () { isStopped = true; }
 		public void Resume () { isStopped = false; }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, target) : 0f; } }
-		public bool pathPending { get { return false; } }
 
 		void IFrameUpdate.FrameUpdate ()
 		{

@@ -18,9 +18,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get { return (float)unscaledSum; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
-		public static float fixedDeltaTime { get; set; } = Simulation.FrameTime;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = Math.Max (0f, value); } }
 		static float levelStart;
@@ -68,21 +65,13 @@ namespace UnityEngine
 	{
 		public bool isDone { get { return Application.loadedLevelName == scene; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
 		internal string scene;
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
-		public static string persistentDataPath { get { return Path.GetTempPath (); } }
 
 		public static void LoadLevel (string name) { Simulation.RequestScene (name); }
 		public static AsyncOperation LoadLevelAsync (string name)
@@ -162,7 +151,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A real HTTP GET; offline it ends with an error.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly Task<string> request;
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (30) };
@@ -182,11 +171,10 @@ namespace UnityEngine
 			}
 		}
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
-		public void Dispose () { }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
@@ -195,15 +183,12 @@ namespace UnityEngine
 		public static int height { get; private set; } = DefaultHeight;
 		public static bool fullScreen { get; set; } = true;
 		public static int sleepTimeout { get; set; }
-		public static float dpi { get { return 160f; } }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static void SetResolution (int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return (Environment.MachineName + "-device").GetHashCode ().ToString ("x8") + "5e7d1c0a"; } }
-		public static string deviceModel { get { return "Stand-in device"; } }
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -234,20 +219,13 @@ namespace UnityEngine
 			names.Add (name);
 			return names.Count - 1;
 		}
-		public static string LayerToName (int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-		public static int GetMask (params string[] layers) { return layers.Aggregate (0, (m, n) => m | 1 << NameToLayer (n)); }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene { public string name { get; internal set; } }
-	public static class SceneManager
-	{
-		public static void LoadScene (string name) { Application.LoadLevel (name); }
-		public static AsyncOperation LoadSceneAsync (string name) { return Application.LoadLevelAsync (name); }
-		public static Scene GetActiveScene () { return new Scene { name = Application.loadedLevelName }; }
-	}
+	/// <summary>The namespace is only imported by the game.</summary>
+	public static class SceneManager { }
 }
 
 namespace UnityEngine.SocialPlatforms
