@@ -20,12 +20,6 @@ public class MenuTests : Play
 		Loading.Levelname = "";
 	}
 
-	public override void Dispose ()
-	{
-		// The ad manager listens to the billing stand-in's static events while it is enabled.
-		if (AdManager.instance) AdManager.instance.enabled = false;
-	}
-
 	/// <summary>The scripts of the Menu scene and the objects the tests tap and read.</summary>
 	sealed class Scene
 	{

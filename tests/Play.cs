@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public abstract class Play : IDisposable
+public abstract class Play
 {
 	/// <summary>Scenes asked for with LoadLevel, in order.</summary>
 	protected readonly System.Collections.Generic.List<string> Loaded = new System.Collections.Generic.List<string> ();
@@ -18,8 +18,6 @@ public abstract class Play : IDisposable
 		Simulation.Reset ();
 		Simulation.SceneLoader = name => Loaded.Add (name);
 	}
-
-	public virtual void Dispose () { }
 
 	/// <summary>A scene object carrying the given scripts, their fields filled as a scene fills them.</summary>
 	protected static GameObject Make (string name, params Type[] scripts)
