@@ -165,6 +165,7 @@ public class Sniper : MonoBehaviour
         damage = int.Parse(Powervalue.ToString());
         bulletsPerMag = int.Parse(Magazinesvalue.ToString());
         FOV = int.Parse(Scopevalue.ToString());
+        UIcontrol.Issilentfire = Silencevalue == 1;
     }
     void OnDisable()
     {

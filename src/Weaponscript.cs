@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The assault gun. It answers UIcontrol's Gunfire and Zoom messages as Sniper does for the sniper
 /// gun, from the statics the upgrade screen sets: damage from Powervalue, a magazine of
-/// Magazinesvalue shots, the scope's field of view from Scopevalue.
+/// Magazinesvalue shots, the scope's field of view from Scopevalue, the silencer from Silencevalue.
 /// </summary>
 public class Weaponscript : MonoBehaviour {
 
@@ -34,6 +34,7 @@ public class Weaponscript : MonoBehaviour {
 		// The statics are read each time the gun is taken out, as Sniper reads its own.
 		Damage=(int)Powervalue;
 		Bulletspermag=(int)Magazinesvalue;
+		UIcontrol.Issilentfire=Silencevalue==1;
 		// Taking the gun out again (after a swap or a reload) leaves the scope; UIcontrol sends
 		// Zoom again when the zoom is still on.
 		if(Inscope)

@@ -39,13 +39,13 @@ public class LevelTests : Play
 
 	/// <summary>The level chosen on the Menu, the guns equipped and upgraded there, the stock, and the
 	/// mission data Premenu loaded; then the level scene loads as the Loading scene loads it.</summary>
-	protected void Load (int level)
+	protected void Load (int level, float silencer = 0)
 	{
 		Levelselection.Selectedlevel = level;
 		Levelselection.Selectedthemenumber = 1;
 		Upgradepage.Selectedsnipergun = 8;
 		Upgradepage.Selectedassaultgun = 2;
-		Sniper.Powervalue = 40; Sniper.Magazinesvalue = 3; Sniper.Scopevalue = 20; Sniper.Silencevalue = 0;
+		Sniper.Powervalue = 40; Sniper.Magazinesvalue = 3; Sniper.Scopevalue = 20; Sniper.Silencevalue = silencer;
 		Weaponscript.Powervalue = 10; Weaponscript.Magazinesvalue = 30; Weaponscript.Scopevalue = 30; Weaponscript.Silencevalue = 0;
 		Player.Availableinitialhealth = 100;
 		Player.Availablearmorhealth = 20;
@@ -59,9 +59,9 @@ public class LevelTests : Play
 	}
 
 	/// <summary>Loads the level and taps OK on the mission text once it pauses the game.</summary>
-	protected void Begin (int level)
+	protected void Begin (int level, float silencer = 0)
 	{
-		Load (level);
+		Load (level, silencer);
 		Seconds (6);
 		Press (lv.Okbtn);
 	}
@@ -396,6 +396,25 @@ public class LevelTests : Play
 		Assert.Equal (0.2f, health.transform.localScale.x, 3);
 		Assert.True (lv.Bloodlow.GetComponent<SpriteRenderer> ().enabled);
 		Assert.Equal (0.25f, lv.Bloodlow.GetComponent<SpriteRenderer> ().color.a, 3);
+		NoScriptErrors ();
+	}
+
+	/// <summary>Level 2 is a silent mission: a shot from the sniper gun with the silencer bought
+	/// (Silencevalue 1) kills a guard unheard; without it the others are alerted and spot the player.</summary>
+	[Theory]
+	[InlineData (1)]
+	[InlineData (0)]
+	public void OnASilentMissionOnlyTheSilencedSniperShotGoesUnheard (float silencer)
+	{
+		Begin (2, silencer);
+		MoveAI guard = Enemy ("Guard", new Vector3 (0, 0, 25), health: 40, speed: 0);
+		Enemy ("Rifleman", new Vector3 (5, 0, 25), health: 100, damage: 0);
+		Scope ();
+		Press (lv.Fire);
+		Assert.False (guard.Health > 0);
+		Seconds (4);
+		Assert.Equal (silencer == 0, MoveAI.Isattacking);
+		Assert.Equal (silencer == 0, lv.Player.Istimeout);
 		NoScriptErrors ();
 	}
 
