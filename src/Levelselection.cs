@@ -256,6 +256,7 @@ public class Levelselection : MonoBehaviour {
                 }
                 else if (Storepage.Mee)
                 {
+                    CancelInvoke("Shownowpopup");
                     Storepage.Mee.Unlockalllevls();
                 }
             }

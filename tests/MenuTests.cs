@@ -229,6 +229,15 @@ public class MenuTests : Play
 		Assert.Equal (3, PlayerPrefs.GetInt (Upgradepage.Levelsunlocked));
 		Assert.Equal ("false", PlayerPrefs.GetString (Upgradepage.Puchasealllevels));
 		Assert.Same (s.Map.Locked, s.Level (5).GetComponent<SpriteRenderer> ().sprite);
+		// The tap cancelled the popup the map had scheduled for level 3: level 5 can't start from it.
+		Assert.Equal (20, Y (s.Map.Levelselpopupobj), 3);
+		Assert.NotEqual (5, Levelselection.Selectedlevel);
+		Assert.NotEqual ("LEVEL5", Loading.Levelname);
+		Tap (s.Level (3));
+		Seconds (0.5f);
+		Assert.Equal (0, Y (s.Map.Levelselpopupobj), 3);
+		Assert.Equal ("Find target 3", s.Map.Findtext.text);
+		Assert.Equal ("LEVEL3", Loading.Levelname);
 		NoScriptErrors ();
 	}
 
