@@ -318,8 +318,13 @@ public class MenuTests : Play
 		Key (KeyCode.Space);
 		Seconds (1);
 		Assert.Equal (0, rate.transform.localPosition.y, 3);
-		// The close button grows in after 5 s.
-		Seconds (4.5f);
+		// The close button grows in after 5 s; till then it has no width and a tap beside it hits nothing.
+		var beside = new GameObject ("Beside");
+		beside.transform.position = s.Map.Rateclose.transform.position + 3 * Vector3.left;
+		Tap (beside);
+		Seconds (1);
+		Assert.Equal (0, rate.transform.localPosition.y, 3);
+		Seconds (3.5f);
 		Tap (s.Map.Rateclose);
 		Seconds (1);
 		Assert.Equal (30, rate.transform.localPosition.y, 3);

@@ -44,11 +44,12 @@ namespace UnityEngine
 
 		internal override bool Intersect (Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
-			Vector3 o = transform.InverseTransformPoint (origin) - center;
+			// The box in its rotated frame, in world units: a scale of 0 leaves no thickness on that axis.
+			Quaternion toBox = Quaternion.Inverse (transform.rotation);
+			Vector3 o = toBox * (origin - transform.TransformPoint (center));
+			Vector3 d = toBox * dir;
 			Vector3 s = transform.lossyScale;
-			Vector3 d = Quaternion.Inverse (transform.rotation) * dir;
-			d = new Vector3 (s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-			Vector3 half = size * 0.5f;
+			Vector3 half = Vector3.Scale (size * 0.5f, new Vector3 (Math.Abs (s.x), Math.Abs (s.y), Math.Abs (s.z)));
 			float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
 			int axis = -1; float sign = 1;
 			for (int i = 0; i < 3; i++) {
