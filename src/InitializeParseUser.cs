@@ -34,14 +34,24 @@ public class InitializeParseUser : MonoBehaviour {
             string suid = "T" + uuid;
             uuid = suid.Substring(0, 15);
             PlayerPrefs.SetString("userID", uuid);
+            // A new account gets a random password kept on the device, as its id can be derived.
+            byte[] secret = new byte[16];
+            System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
+            PlayerPrefs.SetString("userPassword", Convert.ToBase64String(secret));
         }
         userId = PlayerPrefs.GetString("userID");
+        // An account made before the password was kept has its id as its password.
+        string password = PlayerPrefs.GetString("userPassword", userId);
 
         Debug.Log("Renlatia Parse userId=" + userId);
-        user = new ParseUser() { Username = userId, Password = userId };
+        user = new ParseUser() { Username = userId, Password = password };
         int rnds = UnityEngine.Random.Range(0, 100) + UnityEngine.Random.Range(0, 100) + UnityEngine.Random.Range(0, 100);
         user.SignUpAsync().ContinueWith(t => {
-            ParseUser.LogInAsync(userId, userId).ContinueWith(tt => {
+            ParseUser.LogInAsync(userId, password).ContinueWith(tt => {
+                if (ParseUser.CurrentUser == null) {
+                    Debug.LogWarning("Renlatia Parse User is Null");
+                    return;
+                }
                 if (!ParseUser.CurrentUser.ContainsKey("myname")) {
                     ParseUser.CurrentUser["myname"] = userId;
                 }

@@ -203,9 +203,13 @@ public class SharedTests : Play
 		Assert.Equal (id, user.Get<string> ("myname"));
 		Assert.True (user.Get<bool> ("Android"));
 		Assert.InRange (user.Get<int> ("rndm"), 0, 297);
+		// Only the password kept on the device logs in, not the derivable id; it is not logged.
+		string password = PlayerPrefs.GetString ("userPassword");
+		Assert.True (ParseUser.LogInAsync (id, id).IsFaulted);
+		Assert.DoesNotContain (Debug.Messages, m => m.Contains (password));
 
 		first.saveUserDataToParse ("LV3", 1200);
-		ParseUser.LogInAsync (id, id);
+		Assert.False (ParseUser.LogInAsync (id, password).IsFaulted);
 		ParseUser read = ParseUser.CurrentUser;
 		Assert.Equal (1200, read.Get<int> ("LV3"));
 		Assert.Equal (id, read.Get<string> ("myname"));
@@ -216,6 +220,22 @@ public class SharedTests : Play
 		Assert.Equal (id, PlayerPrefs.GetString ("userID"));
 		Assert.Equal (user.ObjectId, ParseUser.CurrentUser.ObjectId);
 		Assert.Equal (1200, ParseUser.CurrentUser.Get<int> ("LV3"));
+		NoScriptErrors ();
+	}
+
+	[Fact]
+	public void BackendUserMadeBeforeThePasswordWasKeptStillLogsIn ()
+	{
+		string id = ("T" + SystemInfo.deviceUniqueIdentifier).Substring (0, 15);
+		PlayerPrefs.SetString ("userID", id);
+		ParseUser old = new ParseUser () { Username = id, Password = id };
+		old["LV3"] = 700;
+		old.SignUpAsync ();
+		Make ("Parse", typeof (InitializeParseUser));
+		Simulation.Step ();
+		// Logged in afresh with the id as the password, reading the saved user.
+		Assert.NotSame (old, ParseUser.CurrentUser);
+		Assert.Equal (700, ParseUser.CurrentUser.Get<int> ("LV3"));
 		NoScriptErrors ();
 	}
 
