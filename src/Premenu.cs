@@ -185,18 +185,23 @@ public class Premenu : MonoBehaviour {
 		
 		
 		www = new WWW("https://levels.example/xmldata/Levelsdata2.xml");
-		// Resumes once the request finishes or fails. On error, the bundled Levelsdata text is
-		// used, so Leveltarget.xmlDoc is set before any scene change. LoadXml throws on malformed
-		// text.
+		// Resumes once the request finishes or fails. On error, or on text that is not XML, the
+		// bundled Levelsdata text is used, so Leveltarget.xmlDoc is set before any scene change.
 		yield return www;
 		
-		if (www.error==null) {
+		bool fromS3 = www.error==null;
+		if (fromS3) {
 			
 			
-			Leveltarget.xmlDoc=new System.Xml.XmlDocument();
-			Leveltarget.xmlDoc.LoadXml(www.text);
-			Debug.Log ("Levelsync Loaded from S3");
-		}else
+			try {
+				Leveltarget.xmlDoc=new System.Xml.XmlDocument();
+				Leveltarget.xmlDoc.LoadXml(www.text);
+				Debug.Log ("Levelsync Loaded from S3");
+			} catch (System.Xml.XmlException) {
+				fromS3 = false;
+			}
+		}
+		if (!fromS3)
 			
 			
 		{

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,33 @@ public class StartTests : Play
 		RunPremenu ();
 		Assert.Equal (new[] { "Menu" }, Loaded);
 		Assert.Equal (5000, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
+		NoScriptErrors ();
+	}
+
+	/// <summary>Premenu started, its level download answered by the given task instead of the network.</summary>
+	static void Download (Task<string> answer)
+	{
+		object www = typeof (Premenu).GetField ("www", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (Make ("Premenu", typeof (Premenu)).GetComponent<Premenu> ());
+		typeof (WWW).GetField ("request", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (www, answer);
+	}
+
+	[Fact]
+	public void ASlowOrBrokenDownloadFallsBackToTheBundledLevels ()
+	{
+		// Still in progress at the 10 s watchdog.
+		Download (new TaskCompletionSource<string> ().Task);
+		Seconds (9.9f);
+		Assert.Empty (Loaded);
+		Seconds (0.2f);
+		Assert.Equal (new[] { "Helplevel1" }, Loaded);
+		Assert.NotNull (Leveltarget.xmlDoc.SelectSingleNode ("Levels/Level1"));
+
+		// Finished, but the body is not XML.
+		Leveltarget.xmlDoc = null;
+		Download (Task.FromResult ("<html>Bad gateway"));
+		Seconds (0.1f);
+		Assert.Equal (new[] { "Helplevel1", "Helplevel1" }, Loaded);
+		Assert.NotNull (Leveltarget.xmlDoc.SelectSingleNode ("Levels/Level1"));
 		NoScriptErrors ();
 	}
 
