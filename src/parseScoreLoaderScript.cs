@@ -78,6 +78,11 @@ public class parseScoreLoaderScript : MonoBehaviour
               .WhereExists(Upgradepage.Levelsunlocked);
             query.FindAsync().ContinueWith(t =>
             {
+                // A failed query leaves the list unloaded, so the next request asks again.
+                if (t.IsFaulted)
+                {
+                    return;
+                }
                 InitializeParseUser.dataLoaded=true;
                 addingAppPlayers(t.Result);
             });
@@ -87,7 +92,8 @@ public class parseScoreLoaderScript : MonoBehaviour
     //adding app players
     static void addingAppPlayers(IEnumerable<ParseUser> friends)
     {
-        currentPlayingFriends = new List<AppFriends>();
+        // Filled apart and shown to readers on other threads only when complete.
+        List<AppFriends> playing = new List<AppFriends>();
         AppFriends item;
         foreach (var user in friends)
         {
@@ -98,7 +104,7 @@ public class parseScoreLoaderScript : MonoBehaviour
                 item = new AppFriends();
                 item.CurrentLevel = tempLevel;
                 item.FBUserID = tempId;
-                currentPlayingFriends.Add(item);
+                playing.Add(item);
             }
         }
         // The player is always appended last, using the local level, so a finished load never
@@ -107,7 +113,8 @@ public class parseScoreLoaderScript : MonoBehaviour
         item = new AppFriends();
         item.CurrentLevel = currlevel;
         item.FBUserID = FB.UserId;
-        currentPlayingFriends.Add(item);
+        playing.Add(item);
+        currentPlayingFriends = playing;
     }
 
     public void showLoadFrnds()
@@ -156,7 +163,8 @@ public class parseScoreLoaderScript : MonoBehaviour
         }
         query.FindAsync().ContinueWith(t =>
 		{
-            results = t.Result;
+            // A failed query ends the load with an empty list, so the loading text is hidden.
+            results = t.IsFaulted ? new List<ParseUser>() : t.Result;
             // This count becomes the slider's button total, one per returned user.
             noOfItems = 0;
             foreach (var user in results)
