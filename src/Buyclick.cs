@@ -264,10 +264,11 @@ public class Buyclick : MonoBehaviour {
 		} else {
 			UIcontrol.Mee.Disablecontrols();
 			// A dead player gets no controls back, and all three panels are closed whichever one
-			// was open.
+			// was open. The restores the closes queue again are dropped, so this runs once.
 			Medikitdown ();
 			Knifedown ();
 			Bombdown ();
+			CancelInvoke ("Showcontrols");
 		}
 	}
 	void Update () {

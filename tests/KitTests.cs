@@ -50,6 +50,7 @@ public class KitTests : Play
 		body.SetActive (false);
 		body.AddComponent<CapsuleCollider> ();
 		body.AddComponent<CharacterController> ();
+		body.AddComponent<UnityEngine.AI.NavMeshAgent> ();
 		Player player = body.AddComponent<Player> ();
 		player.Knifeobj.SetActive (false);
 		player.Bombobj.SetActive (false);
@@ -319,6 +320,14 @@ public class KitTests : Play
 		Assert.Equal (170, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
 		Assert.Equal ("1", ui.Availablebombs.text);
 		Assert.Equal (1, Time.timeScale);
+
+		// Killed as a panel closes: the controls' restore finds him dead and stops there.
+		Press (ui.Medikitset);
+		Seconds (0.5f);
+		Press (buy.Medikit.transform.Find ("Medikitclose").gameObject);
+		Player.Mee.Dieanim ();
+		Seconds (1);
+		Assert.False (buy.IsInvoking ("Showcontrols"));
 		NoScriptErrors ();
 	}
 
