@@ -193,13 +193,12 @@ public class Checklevelstatus : MonoBehaviour
 
 	void Update()
 	{
-		// Arrow keys change the selected level and refresh the art. Here Levelobjectiveimg is
-		// indexed directly by level - 1, without the 25-level wrap, so it only works inside that
-		// array's range.
+		// Arrow keys change the selected level and refresh the art, with the 25-level wrap of
+		// Showvictorypage (level 0 gives the last slot).
 		if (Input.GetKeyUp(KeyCode.UpArrow))
 		{
 			Levelselection.Selectedlevel += 1;
-			Character.GetComponent<SpriteRenderer>().sprite = Levelobjectiveimg[Levelselection.Selectedlevel - 1];
+			Character.GetComponent<SpriteRenderer>().sprite = Levelobjectiveimg[(Levelselection.Selectedlevel + 24) % 25];
 			Checkeliminateimg();
 			Eliminatedimg.GetComponent<SpriteRenderer>().sprite = Eliminateimgsgrp[Imageindex];
 		}
@@ -207,7 +206,7 @@ public class Checklevelstatus : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.DownArrow))
 		{
 			Levelselection.Selectedlevel -= 1;
-			Character.GetComponent<SpriteRenderer>().sprite = Levelobjectiveimg[Levelselection.Selectedlevel - 1];
+			Character.GetComponent<SpriteRenderer>().sprite = Levelobjectiveimg[(Levelselection.Selectedlevel + 24) % 25];
 			Checkeliminateimg();
 			Eliminatedimg.GetComponent<SpriteRenderer>().sprite = Eliminateimgsgrp[Imageindex];
 		}
@@ -272,7 +271,8 @@ public class Checklevelstatus : MonoBehaviour
 					Discountpopupdown();
 					Buttonanim(hit.transform.gameObject);
 				}
-				if (hit.transform.name == "Levelcontinue")
+				// Only while the victory page shows, so a second tap before it has left pays nothing twice.
+				if (hit.transform.name == "Levelcontinue" && Isvictoryshow)
 				{
 					Hidevictorypage();
 					Completegroup.SetActive(true);

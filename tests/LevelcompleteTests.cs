@@ -95,6 +95,7 @@ public class LevelcompleteTests : Play
 
 		Seconds (3);
 		Tap (c.Levelcontinue);
+		Tap (c.Levelcontinue);   // a second tap before the button has left pays nothing more
 		Seconds (1);
 		Assert.False (c.Isvictoryshow);
 		Assert.Equal (1350, Get (Earnedcash));
