@@ -164,6 +164,7 @@ public class Gunupgradesetup : MonoBehaviour
 	}
 	else if (Gunsilentindex <Gunsielncercost.Length ) {
 
+		Silencercosttext.text = "" + Gunsielncercost [Gunsilentindex];
 						Silencevalue=0;
 					}else{
 			Silencercosttext.text="EQUIP";
@@ -175,14 +176,13 @@ public class Gunupgradesetup : MonoBehaviour
 		// These are static fields, so whichever instance runs Checkvalues last sets the values
 		// every sniper or assault weapon reads.
 		if (Issnipergun) {
-						// This drops the first two characters of the float's text, so 0.45 becomes
-						// "45" and then 45. An entry of 1 prints as "1" and throws.
-						Sniper.Powervalue = int.Parse (Powevalue.ToString ().Substring (2));
+						// Power entries are fractions of 100, so 0.45 gives 45, 0.5 gives 50 and 1 gives 100.
+						Sniper.Powervalue = Mathf.RoundToInt (Powevalue * 100);
 						Sniper.Magazinesvalue = Ammovalue;
 						Sniper.Scopevalue = Scopvalue;
 						Sniper.Silencevalue = Silencevalue;
 			} else {
-						Weaponscript.Powervalue = int.Parse (Powevalue.ToString ().Substring (2));
+						Weaponscript.Powervalue = Mathf.RoundToInt (Powevalue * 100);
 					Weaponscript.Magazinesvalue = Ammovalue;
 						Weaponscript.Scopevalue = Scopvalue;
 						Weaponscript.Silencevalue = Silencevalue;

@@ -45,7 +45,7 @@ public class UpgradeTests : Play
 		return text;
 	}
 
-	/// <summary>Gun n (1-based) of a kind: 3 magazine and scope levels, one silencer level; its
+	/// <summary>Gun n (1-based) of a kind: 3 magazine and scope levels, two silencer levels; its
 	/// stats differ by n. The stat and cost texts are the screen's shared ones.</summary>
 	static void Gun (Gunupgradesetup gun, int n, bool sniper, Upgradepage page)
 	{
@@ -57,8 +57,8 @@ public class UpgradeTests : Play
 		gun.Gunscopecost = new float[] { 150, 250, 350 };
 		gun.Gunscopevalues = new float[] { 30, 25, 20 };
 		gun.Stability = new float[] { 50, 60, 70 };
-		gun.Power = new float[] { 0.25f, 0.35f, 0.45f };
-		gun.Gunsielncercost = new float[] { 500 };
+		gun.Power = new float[] { 0.25f, 0.3f, 0.45f };
+		gun.Gunsielncercost = new float[] { 500, 700 };
 		gun.Initialmagazines = "" + (4 + n);
 		gun.Initailpower = "" + (10 * n);
 		gun.Initialscope = "35";
@@ -300,14 +300,14 @@ public class UpgradeTests : Play
 	[Fact]
 	public void GunUpgradesRaiseTheGunsLevelTakeTheCostStopAtTheTopAndTooLittleCashGoesToTheStore ()
 	{
-		Seed (1100);
+		Seed (1600);
 		Upgradepage page = BuildMenu ();
 		Open (page);
 		Assert.Equal ("100", Cost (page, "Ammoupgrade"));
 		for (int i = 0; i < 3; i++)
 			TapAndWait (Upgradebutton (page, "Ammoupgrade").gameObject);
 		Assert.Equal ("300000", PlayerPrefs.GetString (Upgradepage.Snippergunammo));
-		Assert.Equal ("500", page.Totalcash.text);
+		Assert.Equal ("1000", page.Totalcash.text);
 		Assert.Equal ("11", Stat (page, "Magazines"));
 		Assert.Equal (11f, Sniper.Magazinesvalue);
 		Assert.Equal ("EQUIP", Cost (page, "Ammoupgrade"));
@@ -315,15 +315,19 @@ public class UpgradeTests : Play
 
 		TapAndWait (Upgradebutton (page, "Scopeupgrade").gameObject);
 		Assert.Equal ("100000", PlayerPrefs.GetString (Upgradepage.Snippergunscope));
-		Assert.Equal (350, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
+		Assert.Equal (850, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
 		Assert.Equal ("30", Stat (page, "Scope"));
 		Assert.Equal ("250", Cost (page, "Scopeupgrade"));
+		Assert.Equal (30f, Sniper.Powervalue);   // a power of 0.3
 
+		Assert.Equal ("500", Cost (page, "Silenceupgrade"));
+		TapAndWait (Upgradebutton (page, "Silenceupgrade").gameObject);
+		Assert.Equal ("100000", PlayerPrefs.GetString (Upgradepage.Snippergunsilent));
+		Assert.Equal ("700", Cost (page, "Silenceupgrade"));
 		TapAndWait (Upgradebutton (page, "Silenceupgrade").gameObject);
 		Assert.True (Askedstore ("coins_pack_6"));
-		Assert.Equal ("000000", PlayerPrefs.GetString (Upgradepage.Snippergunsilent));
+		Assert.Equal ("100000", PlayerPrefs.GetString (Upgradepage.Snippergunsilent));
 		Assert.Equal (350, PlayerPrefs.GetInt (Upgradepage.Earnedcash));
-		Assert.Equal ("500", Cost (page, "Silenceupgrade"));
 		NoScriptErrors ();
 	}
 
