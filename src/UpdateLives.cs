@@ -78,9 +78,10 @@ public class UpdateLives : MonoBehaviour
 
 			for (int i = 0; i < SetLivesTextMeshes.Length; i++) {
 				
-				// Below 10 energy, lives labels are left as they were.
+				// Below 10 energy, lives labels are left as they were. At 10 or more they show the
+				// count, or "Energy" once a "GivenLives" key is saved, as the timer tick writes them.
 				if (Energuypage.Mee.Energycount >= 10) {
-					SetLivesTextMeshes [i].text = "Energy";
+					SetLivesTextMeshes [i].text = PlayerPrefs.HasKey ("GivenLives") ? "Energy" : Energuypage.Mee.Energycount.ToString ();
 				} 
 				else 
 				{

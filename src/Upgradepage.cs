@@ -900,6 +900,9 @@ public class Upgradepage : MonoBehaviour
                     // A mission costs one life. With none left, the energy page opens instead.
                     if (Energuypage.Mee.Energycount > 0)
                     {
+                        // Set at once, so a second tap within the delay neither takes another life
+                        // nor loads twice.
+                        Isgotolevel = true;
                         Menupage.Previousscene = "Upgrade";
                         // The load waits 1 s while the menu music fades out over the same second.
                         Invoke("Gotolevel", 1f);
@@ -1547,7 +1550,8 @@ public class Upgradepage : MonoBehaviour
         iTween.MoveTo(Gunselectedbyuser, iTween.Hash("x", -4.2, "time", 0.15f, "delay", 0.25f, "islocal", true, "easetype", "easeinCubic"));
         iTween.MoveTo(Gunselectedbyuser, iTween.Hash("x", -3.95, "time", 0.15f, "delay", 0.4f, "islocal", true, "easetype", "easeoutCubic"));
         // Re-schedules itself every 10 s, so the selected-gun recoil repeats while the object
-        // lives. Each Scalein call starts another such chain.
+        // lives. A call from Scalein drops the pending one, so only one such chain runs.
+        CancelInvoke("Shoot");
         Invoke("Shoot", 10);
     }
     void Buttonanim(GameObject obj)

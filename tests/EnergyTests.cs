@@ -24,6 +24,7 @@ public class EnergyTests : MenuScene
 		PlayerPrefs.SetInt ("GameLifes", 5);
 		GameObject start = Startmission ();
 		Tap (start);
+		Tap (start);   // a second tap within the second takes nothing more
 		Assert.Equal (4, PlayerPrefs.GetInt ("GameLifes"));
 		Assert.Equal (4, ActiveBars (Energy));
 		Assert.False (Levelselection.Isratepopupshowned);
@@ -67,6 +68,7 @@ public class EnergyTests : MenuScene
 		Seconds (1);
 		Assert.Equal (CountTimer.Maxlives, PlayerPrefs.GetInt ("GameLifes"));
 		Assert.Equal ("Full", Timertext.text);
+		Assert.Equal ("10", GameObject.Find ("Livestext").GetComponent<TextMesh> ().text);
 
 		CountTimer.Instance.DecreaseLive ();
 		CountTimer.Instance.DecreaseLive ();
