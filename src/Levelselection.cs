@@ -100,7 +100,7 @@ public class Levelselection : MonoBehaviour {
 		// unlocked gives slot 0 and 25 unlocked gives slot 24.
 		if (Showlevelnumber % 25 != 0)
 		{
-			Showlevelnumber = Showlevelnumber - 1;
+			Showlevelnumber = Showlevelnumber % 25 - 1;
 		}
 		else
 		{
@@ -641,8 +641,14 @@ public class Levelselection : MonoBehaviour {
 		iTween.MoveTo(Upgradepage.Mee.Storebtn, iTween.Hash("y", 15, "time", 0.15, "delay", 0.4, "easetype", "Linear"));
 		CancelInvoke("Movebar");
 		CancelInvoke("Moveline");
+		CancelInvoke("MovelineVertical");
 		CancelInvoke("Movehelicopter1");
 		CancelInvoke("Movehelicopter2");
+		// What Showlevelpage scheduled for the page must not fire once it has left; it is scheduled
+		// again when the page is shown.
+		CancelInvoke("Shownowpopup");
+		CancelInvoke("Checklevels");
+		CancelInvoke("CheckUnlockallbutton");
 		Levelbarobj.SetActive(false);
 		Leveldotlinces.SetActive(false);
 		Leveldot2.SetActive(false);

@@ -246,7 +246,7 @@ public class MenuTests : Play
 	{
 		Scene s = BuildMenu (3);
 		OpenMap (s);
-		// Back while the highest unlocked level's popup is still due (3 s after the map): it never comes.
+		// Back while the highest unlocked level's popup and the unlock-all button are still due (3 s after the map): neither comes.
 		Tap (s.Map.Backbtn);
 		Assert.True (s.Main.Loadingset.activeSelf);
 		Assert.Equal (10, Y (s.Main.Menuset), 3);
@@ -258,6 +258,7 @@ public class MenuTests : Play
 		Assert.Equal (0, s.Audio (s.Sounds.Levelselbg).volume, 3);
 		Assert.True (s.Audio (s.Sounds.Menubg).isPlaying);
 		Assert.Equal (1, s.Audio (s.Sounds.Menubg).volume, 3);
+		Assert.False (s.Map.Unlockalllevelsbtn.activeSelf);
 		// The main page takes its button again.
 		Tap (s.MenuPlay);
 		Seconds (2);
