@@ -22,9 +22,8 @@ public class ArrowPanelAnimation : MonoBehaviour {
 			}
 			
 			
-			// Writes the chosen material slot but keeps the other axis read from the first
-			// material.
-			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(GetComponent<Renderer>().material.mainTextureOffset.x, offset);
+			// Writes the chosen material slot and keeps that slot's other axis.
+			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(GetComponent<Renderer>().materials[indexValue].mainTextureOffset.x, offset);
 			
 			if(offset>=10 || offset<=-10)
 			{
@@ -37,7 +36,7 @@ public class ArrowPanelAnimation : MonoBehaviour {
 			{
 				offset*=-1;
 			}
-			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(offset, GetComponent<Renderer>().material.mainTextureOffset.y);
+			GetComponent<Renderer>().materials[indexValue].mainTextureOffset = new Vector2(offset, GetComponent<Renderer>().materials[indexValue].mainTextureOffset.y);
 			if(offset>=10 || offset<=-10)
 			{
 				offset=0;

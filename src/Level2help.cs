@@ -347,7 +347,7 @@ public class Level2help : MonoBehaviour {
 		{
 			if(i==Number-1)
 			{
-				iTween.ScaleTo(Bgs[i], iTween.Hash("x", Scalevalue,"time",timetofinish,"delay",Delaytoattach,"easetype","Linear"));
+				iTween.ScaleTo(Bgs[i], iTween.Hash("x", valuetoscale,"time",timetofinish,"delay",Delaytoattach,"easetype","Linear"));
 			}
 			else
 			{
