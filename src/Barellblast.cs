@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Barellblast : MonoBehaviour 
 {
@@ -29,16 +30,17 @@ public class Barellblast : MonoBehaviour
 		if(GetComponent<Rigidbody>())
 		{
 			GetComponent<Rigidbody>().isKinematic=false;
-			GetComponent<Rigidbody>().AddForceAtPosition(500*transform.up,transform.forward);
-			GetComponent<Rigidbody>().AddForceAtPosition(200*transform.forward,transform.forward);
+			GetComponent<Rigidbody>().AddForceAtPosition(500*transform.up,transform.position);
+			GetComponent<Rigidbody>().AddForceAtPosition(200*transform.forward,transform.position);
 		}
-		// Everything within 10 units is hit; one enemy with several colliders is damaged once per
-		// collider.
+		// Everything within 10 units is hit; one enemy with several colliders is damaged once.
 		Collider[] Colliderarray = Physics.OverlapSphere (transform.position,  10);
+		List<Transform> Hitroots = new List<Transform> ();
 		foreach (Collider Col in Colliderarray)
 		{
-			if(Col.transform.tag=="Enemy" || Col.transform.tag=="Enemyhead")
+			if((Col.transform.tag=="Enemy" || Col.transform.tag=="Enemyhead") && !Hitroots.Contains(Col.transform.root))
 			{
+				Hitroots.Add(Col.transform.root);
 				// Only enemies with a ragdoll Playeranim take damage and force.
 				if(Col.transform.root.gameObject.GetComponent<MoveAI>() && Col.transform.root.gameObject.GetComponent<MoveAI>().Playeranim)
 				{
