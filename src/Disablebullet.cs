@@ -55,7 +55,7 @@ public class Disablebullet : MonoBehaviour {
 			
 					if(col.transform.GetComponent<Rigidbody>())
 					{
-					col.transform.GetComponent<Rigidbody>().AddForceAtPosition(1000*Followbullet.Mee.transform.forward,Followbullet.Mee.transform.forward);
+					col.transform.GetComponent<Rigidbody>().AddForceAtPosition(1000*Followbullet.Mee.transform.forward,transform.position);
 					
 					}
 
@@ -93,7 +93,7 @@ public class Disablebullet : MonoBehaviour {
 			{
 				// Assumes the head collider sits exactly four levels below the object whose
 				// Rigidbody takes the push.
-				col.transform.parent.parent.parent.parent.GetComponent<Rigidbody>().AddForceAtPosition(2000*Followbullet.Mee.transform.forward,Followbullet.Mee.transform.forward);
+				col.transform.parent.parent.parent.parent.GetComponent<Rigidbody>().AddForceAtPosition(2000*Followbullet.Mee.transform.forward,transform.position);
 				
 			}
 			
