@@ -17,6 +17,8 @@ public class Enablebomb : MonoBehaviour
 		void OnEnable ()
 		{
 				if (!Player.Mee.Istimeout) {
+					// The start position, which Disableit puts back for the next throw.
+					Initialpos=transform.localPosition;
 					// Puts back the bomb's local offset saved in Disableit, undoing the earlier
 					// lob tweens.
 					Bombobj.transform.localPosition=Bombpos;
