@@ -100,7 +100,8 @@ public class Enableknifes : MonoBehaviour {
 		// chosen target, so passing through other enemies does nothing.
 		if(UIcontrol.Targetobjecttotrace!=null && col.transform.root.name==""+UIcontrol.Targetobjecttotrace.GetComponent<Checktargetposition>().Targetobj.transform.name)
 		{
-			if(col.gameObject.tag == "Enemy" || col.gameObject.tag == "Enemyhead"){
+			// Killit hides Knifeobj, so a second collider of the target touched afterwards adds nothing.
+			if((col.gameObject.tag == "Enemy" || col.gameObject.tag == "Enemyhead") && Knifeobj.activeSelf){
 			
 				Bloodeffect.SetActive(true);
 				Killit();
