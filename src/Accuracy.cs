@@ -11,6 +11,12 @@ public class Accuracy : MonoBehaviour {
 		InvokeRepeating("Checkaccuracyanim", 0, 0.125f);	
 	}
 	
+	void OnDisable()
+	{
+		// OnEnable starts it again.
+		CancelInvoke("Checkaccuracyanim");
+	}
+	
 	
 	void LateUpdate(){
 	}
