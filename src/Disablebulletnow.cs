@@ -41,7 +41,8 @@ public class Disablebulletnow : MonoBehaviour {
 		
 		if(Physics.Raycast(transform.position,-transform.up,out hit,1.5f))
 		{				
-			if (hit.transform != null) {
+			// Passes "Enemychecker" triggers as OnTriggerEnter does.
+			if (hit.transform != null && hit.transform.name!="Enemychecker") {
 				this.transform.parent.gameObject.SetActive(false);
 			}
 		}
