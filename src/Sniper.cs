@@ -171,6 +171,10 @@ public class Sniper : MonoBehaviour
     {
 
         StopAllCoroutines();
+        // The stopped Reload and OutOfAmmo cannot clear their flags, so they are cleared here and
+        // LateUpdate starts the reload again once the weapon is back.
+        reloading = false;
+        playing = false;
 
 
     }
@@ -339,13 +343,14 @@ public class Sniper : MonoBehaviour
 
                 }
 
+                // Zoom runs once per press, so the way back to the hip is tweened over aimSpeed.
                 if (Mathf.Abs(Vector3.Distance(transform.localPosition, hipPosition)) < (curVect.magnitude / aimSpeed) * Time.deltaTime)
                 {
                     transform.localPosition = hipPosition;
                 }
                 else
                 {
-                    transform.localPosition += curVect / aimSpeed * Time.deltaTime;
+                    iTween.MoveTo(gameObject, iTween.Hash("position", hipPosition, "islocal", true, "time", aimSpeed, "easetype", "linear"));
                 }
             }
             if (UIcontrol.Mee.Crosshairimage)
@@ -690,8 +695,8 @@ public class Sniper : MonoBehaviour
             weaponAnim.GetComponent<Animation>().Play("Reload", PlayMode.StopAll);
             weaponAnim.GetComponent<Animation>().CrossFade("Reload");
             GetComponent<AudioSource>().PlayOneShot(soundReload);
-            // The ammo refills only after this wait. Disabling the object stops the coroutine and
-            // can leave reloading set.
+            // The ammo refills only after this wait. Disabling the object stops the coroutine, and
+            // OnDisable clears reloading.
             yield return new WaitForSeconds(1f);
 
             //Remove an ammo magazine and update interface text
