@@ -153,7 +153,7 @@ public class Camrotate : MonoBehaviour
 						Prev=rotationX;
 						Diff=0;
 					// FOV 60 with a 10 px drag gives 10*60/200 = 3 degrees; FOV 10 gives 0.5. FOV
-					// in (20,30] or at most 5 falls to the fixed 0.02 factor.
+					// at most 5 falls to the fixed 0.02 factor.
 					if(camweaponcam.fieldOfView>=40)
 					{
 					 rotationX +=Input.GetTouch(i).deltaPosition.x*Multiplier*(camweaponcam.fieldOfView/200f);
@@ -166,7 +166,7 @@ public class Camrotate : MonoBehaviour
 					 rotationY +=Input.GetTouch(i).deltaPosition.y*Multiplier*(camweaponcam.fieldOfView/200f);
 
 					}
-					else if((camweaponcam.fieldOfView>10)&&(camweaponcam.fieldOfView<=20))
+					else if((camweaponcam.fieldOfView>10)&&(camweaponcam.fieldOfView<=30))
 					{
 					 rotationX +=Input.GetTouch(i).deltaPosition.x*Multiplier*(camweaponcam.fieldOfView/200f);
 					 rotationY +=Input.GetTouch(i).deltaPosition.y*Multiplier*(camweaponcam.fieldOfView/200f);
