@@ -194,6 +194,8 @@ public class Player : MonoBehaviour {
 		// back after 1.7 s, and Isreloading clears at 3 s.
 		if(Fpssetup.activeSelf){
 			Disablefps();
+			// Disablefps queues Idle at 0.82 s, which would cut the reload animation short.
+			CancelInvoke("Idle");
 		if(Playeranim.GetInteger("Animcount")!=1){
 			Playeranim.SetInteger("Animcount",1);
 		}
