@@ -220,11 +220,11 @@ public class Camfollow : MonoBehaviour
 
 						for (var i = 0; i < Input.touches.Length; i++) 
 							{
-								if (Input.GetTouch(i).phase == TouchPhase.Began)
+								if (Input.GetTouch(i).phase == TouchPhase.Began&&!Isclicked)
 								{
 
 									// A drag can only start while the player is idle, not planting
-									// and not dead.
+									// and not dead, and no other finger is dragging.
 									if(!_player.Isrunning&&!_player.Isbombplanting&&!_player.Isplayerdead&&!_player.Isbombplace&&!_player.Istimeout)
 									{
 										Isclicked=true;
@@ -242,7 +242,8 @@ public class Camfollow : MonoBehaviour
 
 								}
 
-								if(Isclicked)
+								// Only the finger that began the drag steers it.
+								if(Isclicked&&Input.GetTouch(i).fingerId==Touchid)
 								{
 									Xdiff1=Input.GetTouch(i).deltaPosition.x;
 									Ydiff1=Input.GetTouch(i).deltaPosition.y;
@@ -261,7 +262,7 @@ public class Camfollow : MonoBehaviour
 								
 							 if ((Input.GetTouch(i).phase == TouchPhase.Ended) || (Input.GetTouch(i).phase == TouchPhase.Canceled))
 							 {
-								 {Isclicked=false;}
+								 if(Input.GetTouch(i).fingerId==Touchid){Isclicked=false;}
 								 // Remembers the view at release.
 								 Initrot=transform.localEulerAngles;
 								 if(Level1help.Mee)
@@ -284,8 +285,8 @@ public class Camfollow : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Orbits around the target from summed touch deltas. It sets the shoulder offset first so the
-	/// offset matches the current move side.
+	/// Orbits around the target from the dragging finger's delta. It sets the shoulder offset first
+	/// so the offset matches the current move side.
 	/// </summary>
 	void Rotatearound()
 	{
@@ -315,7 +316,7 @@ public class Camfollow : MonoBehaviour
 		
 			for (int i = 0; i < Input.touchCount; ++i) 
          {
-          
+          if(Input.GetTouch(i).fingerId!=Touchid) continue;
                // Yaw scales with distance and pitch does not. A 10 px drag with speed 60 at
                // distance 5 turns 10*15*5*0.02 = 15 degrees of yaw, but only 3 degrees of pitch.
                x += Input.GetTouch(i).deltaPosition.x * ((xSpeed/4f)) *distance* 0.02f *Multiplier;
@@ -329,14 +330,16 @@ public class Camfollow : MonoBehaviour
 		distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel")*5, distanceMin, distanceMax);
 
 		RaycastHit hit;
-		// If something on the masked layers lies between the target and the camera, distance
-		// shrinks by the hit distance. This pulls the camera in front of the blocker.
+		// If something on the masked layers lies between the target and the camera, the camera
+		// comes no farther than the hit this frame. This pulls it in front of the blocker, and
+		// distance is kept for when the view is clear again.
+		float Camdistance=distance;
 		if (Physics.Linecast(Targetobj.transform.position, transform.position, out hit,layerMaskval)) 
 		{
-			distance -=hit.distance;
+			Camdistance=Math.Min(distance,hit.distance);
 		}
-		// Local offset: Camval sideways, 0.3 up, distance behind, then rotated by pitch and yaw.
-		Vector3 new_negDistance = new Vector3(Camval, 0.3f, -distance);
+		// Local offset: Camval sideways, 0.3 up, Camdistance behind, then rotated by pitch and yaw.
+		Vector3 new_negDistance = new Vector3(Camval, 0.3f, -Camdistance);
 		Vector3 new_position = (rotation * new_negDistance) + Targetobj.transform.position;
 
 		 // 15*deltaTime ≈ 0.25 at 60 fps, so the camera closes about a quarter of the gap per
@@ -396,11 +399,12 @@ public class Camfollow : MonoBehaviour
  Quaternion rotation = Quaternion.Euler(y, x, 0);
     
 		RaycastHit hit;
+		float Camdistance=distance;
 		if (Physics.Linecast(Targetobj.transform.position, transform.position, out hit,layerMaskval)) 
 		{
-			distance -=hit.distance;
+			Camdistance=Math.Min(distance,hit.distance);
 		}
-		Vector3 new_negDistance = new Vector3(Camval, 0.3f, -distance);
+		Vector3 new_negDistance = new Vector3(Camval, 0.3f, -Camdistance);
 
         Vector3 new_position = (rotation * new_negDistance) + Targetobj.transform.position;
 
@@ -481,7 +485,8 @@ public class Camfollow : MonoBehaviour
 	}
 	/// <summary>
 	/// Copies the settled angles into x and y before enabling controls, so the first drag continues
-	/// from the current view.
+	/// from the current view. Euler angles come in 0..360, so yaw is taken within 180 of the
+	/// player's facing and pitch within 180 of level, the ranges the drag clamps them to.
 	/// </summary>
 	void Disablenow()
 	{
@@ -489,6 +494,9 @@ public class Camfollow : MonoBehaviour
 		Initrot=transform.localEulerAngles;
 		Initpos=transform.position-Targetobj.transform.position;
 		Vector3 angles = transform.eulerAngles;
+		if(angles.y-Playerrot.y>180f) angles.y-=360f;
+		if(angles.y-Playerrot.y<-180f) angles.y+=360f;
+		if(angles.x>180f) angles.x-=360f;
     x = angles.y;
     y = angles.x;
 
