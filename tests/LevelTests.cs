@@ -324,12 +324,108 @@ public class LevelTests : Play
 		Assert.Contains (UnityEngine.Object.FindObjectsOfType<AudioSource> (), a => a.clip == lv.Sniper.soundEmpty && a.isPlaying);
 		Seconds (1);
 		Assert.Equal ("3/3", lv.Ui.Noofbullets.text);
+		// The reload animation holds till Idle at 1.7 s.
+		Seconds (0.6f);
+		Assert.Equal (1, lv.Player.Playeranim.GetInteger ("Animcount"));
 
-		Seconds (3);
+		Seconds (2.4f);
 		Press (lv.Swap);
 		Assert.Equal (new[] { 2 }, Enumerable.Range (0, 13).Where (i => lv.Guns[i].activeSelf));
 		Simulation.Step ();
 		Assert.Equal ("30/30", lv.Ui.Noofbullets.text);
+		NoScriptErrors ();
+	}
+
+	/// <summary>A scope of 25: a drag turns by the zoom's share, Zoom again tweens the gun back to the
+	/// hip, and a gun swapped away in its reload wait (Zoom just before the last shot lets Swap
+	/// through) reloads once it is back.</summary>
+	[Fact]
+	public void ScopeTurnsByItsZoomZoomOutReturnsTheGunAndASwapInTheReloadWaitStillReloads ()
+	{
+		Begin (1);
+		Sniper.Scopevalue = 25;
+		Vector3 hip = new Vector3 (0.3f, -0.3f, 0.5f);
+		lv.Sniper.hipPosition = lv.Sniper.transform.localPosition = hip;
+		lv.Sniper.aimPosition = new Vector3 (0, -0.2f, 0.4f);
+		Scope ();
+		Press (lv.Zoom);
+		Seconds (0.8f);
+		Assert.Equal (25f, lv.Scopecam.GetComponent<Camera> ().fieldOfView);
+		Vector3 aside = new Vector3 (100, 360, 0);
+		Touch (aside, TouchPhase.Began, 0, 1);
+		Touch (aside, TouchPhase.Moved, 10, 1);
+		for (int i = 0; i < 50; i++) Touch (aside, TouchPhase.Stationary, 0, 1);
+		Touch (aside, TouchPhase.Ended, 0, 1);
+		// 10 px up at 25 degrees: 10 * 25 / 200 = 1.25 degrees, times 1.185 for the wide screen.
+		Assert.Equal (360f - 1.48f, lv.Weaponcam.transform.eulerAngles.x, 1);
+
+		Press (lv.Zoom);
+		Seconds (0.5f);
+		Assert.Equal (0f, Vector3.Distance (hip, lv.Sniper.transform.localPosition), 4);
+
+		Press (lv.Fire);
+		Seconds (0.3f);
+		Press (lv.Fire);
+		Seconds (0.3f);
+		Press (lv.Zoom);
+		Press (lv.Fire);
+		Assert.Equal ("3/0", lv.Ui.Noofbullets.text);
+		Seconds (0.1f);
+		Press (lv.Swap);
+		Seconds (1.5f);
+		Press (lv.Swap);
+		Seconds (2);
+		Assert.Equal ("3/3", lv.Ui.Noofbullets.text);
+		NoScriptErrors ();
+	}
+
+	static void Fingers (params Touch[] touches)
+	{
+		Input.SetTouches (touches);
+		Simulation.Step ();
+	}
+
+	/// <summary>In the third-person view a drag orbits the follow camera by the dragging finger alone:
+	/// a second finger put down meanwhile neither adds to the turn nor takes it over.</summary>
+	[Fact]
+	public void TheFollowCameraOrbitsByTheDraggingFingerOnly ()
+	{
+		Begin (1);
+		Vector3 a = new Vector3 (100, 360, 0), b = new Vector3 (300, 500, 0);
+		Fingers (new Touch { fingerId = 0, position = a, phase = TouchPhase.Began });
+		for (int i = 0; i < 33; i++)
+			Fingers (new Touch { fingerId = 0, position = a, phase = i < 3 ? TouchPhase.Moved : TouchPhase.Stationary, deltaPosition = new Vector2 (i < 3 ? 5 : 0, 0) },
+				new Touch { fingerId = 1, position = b, phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary });
+		Fingers (new Touch { fingerId = 0, position = a, phase = TouchPhase.Ended }, new Touch { fingerId = 1, position = b, phase = TouchPhase.Ended });
+		// Three 5 px steps at distance 5: 3 * 5 * 15 * 5 * 0.02 * 1.185 = 26.7 degrees of yaw.
+		Assert.InRange (lv.Player.Maincam.transform.eulerAngles.y, 26f, 27.5f);
+		NoScriptErrors ();
+	}
+
+	/// <summary>A wall between the player and the follow camera draws the camera toward it on the
+	/// settling at the level start and keeps it in front of it while a drag orbits; once the view is
+	/// clear the camera goes back to its distance of 5.</summary>
+	[Fact]
+	public void AWallPullsTheFollowCameraInFrontOfItTillTheViewIsClear ()
+	{
+		Load (1);
+		var wall = new GameObject ("Wall") { layer = 8 };
+		wall.AddComponent<BoxCollider> ().size = new Vector3 (4, 4, 0.2f);
+		wall.transform.position = new Vector3 (0, 0, -3);
+		Transform cam = lv.Player.Maincam.transform;
+		Seconds (1.5f);
+		// The settling after Idle moves it toward the wall, never past the player.
+		Assert.InRange (cam.position.z, -3.5f, -2.9f);
+		Seconds (4.5f);
+		Press (lv.Okbtn);
+		Vector3 aside = new Vector3 (100, 360, 0);
+		Touch (aside, TouchPhase.Began);
+		for (int i = 0; i < 30; i++) Touch (aside, TouchPhase.Stationary);
+		Assert.InRange (cam.position.z, -3.1f, -2f);
+		wall.SetActive (false);
+		for (int i = 0; i < 30; i++) Touch (aside, TouchPhase.Stationary);
+		Touch (aside, TouchPhase.Ended);
+		Assert.Equal (new Vector3 (0.5f, 0.3f, -5).magnitude, Vector3.Distance (cam.position, lv.Player.transform.position), 2);
 		NoScriptErrors ();
 	}
 

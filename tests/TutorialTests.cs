@@ -266,6 +266,21 @@ public class TutorialTests : Play
 		NoScriptErrors ();
 	}
 
+	/// <summary>A drag left and up while the follow camera settles after the intro: the first drag
+	/// once it has settled goes on from that view and does not snap to a yaw or pitch limit.</summary>
+	[Fact]
+	public void TheFirstDragAfterTheIntroGoesOnFromAViewLeftAndUp ()
+	{
+		Helpscene s = Open ("Helplevel1", 1, 300, V (20, 0));
+		Seconds (5.1f);
+		Drag (V (900, 400), V (-3, 5), 3);
+		Seconds (1);
+		Vector3 before = s.Maincam.transform.forward;
+		Drag (V (900, 400), V (-1, 0), 1);
+		Assert.True (Vector3.Dot (before, s.Maincam.transform.forward) > 0.998f);
+		NoScriptErrors ();
+	}
+
 	// ---- 2. Helplevel1 --------------------------------------------------------------------------
 
 	[Fact]
