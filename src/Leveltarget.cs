@@ -269,8 +269,8 @@ public class Leveltarget : MonoBehaviour {
 			}else if(Newstandshoots.Count>0 && Newstandshoots[0] && !Newstandshoots[0].GetComponent<MoveAI>().Stopnow){
 				Newstandshoots[0].GetComponent<MoveAI>().Checkfornewmovepoint();
 			}
-			Newstandshoots.Clear ();
 		}
+		Newstandshoots.Clear ();
 	}
 
 	[HideInInspector]

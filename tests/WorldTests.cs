@@ -383,6 +383,41 @@ public class WorldTests : Play
 		NoScriptErrors ();
 	}
 
+	/// <summary>Alerted enemies that are free wait while more than three stand and shoot; a kill that
+	/// leaves three sends them to stand points, a body still lying from the wait aside.</summary>
+	[Fact]
+	public void OnceThreeOrFewerStandAndShootAKillSendsTheFreeEnemiesToStandPoints ()
+	{
+		Level (true);
+		Action<MoveAI> still = m => m.Speed = 0;
+		MoveAI[] standing = new MoveAI[4];
+		for (int i = 0; i < 4; i++) standing[i] = Enemy ("Shooter" + i, V (8 - 12 * Math.Sign (i), 0, 12 + 6 * i), m => {
+			m.Speed = 0; m.Stayandshoot = true; m.Movepoint = Obj ("Spot", m.transform.position);
+		});
+		MoveAI first = Enemy ("Guard1", V (-8, 0, 12), still);
+		MoveAI body = Enemy ("Guard2", V (0, 0, 12), m => { m.Speed = 0; m.GetComponent<DisableplayerAI> ().Timetodisable = 8; });
+		MoveAI free = Enemy ("Guard3", V (20, 0, 30), still);
+		Intro ();
+		// The scope comes up looking ahead; the player then turns it onto the enemy and fires.
+		Action<Vector3> shootAt = p => {
+			if (!Player.Mee.Fpssetup.activeSelf) { Touch (GameObject.Find ("Fire")); Seconds (2); }
+			GameObject.FindWithTag ("Cameraweapon").transform.rotation = Quaternion.LookRotation (p);
+			Shoot ();
+			Seconds (1.5f);
+		};
+		shootAt (V (0, 10, 1));
+		Assert.True (MoveAI.Isattacking);
+		shootAt (first.transform.position);
+		shootAt (body.transform.position);
+		Assert.True (first.Stopnow && body.Stopnow);
+		Assert.False (free.Stayandshoot);
+		Seconds (4);
+		shootAt (standing[0].transform.position);
+		Assert.True (standing[0].Stopnow);
+		Assert.True (free.Stayandshoot);
+		NoScriptErrors ();
+	}
+
 	[Theory]
 	[InlineData ("Guard", 1, true)]
 	[InlineData ("Guard", 2, false)]
