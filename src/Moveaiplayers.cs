@@ -241,13 +241,13 @@ public class Moveaiplayers : MonoBehaviour
 	}
 	void Checkhealth(float Damage)
 	{
-		// Damage only applies while health is positive, but Die runs on every hit at or below
-		// zero, so the kill count can rise more than once.
+		// Damage only applies while health is positive. Die disables the agent, so it runs only
+		// on the first hit at or below zero and the kill counts once.
 		if(Health > 0)
 		{
 			Health -= Damage;
 		}
-		if(Health <= 0)
+		if(Health <= 0 && GetComponent<UnityEngine.AI.NavMeshAgent>().enabled)
 		{
 			Die();
 		}

@@ -355,6 +355,9 @@ public class HelperScriptTests : Play
 		Assert.Equal (0, enemy.Health);
 		Assert.False (agent.enabled);
 		Assert.Equal (1, Leveltarget.Mee.Enemieskilled);
+		// A further hit on the body counts no second kill.
+		enemy.SendMessage ("Checkhealth", 4f);
+		Assert.Equal (1, Leveltarget.Mee.Enemieskilled);
 		Vector3 at = enemy.transform.position, to = agent.destination;
 		Seconds (10);
 		Assert.Equal (at, enemy.transform.position);
