@@ -86,7 +86,7 @@ public class bulleteffect : MonoBehaviour
 
 		void Shootbulletfour ()
 		{
-				if (transform.root.GetComponent<AudioSource> ()) {
+				if (Rootmoveai && transform.root.GetComponent<AudioSource> ()) {
 						transform.root.GetComponent<AudioSource> ().clip = Rootmoveai.Shootsound;
 						transform.root.GetComponent<AudioSource> ().Play ();
 				}

@@ -399,6 +399,22 @@ public class LevelTests : Play
 		NoScriptErrors ();
 	}
 
+	/// <summary>The older enemy (Moveaiplayers, no MoveAI) carries the same gun: its bursts fire.</summary>
+	[Fact]
+	public void AGunOnAnEnemyWithoutMoveAIFiresItsBursts ()
+	{
+		Begin (1);
+		GameObject e = Root ("Oldguard", typeof (NavMeshAgent), typeof (AudioSource), typeof (Moveaiplayers));
+		bulleteffect gun = Node ("Bulleteffect", Node ("Flash", e, typeof (PlayerShooting)), typeof (bulleteffect), typeof (AudioSource)).GetComponent<bulleteffect> ();
+		gun.Bulletbouncesouds = new[] { new AudioClip () };
+		gun.Bulletobjs = Row ("Tracer", gun.gameObject, 5);
+		foreach (GameObject t in gun.Bulletobjs) { t.AddComponent<Rigidbody> (); t.SetActive (false); }
+		e.SetActive (true);
+		Seconds (1);
+		Assert.All (gun.Bulletobjs, t => Assert.True (t.activeSelf));
+		NoScriptErrors ();
+	}
+
 	/// <summary>Level 2 is a silent mission: a shot from the sniper gun with the silencer bought
 	/// (Silencevalue 1) kills a guard unheard; without it the others are alerted and spot the player.</summary>
 	[Theory]
