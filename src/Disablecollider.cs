@@ -129,7 +129,8 @@ public class Disablecollider : MonoBehaviour
 				}
 			} else if (col.gameObject.tag == "Player" && name == "Bombdiffuse") {
 				
-				if (Bombobj.activeSelf) {
+				// Isbombplace is set on the first entry, so leaving and coming back defuses once.
+				if (Bombobj.activeSelf && !Player.Mee.Isbombplace) {
 					Invoke ("Diffuseit", 1f);
 					Player.Mee.Isbombplace = true;
 				}

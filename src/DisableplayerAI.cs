@@ -185,11 +185,11 @@ public class DisableplayerAI : MonoBehaviour {
 			
 			if(!_player.Fpssetup.activeSelf){
 						// Screen point from the player camera is carried onto the UI camera; the
-						// bar sits 1.5 units up, less the enemy's x tilt in degrees.
-						newpos = WorldToNormalizedViewportPoint(_player.Maincam.GetComponent<Camera>(),new Vector3(pos.x,pos.y+1.5f - transform.eulerAngles.x,pos.z));
+						// bar sits 1.5 units up, less the enemy's signed x tilt in degrees.
+						newpos = WorldToNormalizedViewportPoint(_player.Maincam.GetComponent<Camera>(),new Vector3(pos.x,pos.y+1.5f - ((transform.eulerAngles.x + 180) % 360 - 180),pos.z));
 						setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);				
 			}else{
-				newpos = WorldToNormalizedViewportPoint(_player.Cameraweapon.GetComponent<Camera>(),new Vector3(pos.x,pos.y+1.5f- transform.eulerAngles.x,pos.z));
+				newpos = WorldToNormalizedViewportPoint(_player.Cameraweapon.GetComponent<Camera>(),new Vector3(pos.x,pos.y+1.5f- ((transform.eulerAngles.x + 180) % 360 - 180),pos.z));
 				setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);			
 			}
 				Healthbar.transform.position = new Vector3(setpos.x,setpos.y,setpos.z);
@@ -198,10 +198,12 @@ public class DisableplayerAI : MonoBehaviour {
 		
 		if(Bombicon != null)
 		{
-			// In FPS mode setpos is not recomputed, so the icon takes whatever position was
-			// computed last.
+			// In FPS mode the icon is placed from the weapon camera, as the health bar is.
 			if(!_player.Fpssetup.activeSelf){
 				newpos = WorldToNormalizedViewportPoint(_player.Maincam.GetComponent<Camera>(),new Vector3(pos.x,pos.y,pos.z));
+				setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);
+			}else{
+				newpos = WorldToNormalizedViewportPoint(_player.Cameraweapon.GetComponent<Camera>(),new Vector3(pos.x,pos.y,pos.z));
 				setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);
 			}
 				Bombicon.transform.position = new Vector3(setpos.x,setpos.y,-100.0f);	
@@ -240,6 +242,9 @@ public class DisableplayerAI : MonoBehaviour {
 		{
 			if(!_player.Fpssetup.activeSelf){
 				newpos = WorldToNormalizedViewportPoint(_player.Maincam.GetComponent<Camera>(),new Vector3(pos.x,pos.y,pos.z));
+				setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);
+			}else{
+				newpos = WorldToNormalizedViewportPoint(_player.Cameraweapon.GetComponent<Camera>(),new Vector3(pos.x,pos.y,pos.z));
 				setpos = NormalizedViewportToWorldPoint(_UIcontrol.Cam,newpos);
 			}
 				Knifeicon.transform.position = new Vector3(setpos.x,setpos.y,-100.0f);

@@ -43,10 +43,11 @@ public class HostageAI : MonoBehaviour {
 			{
 				Playeranim.CrossFade("AI_Idle_Stand"+1, 0);
 				// Only a velocity between 0.085 and 0.1 schedules the next Walk, one second before
-				// the idle clip ends; outside that band the guard keeps idling.
+				// the idle clip ends, and only once while it is pending; outside that band the guard
+				// keeps idling.
 				if(Meshobj.velocity.magnitude>0.085f)
     {
-					if(Meshobj.velocity.magnitude<0.1f)
+					if(Meshobj.velocity.magnitude<0.1f && !IsInvoking("Walk"))
 					{
 						AnimatorStateInfo Tempcurretclip=Playeranim.GetCurrentAnimatorStateInfo(0);
 						Invoke("Walk", Tempcurretclip.length-1);

@@ -120,7 +120,7 @@ public class Leveltarget : MonoBehaviour {
 	/// Runs after kills. Spawninterval and Bossspawninterval must be non-zero, or the modulo throws
 	/// DivideByZeroException. The helicopter branch wins over the boss branch, and the boss branch
 	/// wins over a normal wave. With Spawninterval 3, kills 3, 6 and 9 each start a wave of
-	/// Enemiesperwave.
+	/// Enemiesperwave, or of the enemies left to spawn when fewer remain.
 	/// </summary>
 	public void Createenemies(){
 		if (Helicopterenemy != null && (Enemieskilled == Bossbaseonkillcount || Enemieskilled % Bossspawninterval == 0)) {
@@ -143,7 +143,7 @@ public class Leveltarget : MonoBehaviour {
 				Totalenemies -- ;
 			}
 		}else if(Enemieskilled % Spawninterval == 0 && Totalenemies>0){
-			for(int i = 0; i < Enemiesperwave; i ++)
+			for(int i = 0; i < Enemiesperwave && Totalenemies > 0; i ++)
 			{
 				// Namecount only grows, so every spawned enemy gets a unique numeric suffix.
 				Namecount ++;

@@ -1439,7 +1439,14 @@ public class MoveAI : MonoBehaviour
 							Shootingstatus = string.Empty;
 							Playerstate = string.Empty;
 							Stayandshoot = false;
+							// The point reserved by Checkfornewmovepoint gets its name back, and
+							// the new point's own name is what Dieanim restores.
+							if (Newmovepoint != null)
+							{
+								Newmovepoint.name = Oldname;
+							}
 							Changepoint();
+							Oldname = Newmovepoint.name;
 
 							Speed = 5;
 							Meshobj.Resume();

@@ -184,8 +184,7 @@ public class Moveaiplayers : MonoBehaviour
 	void Dopatrol()
 	{
 		Meshobject.speed=speed/4f;
-		// ChangeNumber is static and shared, so several enemies flip the same toggle between 0 and
-		// 1.
+		// ChangeNumber is this enemy's own toggle between 0 and 1.
 		Changedestination(ChangeNumber);
 
 	}
@@ -203,7 +202,7 @@ public class Moveaiplayers : MonoBehaviour
 			ChangeNumber--;
 		}
 	}
-	static int ChangeNumber;
+	int ChangeNumber;
 	int Tempnumber;
 	float Xvaries;
 	float Zvaries;
