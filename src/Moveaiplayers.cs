@@ -184,8 +184,7 @@ public class Moveaiplayers : MonoBehaviour
 	void Dopatrol()
 	{
 		Meshobject.speed=speed/4f;
-		// ChangeNumber is static and shared, so several enemies flip the same toggle between 0 and
-		// 1.
+		// ChangeNumber is this enemy's own toggle between 0 and 1.
 		Changedestination(ChangeNumber);
 
 	}
@@ -203,7 +202,7 @@ public class Moveaiplayers : MonoBehaviour
 			ChangeNumber--;
 		}
 	}
-	static int ChangeNumber;
+	int ChangeNumber;
 	int Tempnumber;
 	float Xvaries;
 	float Zvaries;
@@ -241,13 +240,13 @@ public class Moveaiplayers : MonoBehaviour
 	}
 	void Checkhealth(float Damage)
 	{
-		// Damage only applies while health is positive, but Die runs on every hit at or below
-		// zero, so the kill count can rise more than once.
+		// Damage only applies while health is positive. Die disables the agent, so it runs only
+		// on the first hit at or below zero and the kill counts once.
 		if(Health > 0)
 		{
 			Health -= Damage;
 		}
-		if(Health <= 0)
+		if(Health <= 0 && GetComponent<UnityEngine.AI.NavMeshAgent>().enabled)
 		{
 			Die();
 		}
