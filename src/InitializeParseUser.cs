@@ -35,9 +35,7 @@ public class InitializeParseUser : MonoBehaviour {
             uuid = suid.Substring(0, 15);
             PlayerPrefs.SetString("userID", uuid);
             // A new account gets a random password kept on the device, as its id can be derived.
-            byte[] secret = new byte[16];
-            System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
-            PlayerPrefs.SetString("userPassword", Convert.ToBase64String(secret));
+            PlayerPrefs.SetString("userPassword", Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(16)));
         }
         userId = PlayerPrefs.GetString("userID");
         // An account made before the password was kept has its id as its password.
