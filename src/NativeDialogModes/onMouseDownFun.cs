@@ -64,13 +64,10 @@ public class onMouseDownFun : MonoBehaviour
                 GameConfigs2015.myQuits.SaveAsync();
             }
             // Every quit is also sent to Parse analytics as a "quits" event tagged with the level.
-            IDictionary<string, string> Maps;
-            string balutm = "balutm";
-            Dictionary<string,string> oithm = new Dictionary<string,string>();
-            oithm.Add("LV",Levelselection.Selectedlevel.ToString());
-            oithm.Add("etype","quits");
-            Maps = oithm;
-            Parse.ParseAnalytics.TrackEventAsync(balutm, Maps);
+            Dictionary<string,string> quitData = new Dictionary<string,string>();
+            quitData.Add("LV",Levelselection.Selectedlevel.ToString());
+            quitData.Add("etype","quits");
+            Parse.ParseAnalytics.TrackEventAsync("balutm", quitData);
         }
         // While more games are showing, nothing below this line runs. The exit and quit handling
         // above still does.
