@@ -109,9 +109,8 @@ public class parseScoreLoaderScript : MonoBehaviour
         }
         // The player is always appended last, using the local level, so a finished load never
         // leaves the list empty.
-        int currlevel = PlayerCurrentLevel;
         item = new AppFriends();
-        item.CurrentLevel = currlevel;
+        item.CurrentLevel = PlayerCurrentLevel;
         item.FBUserID = FB.UserId;
         playing.Add(item);
         currentPlayingFriends = playing;
