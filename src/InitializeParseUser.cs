@@ -181,8 +181,8 @@ public class InitializeParseUser : MonoBehaviour {
 
     static int getDateFromParse() {
         string dateString = ParseUser.CurrentUser.UpdatedAt.ToString();
-        string[] ss = dateString.Split('/');
-        return int.Parse(ss[1]);
+        string[] dateParts = dateString.Split('/');
+        return int.Parse(dateParts[1]);
     }
 
 }
