@@ -80,7 +80,7 @@ public class UpdateLives : MonoBehaviour
 				
 				// Below 10 energy, lives labels are left as they were. At 10 or more they show the
 				// count, or "Energy" once a "GivenLives" key is saved, as the timer tick writes them.
-				if (Energuypage.Mee.Energycount >= 10) {
+				if (Energuypage.Mee.Energycount >= CountTimer.Maxlives) {
 					SetLivesTextMeshes [i].text = PlayerPrefs.HasKey ("GivenLives") ? "Energy" : Energuypage.Mee.Energycount.ToString ();
 				} 
 				else 
@@ -91,7 +91,7 @@ public class UpdateLives : MonoBehaviour
 		} else {
 
 			for (int i = 0; i < SetGUILivesTexts.Length; i++) {
-				if (Energuypage.Mee.Energycount >= 10) {
+				if (Energuypage.Mee.Energycount >= CountTimer.Maxlives) {
 					SetGUILivesTexts [i].text = "Energy";
 				} 
         else 
@@ -109,7 +109,7 @@ public class UpdateLives : MonoBehaviour
 		string timertext = "Waiting Time " + minleft.ToString().PadLeft(2,'0')  + " : " + secondsleft.ToString().PadLeft(2,'0');
 		
 		// Ten or more energy shows "Full" instead of a countdown.
-		if(Energuypage.Mee.Energycount >= 10)
+		if(Energuypage.Mee.Energycount >= CountTimer.Maxlives)
 		{
 			timertext = "Full";
 		}
@@ -130,7 +130,7 @@ public class UpdateLives : MonoBehaviour
 			}
 			for(int i = 0; i < SetGUILivesTexts.Length; i++)
 			{
-				if (Energuypage.Mee.Energycount >= 10) 
+				if (Energuypage.Mee.Energycount >= CountTimer.Maxlives) 
 				{
 					SetGUILivesTexts [i].text = "Energy";
 				} 
@@ -157,7 +157,7 @@ public class UpdateLives : MonoBehaviour
 
 					SetLivesTextMeshes [i].text = "Energy"; 
 				}
-				else if(Energuypage.Mee.Energycount >= 10)
+				else if(Energuypage.Mee.Energycount >= CountTimer.Maxlives)
 				{
 					SetLivesTextMeshes[i].text = Energuypage.Mee.Energycount.ToString();
 					
