@@ -15,11 +15,9 @@ public class adjustToScreen : MonoBehaviour {
 		// ShouldScale wins over scalexy and scales x alone; scalexy scales x and y. z never
 		// changes.
 		if (ShouldScale) {
-						Vector3 temp = new Vector3 (UIResolutionSet.newScaleValue (transform.localScale.x), transform.localScale.y, transform.localScale.z);
-						transform.localScale = temp;
+						transform.localScale = new Vector3 (UIResolutionSet.newScaleValue (transform.localScale.x), transform.localScale.y, transform.localScale.z);
 				} else if (scalexy) {
-			Vector3 temp = new Vector3 (UIResolutionSet.newScaleValue (transform.localScale.x), UIResolutionSet.newScaleValue(transform.localScale.y), transform.localScale.z);
-			transform.localScale = temp;
+			transform.localScale = new Vector3 (UIResolutionSet.newScaleValue (transform.localScale.x), UIResolutionSet.newScaleValue(transform.localScale.y), transform.localScale.z);
 		}
 				}
 
