@@ -675,8 +675,7 @@ public class Levelselection : MonoBehaviour {
 				if(i>=50 && Findtext.text[i] == ' '){
 					char[] array = Findtext.text.ToCharArray();
 					array[i] = '\n';
-					string tempstr = new string(array);
-					Findtext.text = tempstr;
+					Findtext.text = new string(array);
 					break;
 				}
 			}
