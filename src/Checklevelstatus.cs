@@ -453,8 +453,7 @@ public class Checklevelstatus : MonoBehaviour
 		// earlier mission leaves the unlock count as it is.
 		if (Levelselection.Selectedlevel >= PlayerPrefs.GetInt(Upgradepage.Levelsunlocked))
 		{
-			int Stamp = PlayerPrefs.GetInt(Upgradepage.Levelsunlocked) + 1;
-			PlayerPrefs.SetInt(Upgradepage.Levelsunlocked, Stamp);
+			PlayerPrefs.SetInt(Upgradepage.Levelsunlocked, PlayerPrefs.GetInt(Upgradepage.Levelsunlocked) + 1);
 		}
 		int Kills=PlayerPrefs.GetInt(Upgradepage.Totalkills);
 		int headshots=PlayerPrefs.GetInt(Upgradepage.Totalheadshots);
