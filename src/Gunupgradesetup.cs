@@ -80,9 +80,9 @@ public class Gunupgradesetup : MonoBehaviour
 		}
 		// Each saved string stores one decimal digit per gun, so a level is 0 to 9.
 		Gunindex = int.Parse (Gunstring [Gunnumber - 1].ToString ());
-		Gunammoindex = int.Parse (Ammostring.ToString () [Gunnumber - 1].ToString ());
-		Gunscopeindex = int.Parse (Scopestring.ToString () [Gunnumber - 1].ToString ());
-		Gunsilentindex = int.Parse (Silencerstring.ToString () [Gunnumber - 1].ToString ());
+		Gunammoindex = int.Parse (Ammostring [Gunnumber - 1].ToString ());
+		Gunscopeindex = int.Parse (Scopestring [Gunnumber - 1].ToString ());
+		Gunsilentindex = int.Parse (Silencerstring [Gunnumber - 1].ToString ());
 
 	
 
