@@ -288,8 +288,8 @@ public class Upgradepage : MonoBehaviour
     void UnlockonfbconnectAssault()
     {
         Cashavailable = PlayerPrefs.GetInt(Earnedcash);
-        string snipergunsunlocked = PlayerPrefs.GetString(Upgradepage.Assaultgunsunlocked);
-        char[] gunsunlocked = snipergunsunlocked.ToCharArray();
+        string assaultgunsunlocked = PlayerPrefs.GetString(Upgradepage.Assaultgunsunlocked);
+        char[] gunsunlocked = assaultgunsunlocked.ToCharArray();
         Buybtn.SetActive(false);
         Fbconnectbtn.SetActive(true);
         iTween.Stop(Fbconnectbtn.gameObject);
