@@ -131,15 +131,15 @@ public class Level2help : MonoBehaviour {
 			Medikit.transform.GetComponent<Collider>().enabled=false;
 			// Keeps the current y and z and replaces only x with the value adjusted for screen
 			// resolution.
-			Vector3 FirePosition=UIResolutionSet.checkPosition(Knife.transform.localPosition);
-			FirePosition.x=UIResolutionSet.newPosX(1.1f);
-			iTween.MoveTo(Knife,iTween.Hash("x",FirePosition.x,"time",.15,"delay",.5,"islocal",true,"easetype","Linear"));
+			Vector3 Newpos=UIResolutionSet.checkPosition(Knife.transform.localPosition);
+			Newpos.x=UIResolutionSet.newPosX(1.1f);
+			iTween.MoveTo(Knife,iTween.Hash("x",Newpos.x,"time",.15,"delay",.5,"islocal",true,"easetype","Linear"));
 			iTween.FadeTo(Knifetext, iTween.Hash("a",1,"time",.5,"delay",.5,"easetype","Linear"));
 			iTween.ScaleTo(Arrow1, iTween.Hash("x",2,"y",2,"time",.15,"delay",.5,"easetype","Linear"));
 			
-			FirePosition=UIResolutionSet.checkPosition(Glow1.transform.localPosition);
-			FirePosition.x=UIResolutionSet.newPosX(1.14f);
-			iTween.MoveTo(Glow1,iTween.Hash("x",FirePosition.x,"time",.015,"delay",1,"islocal",true,"easetype","Linear"));
+			Newpos=UIResolutionSet.checkPosition(Glow1.transform.localPosition);
+			Newpos.x=UIResolutionSet.newPosX(1.14f);
+			iTween.MoveTo(Glow1,iTween.Hash("x",Newpos.x,"time",.015,"delay",1,"islocal",true,"easetype","Linear"));
 			
 			iTween.ScaleTo(Glow1, iTween.Hash("x",.4,"y",.4,"time",.5,"delay",.5f,"easetype","Linear"));
 			iTween.ScaleTo(Bgs[1], iTween.Hash("x",.5,"time",.45,"delay",0,"easetype","Linear"));
