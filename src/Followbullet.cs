@@ -77,7 +77,7 @@ public class Followbullet : MonoBehaviour {
 		// The camera lerps its own localPosition toward this, so both must be in the same local
 		// space for the offsets to line up.
 		Bulletpos=Target.transform.localPosition;
-		Bulletobj.transform.Rotate(0,1000*Time.deltaTime,0);;
+		Bulletobj.transform.Rotate(0,1000*Time.deltaTime,0);
 		if(Nowfollow)
 		{
 		// At exactly 20 or 5, no band matches and the camera holds its position for that step.

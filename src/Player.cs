@@ -37,8 +37,8 @@ public class Player : MonoBehaviour {
 	void Start () {
 		// The rotation saved here is what Changeplayerrotation restores after every Idle.
 		Initalrot=transform.rotation;
-		Thiscollider= GetComponent<CapsuleCollider>() as CapsuleCollider;
-		Thischaractercontroller= GetComponent<CharacterController>() as CharacterController;
+		Thiscollider= GetComponent<CapsuleCollider>();
+		Thischaractercontroller= GetComponent<CharacterController>();
 		
 		// Start always begins in the third-person view. Disablefps also queues Idle after 0.82 s.
 		Disablefps();

@@ -350,7 +350,7 @@ public class UIcontrol : MonoBehaviour {
 				
 				if(Physics.Raycast(ray, out hit, Mathf.Infinity ))
 					{
-						Clickcontrol(hit.transform.name.ToString(), hit.transform.gameObject);
+						Clickcontrol(hit.transform.name, hit.transform.gameObject);
 						
 						if(hit.transform.root.name=="UIsetup")
 						{
@@ -373,7 +373,7 @@ public class UIcontrol : MonoBehaviour {
 				
 				if(Physics.Raycast(ray, out hit, Mathf.Infinity ))
 					{
-						Clickcontroller(hit.transform.name.ToString(), hit.transform.gameObject);
+						Clickcontroller(hit.transform.name, hit.transform.gameObject);
 						
 						if(hit.transform.root.name=="UIsetup")
 						{
@@ -399,7 +399,7 @@ public class UIcontrol : MonoBehaviour {
 				
 				if(Physics.Raycast(ray, out hit, Mathf.Infinity ))
 				{
-					Continuousfire(hit.transform.name.ToString());
+					Continuousfire(hit.transform.name);
 					
 					if(hit.transform.root.name=="UIsetup")
 					{
