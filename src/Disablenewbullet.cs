@@ -36,15 +36,14 @@ public class Disablenewbullet : MonoBehaviour {
 		Vector3 local = transform.localScale;
 		local.z = 2.4f;
 		transform.localScale = local;
-		Vector3 pos;
-		Vector3 pos1 = new Vector3 (-7f, 0.015f, 11.5f);
-		Ingamebullet.transform.localPosition = pos1;
+		Vector3 imageScale;
+		Ingamebullet.transform.localPosition = new Vector3 (-7f, 0.015f, 11.5f);
 		// A taller bullet image is used when the FPS setup is off.
 		if(Player.Mee.Fpssetup.activeSelf)
-		pos = new Vector3 (20f, 10f, 2.4f);		
+		imageScale = new Vector3 (20f, 10f, 2.4f);		
 		else
-			pos = new Vector3 (20f, 25f, 2.4f);
-		Ingamebullet.transform.localScale = pos;	
+			imageScale = new Vector3 (20f, 25f, 2.4f);
+		Ingamebullet.transform.localScale = imageScale;	
 		if(Physics.Raycast(transform.position,transform.forward,out hit,100f,layermaskbullets))
 		{				
 			
@@ -57,11 +56,11 @@ public class Disablenewbullet : MonoBehaviour {
 				scalevalue=Vector3.Distance(transform.position,hit.point);
 			
 
-				Vector3 tanScale104=transform.localScale;
+				Vector3 stretchedScale=transform.localScale;
 				// Stretches the bullet to reach the hit point; a hit 82 units away gives a z scale
 				// of 2.
-				tanScale104.z=scalevalue/41f;
-				transform.localScale=tanScale104;
+				stretchedScale.z=scalevalue/41f;
+				transform.localScale=stretchedScale;
 
 
 			

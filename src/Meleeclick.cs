@@ -43,9 +43,9 @@ public class Meleeclick : MonoBehaviour {
 				UIcontrol.Extrabonus += 100; 
 			}
 			Ismeleenow = true;
-			int tempuppgrades = PlayerPrefs.GetInt(Upgradepage.Totalsilentkills);
-			tempuppgrades ++;
-			PlayerPrefs.SetInt(Upgradepage.Totalsilentkills, tempuppgrades);
+			int silentkills = PlayerPrefs.GetInt(Upgradepage.Totalsilentkills);
+			silentkills ++;
+			PlayerPrefs.SetInt(Upgradepage.Totalsilentkills, silentkills);
 		}
 	}
 

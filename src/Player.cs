@@ -696,16 +696,16 @@ foreach(var hit in hitColliders)
 	public void Checkbombs(bool Enablestatus){
 		if(!Fpssetup.activeSelf){
 			Ismeleeattack=false;
-			int temp;
+			int radius;
 			// Icons are shown within 15 units but hidden within 100, so icons shown earlier are
 			// still cleared after the player moves away.
 			if(Enablestatus){
-				temp=15;
+				radius=15;
 			}
 			else{
-				temp=100;
+				radius=100;
 			}
-			Collider[] hitColliders = Physics.OverlapSphere(transform.position,temp);
+			Collider[] hitColliders = Physics.OverlapSphere(transform.position,radius);
 foreach(var hit in hitColliders)
 		{
 			if(hit.transform.tag=="Enemy" &&  hit.transform.root.gameObject.GetComponent<DisableplayerAI>() && hit.transform.root.gameObject.GetComponent<DisableplayerAI>().Bombicon){
@@ -718,14 +718,14 @@ foreach(var hit in hitColliders)
 	public void Checkknifes(bool Enablestatus){
 		if(!Fpssetup.activeSelf){
 			Ismeleeattack=false;
-			int temp;
+			int radius;
 			if(Enablestatus){
-				temp=15;
+				radius=15;
 			}
 			else{
-				temp=100;
+				radius=100;
 			}
-			Collider[] hitColliders = Physics.OverlapSphere(transform.position,temp);
+			Collider[] hitColliders = Physics.OverlapSphere(transform.position,radius);
 foreach(var hit in hitColliders)
 		{
 			if(hit.transform.tag=="Enemy" &&  hit.transform.root.gameObject.GetComponent<DisableplayerAI>() && hit.transform.root.gameObject.GetComponent<DisableplayerAI>().Knifeicon){

@@ -452,14 +452,14 @@ public class Sniper : MonoBehaviour
         }
         Vector3 theDir = transform.parent.forward;
         RaycastHit hit;
-        Vector3 inaccuracy1 = transform.parent.position;
+        Vector3 rayOrigin = transform.parent.position;
         int layerMask1 = 0;
         // Layers 11 and 14 are masked out, so the ray passes through them.
         layerMask1 = (1 << 11 | 1 << 14);
         layerMask1 = ~layerMask1;
 
 
-        if (Physics.Raycast(inaccuracy1, theDir, out hit, range, layerMask1))
+        if (Physics.Raycast(rayOrigin, theDir, out hit, range, layerMask1))
         {
             Vector3 hitPoint = hit.point;
 
