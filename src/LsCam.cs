@@ -54,7 +54,7 @@ public class LsCam : MonoBehaviour
 			this.frndsObjs.Clear();
 		}
 		List<AppFriends> myAppFriendsList = parseScoreLoaderScript.CurrentPlayingFriends;
-		List<string> list2 = new List<string>();
+		List<string> shownFriendIds = new List<string>();
 		UnityEngine.Debug.Log("AppFriends details=" + myAppFriendsList);
 		if (myAppFriendsList == null)
 		{
@@ -63,22 +63,22 @@ public class LsCam : MonoBehaviour
 		UnityEngine.Debug.Log("AppFriendsCount=" + myAppFriendsList.Count);
 		for (int i = 0; i < myAppFriendsList.Count; i++)
 		{
-			// Your own entry and repeated IDs are skipped, so list2 keeps one icon per friend.
+			// Your own entry and repeated IDs are skipped, so shownFriendIds keeps one icon per friend.
 			if (myAppFriendsList[i] != null && myAppFriendsList[i].FBUserID != FB.UserId)
 			{
-				if (!list2.Contains(myAppFriendsList[i].FBUserID))
+				if (!shownFriendIds.Contains(myAppFriendsList[i].FBUserID))
 				{
-					list2.Add(myAppFriendsList[i].FBUserID);
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.CustomProfile) as GameObject;
-					gameObject.transform.parent = this.CustomProfile.transform.parent;
-					this.frndsObjs.Add(gameObject);
-					gameObject.GetComponent<FBFriendLevelSelection>().ProfilePic.material.mainTexture = FBMainMenu.Instance.GetProfilePic(myAppFriendsList[i].FBUserID);
+					shownFriendIds.Add(myAppFriendsList[i].FBUserID);
+					GameObject profileIcon = UnityEngine.Object.Instantiate(this.CustomProfile) as GameObject;
+					profileIcon.transform.parent = this.CustomProfile.transform.parent;
+					this.frndsObjs.Add(profileIcon);
+					profileIcon.GetComponent<FBFriendLevelSelection>().ProfilePic.material.mainTexture = FBMainMenu.Instance.GetProfilePic(myAppFriendsList[i].FBUserID);
 					UnityEngine.Debug.Log("appFriends [i]=" + myAppFriendsList[i].FBUserID);
-					Levelselection.Mee.MoveIcon(gameObject, myAppFriendsList[i].CurrentLevel, myAppFriendsList[i].CurrentLevel, 0.11f);
+					Levelselection.Mee.MoveIcon(profileIcon, myAppFriendsList[i].CurrentLevel, myAppFriendsList[i].CurrentLevel, 0.11f);
 				}
 				else
 				{
-					UnityEngine.Debug.Log("--- friend Id already exited so dont create " + myAppFriendsList[i].FBUserID + " " + list2);
+					UnityEngine.Debug.Log("--- friend Id already exited so dont create " + myAppFriendsList[i].FBUserID + " " + shownFriendIds);
 				}
 			}
 		}
