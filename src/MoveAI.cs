@@ -100,11 +100,11 @@ public class MoveAI : MonoBehaviour
 		int enm = 0;
 		if (name.Contains("Player_1"))
 		{
-			enm = GetAnEnemyNumb(_savedSkins1); ;
+			enm = GetAnEnemyNumb(_savedSkins1);
 		}
 		if (name.Contains("Player_2"))
 		{
-			enm = GetAnEnemyNumb(_savedSkins2); ;
+			enm = GetAnEnemyNumb(_savedSkins2);
 		}
 		if (name.Contains("Player_3"))
 		{
@@ -273,8 +273,7 @@ public class MoveAI : MonoBehaviour
 
 
 			Standfire();
-			Transform t1 = Playeranim.transform;
-			Vector3 p1 = t1.localPosition;
+			Vector3 p1 = Playeranim.transform.localPosition;
 			// -0.88 is the model's local height for standing and -1.4 for crouching. The same
 			// values are used everywhere the pose changes.
 			p1.y = -0.88f;
@@ -284,8 +283,7 @@ public class MoveAI : MonoBehaviour
 		else
 		{
 			Sitfire();
-			Transform t1 = Playeranim.transform;
-			Vector3 p1 = t1.localPosition;
+			Vector3 p1 = Playeranim.transform.localPosition;
 			p1.y = -1.4f;
 			Playeranim.transform.localPosition = p1;
 		}
@@ -443,8 +441,7 @@ public class MoveAI : MonoBehaviour
 					{
 						Playeranim.CrossFade("AI_Sit", 0f);
 					}
-					Transform t1 = Playeranim.transform;
-					Vector3 p1 = t1.localPosition;
+					Vector3 p1 = Playeranim.transform.localPosition;
 					p1.y = -1.4f;
 					Playeranim.transform.localPosition = Vector3.Lerp(Playeranim.transform.localPosition, p1, 5.0f * Time.deltaTime);
 					//Sit
@@ -460,8 +457,7 @@ public class MoveAI : MonoBehaviour
 				if (Shootingstatus == "Stand")
 				{
 
-					Transform t1 = Playeranim.transform;
-					Vector3 p1 = t1.localPosition;
+					Vector3 p1 = Playeranim.transform.localPosition;
 					{
 						p1.y = -0.88f;
 						Playeranim.transform.localPosition = Vector3.Lerp(Playeranim.transform.localPosition, p1, 7.5f * Time.deltaTime);
@@ -480,15 +476,13 @@ public class MoveAI : MonoBehaviour
 
 			if (Playerstate == "Unhide" && Shootingstatus == string.Empty && !Stopnow)
 			{
-				Transform t1 = Playeranim.transform;
-				Vector3 p1 = t1.localPosition;
+				Vector3 p1 = Playeranim.transform.localPosition;
 				p1.y = -0.88f;
 				Playeranim.transform.localPosition = Vector3.Lerp(Playeranim.transform.localPosition, p1, 7.5f * Time.deltaTime);
 			}
 			if (Playerstate == "Unhide" && Shootingstatus == "Stand" && !Stopnow)
 			{
-				Transform t1 = Playeranim.transform;
-				Vector3 p1 = t1.localPosition;
+				Vector3 p1 = Playeranim.transform.localPosition;
 
 				p1.y = -0.88f;
 
@@ -754,8 +748,7 @@ public class MoveAI : MonoBehaviour
 			Meshobj.speed = Speed;
 			if (Playerstate != "Walk")
 			{
-				Transform t1 = Playeranim.transform;
-				Vector3 p1 = t1.localPosition;
+				Vector3 p1 = Playeranim.transform.localPosition;
 				p1.y = -0.88f;
 				Playeranim.transform.localPosition = p1;
 				Playeranim.CrossFade("AI_Run", 0f);
@@ -893,8 +886,7 @@ public class MoveAI : MonoBehaviour
 		{
 			Ischangeplace = "Changeplace";
 			Isreached = false;
-			Transform t1 = Playeranim.transform;
-			Vector3 p1 = t1.localPosition;
+			Vector3 p1 = Playeranim.transform.localPosition;
 			p1.y = -0.88f;
 			Playeranim.transform.localPosition = p1;
 			Playerstate = "Unhide";
@@ -958,8 +950,7 @@ public class MoveAI : MonoBehaviour
 		}
 		if (Shootingstatus == "Sit")
 		{
-			Transform t1 = Playeranim.transform;
-			Vector3 p1 = t1.localPosition;
+			Vector3 p1 = Playeranim.transform.localPosition;
 			p1.y = -1.4f;
 			Playeranim.transform.localPosition = p1;
 			if (!Playeranim.GetCurrentAnimatorStateInfo(0).IsName("AI_Sitshoot"))
