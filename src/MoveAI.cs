@@ -16,7 +16,7 @@ public class MoveAI : MonoBehaviour
 	private GameObject Waypointcontainer;
 	public GameObject Playertarget;
 	public float Health = 10f;
-	private float temp = 1.0f;
+	private float Healthbarfraction = 1.0f;
 	private int count = 0;
 	private int Initialpoint = 0;
 	private int Walkcount = 0;
@@ -1224,14 +1224,14 @@ public class MoveAI : MonoBehaviour
 	{
 		if (GetComponent<MoveAI>())
 		{
-			// temp is the health-bar fraction, starting at 1. Each hit removes Damage /
+			// Healthbarfraction is the health-bar fraction, starting at 1. Each hit removes Damage /
 			// Initialhealth from it. With Initialhealth 10, a hit of 3 leaves 0.7. The bar's x
 			// scale is clamped at 0.
-			temp = temp - (Damagevalue / Initialhealth);
+			Healthbarfraction = Healthbarfraction - (Damagevalue / Initialhealth);
 			Vector3 tempvector = GetComponent<DisableplayerAI>().Healthbar.transform.localScale;
-			if (temp >= 0)
+			if (Healthbarfraction >= 0)
 			{
-				tempvector.x = temp;
+				tempvector.x = Healthbarfraction;
 			}
 			else
 			{
