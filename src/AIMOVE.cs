@@ -80,7 +80,6 @@ public class AIMOVE : MonoBehaviour
 		waypoint.transform.position=Pos;
 		Meshagent.destination=waypoint.transform.position;
 		Meshagent.speed=10;
-		float temp=Vector3.Distance(transform.position,Pos);
 		// Rounded absolute z gap, e.g. a 2.6 gap gives 3 and picks the long skid.
 		diff=Mathf.Abs(Mathf.RoundToInt(transform.position.z-Pos.z));
 		Player.Mee.Run();
