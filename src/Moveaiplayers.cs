@@ -54,11 +54,10 @@ public class Moveaiplayers : MonoBehaviour
 		}
 		waypoint= new Transform[2];
 
-		int Tempnumber=0;
 		Waypoint1= new GameObject();
 		// Random.Range with ints excludes the upper bound, so each offset is -5 to 4.
 		Waypoint1.transform.position=new Vector3(transform.position.x+Random.Range(-5,5),transform.position.y,transform.position.z+Random.Range(-5,5));
-		waypoint[Tempnumber]=Waypoint1.transform;
+		waypoint[0]=Waypoint1.transform;
 
 		// waypoint[0] is the scattered home point, waypoint[1] a random shared waypoint; patrol
 		// alternates between them.
