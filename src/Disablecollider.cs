@@ -15,7 +15,7 @@ public class Disablecollider : MonoBehaviour
 		public GameObject Explosionobj;
 		public GameObject Cameraobj;
 		RaycastHit hit;
-		string str;
+		string Savedtag;
 		public bool Istriggering;
 		public bool Ischecknotrequire;
 		public AudioClip Bombdiffuse;
@@ -30,7 +30,7 @@ public class Disablecollider : MonoBehaviour
 		{
 		// Keeps the tag set in the scene so Enablecanmove can put it back after Disablecanmove
 		// changes it.
-		str = tag;
+		Savedtag = tag;
 			if (!Ischecknotrequire) {
 				InvokeRepeating ("Checksurroundings", 0f, .5f);
 				}
@@ -91,7 +91,7 @@ public class Disablecollider : MonoBehaviour
 			// Only reopens while uses remain and the player has not yet used it since last
 			// leaving.
 			if (Times >= 1 && count == 0) {
-				tag = str;
+				tag = Savedtag;
 				Arrowobj.SetActive (true);
 				// Layers 14 and 11 switch the point between active and idle.
 				gameObject.layer = 14;
