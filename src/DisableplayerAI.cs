@@ -30,7 +30,7 @@ public class DisableplayerAI : MonoBehaviour {
 	
 	private RaycastHit hit;
 	
-	private string[] Str = new string[]{"Extractionpoint","Bombdiffuse","Bombplace"};
+	private string[] Missionpointnames = new string[]{"Extractionpoint","Bombdiffuse","Bombplace"};
 	// Use this for initialization
 	void Start () {
 		
@@ -97,7 +97,7 @@ public class DisableplayerAI : MonoBehaviour {
 		Invoke("Destroyenemy",Timetodisable);
 		
 
-		// Completion is skipped while the helicopter enemy is named as an objective in Str, and
+		// Completion is skipped while the helicopter enemy is named as an objective in Missionpointnames, and
 		// cancelling Destroyenemy keeps this enemy in the scene.
 		if(Leveltarget.Mee.Enemieskilled == Leveltarget.Mee.Noofenemiestokill || GetComponent<MoveAI>().Isfinishedlevel){
 		if(!Finishinganim.Mee){
@@ -105,8 +105,8 @@ public class DisableplayerAI : MonoBehaviour {
 				_UIcontrol.Showlevelcompleted();
 			}else if(Leveltarget.Mee.Helicopterenemy){
 				Completenow = true;
-				for(int i = 0; i < Str.Length ; i++){
-						if(Str[i] == Leveltarget.Mee.Helicopterenemy.name){
+				for(int i = 0; i < Missionpointnames.Length ; i++){
+						if(Missionpointnames[i] == Leveltarget.Mee.Helicopterenemy.name){
 						Completenow = false;
 						}
 				}
